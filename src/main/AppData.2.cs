@@ -1,0 +1,880 @@
+namespace main {
+
+    using System;
+
+    using data;
+
+    using form;
+
+    using game;
+
+    using java.io;
+
+    using java.lang;
+    using java.util;
+
+    public partial class AppData
+	{
+		public void LoadGame(int slot, bool auto)
+		{
+			// Resets every table to a fresh game before loading, so any object whose stream is
+			// shorter keeps its new-game values.
+			this.NewGame(slot, string.Empty);
+			data.PlayerData playerData = data.PlayerData.GetInstance();
+			kairo.unity.io.RecordStore recordStore = null;
+			ByteArrayInputStream byteArrayInputStream = null;
+			int i;
+			// The chosen slot is written to system data and saved before the slot is read, so it
+			// becomes the current slot even if loading throws.
+			AppData.currentSaveSlot_ = slot;
+			this.sysSave_.ints[8] = slot;
+			this.SaveSystem();
+			try
+			{
+				recordStore = kairo.unity.io.RecordStore.OpenRecordStore(0);
+				// Records 1 and up hold manual saves, and records 3 and up hold auto saves, each
+				// offset by the slot number.
+				byte[] recordData = kairo.unity.io.RecordStore.ReadRecord(0, (auto ? 3 : 1) + AppData.currentSaveSlot_);
+				this.save_ = new kairo.unity.util.Property(AppData.defSaveP_, AppData.defSaveI_, AppData.defSaveL_, AppData.defSaveS_, AppData.defSaveB_);
+				this.save_.Load(recordData);
+				if (kairo.common.cfg.Config.PRINT)
+				{
+					kairo.unity.util.Log.Info("LoadGame" + (this.save_.ints[16] == 1 ? "[OLD_LOAD]" : "[NORMAL]"), null);
+				}
+				this.eventNum_ = new int[this.eventData_.Length];
+				// eventNum_ is sized to the current event table, and only the saved count is
+				// copied, so events added since the save start at 0.
+				java.lang.JSystem.Arraycopy(this.save_.pros[0].ints, 0, this.eventNum_, 0, this.save_.pros[0].ints.Length);
+				this.delayEvents_ = new java.util.Vector();
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[18]);
+				{
+					int size = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
+					for (int i1 = 0; i1 < size; i1 += 1)
+					{
+						game.DelayEvent de = new game.DelayEvent();
+						de.Deserialize(byteArrayInputStream);
+						this.delayEvents_.AddElement(de);
+					}
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[0]);
+				data.PlayerData.GetInstance().Deserialize(byteArrayInputStream);
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[1]);
+				for (i = 0; i < this.clerkData_.Length; i++)
+				{
+					this.clerkData_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[2]);
+				for (i = 0; i < this.store_.Length; i++)
+				{
+					this.store_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[3]);
+				for (i = 0; i < this.furnitureSet_.Length; i++)
+				{
+					this.furnitureSet_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[4]);
+				for (i = 0; i < this.layout_.Length; i++)
+				{
+					this.layout_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[5]);
+				for (i = 0; i < this.menu_.Length; i++)
+				{
+					this.menu_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[6]);
+				for (i = 0; i < this.recipe_.Length; i++)
+				{
+					this.recipe_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[7]);
+				for (i = 0; i < this.food_.Length; i++)
+				{
+					this.food_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[8]);
+				for (i = 0; i < this.job_.Length; i++)
+				{
+					this.job_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[9]);
+				for (i = 0; i < this.mplan_.Length; i++)
+				{
+					this.mplan_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[10]);
+				for (i = 0; i < this.guest_.Length; i++)
+				{
+					this.guest_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[11]);
+				for (i = 0; i < this.generation_.Length; i++)
+				{
+					this.generation_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[12]);
+				for (i = 0; i < this.fs_.Length; i++)
+				{
+					this.fs_[i].Deserialize(byteArrayInputStream);
+				}
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[13]);
+				this.camera.Deserialize(byteArrayInputStream);
+				byteArrayInputStream.Close();
+
+				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[14]);
+				this.hm.Deserialize(byteArrayInputStream);
+				byteArrayInputStream.Close();
+
+				int[] storeIds = new int[3];
+				for (int i2 = 0; i2 < storeIds.Length; i2 += 1)
+				{
+					storeIds[i2] = -1;
+				}
+
+				int loadFinish_index = -1;
+				// Each pass re-reads the map section from the start. A pass that throws while
+				// reading a map lowers that store's extension count and resizes its arrays, then
+				// breaks out, so the next pass reads the map with the smaller layout. Four passes
+				// allow up to four such step-downs before giving up.
+				for (int tryCnt = 0; tryCnt < 4; tryCnt += 1)
+				{
+					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
+					for (int i3 = 0; i3 < AppData.maps_.Length; i3 += 1)
+					{
+						int nowStoreIndex = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
+						if (nowStoreIndex == -1)
+						{
+							loadFinish_index = i3;
+						}
+						else
+						{
+							int store_id = playerData.now_store[i3].id_;
+							storeIds[i3] = store_id;
+							if (kairo.common.cfg.Config.PRINT)
+							{
+								kairo.unity.util.Log.Info("■AppData.java loadGame() i=" + i3 + ", nowStoreIndex=" + nowStoreIndex + ", store_id=" + store_id, null);
+							}
+							// If two slots hold the same store id, the later slot is detached. Its
+							// store and map are cleared, the store count drops but never below 1,
+							// and the view returns to slot 0.
+							if (i3 > 0)
+							{
+								bool unlinked = false;
+								for (int i5 = i3 - 1; i5 >= 0; i5 -= 1)
+								{
+									if (storeIds[i3] == storeIds[i5])
+									{
+										if (kairo.common.cfg.Config.PRINT)
+										{
+											kairo.unity.util.Log.Info("■AppData.java loadGame() i=" + i3 + ", j=" + i5 + ", nowStoreIndex=" + nowStoreIndex + ", のnow_store, mapの接続を解除します(マップ接続解除)", null);
+										}
+										storeIds[i3] = -1;
+										playerData.now_store[i3] = null;
+										playerData.nowStoreNum = ClampMin(playerData.nowStoreNum-1, 1);
+										AppData.maps_[i3] = null;
+										this.SetNowStoreIndex(0);
+										if (this.mplan_[2].state_ == 2)
+										{
+											this.mplan_[2].ChangeState(1);
+										}
+										unlinked = true;
+										break;
+									}
+								}
+								if (unlinked)
+								{
+									loadFinish_index = i3;
+									continue;
+								}
+							}
+							try
+							{
+								if (kairo.common.cfg.Config.PRINT)
+								{
+									kairo.unity.util.Log.Info("■AppData.java loadGame() chhh i="+i3+", nowStoreIndex="+nowStoreIndex+", store_id="+store_id, null);
+								}
+								if (nowStoreIndex != -1)
+								{
+									// The map is stored at the index read from the stream, not at
+									// the loop slot. A stream whose indexes skip a slot, such as
+									// reading 2 while at slot 1, leaves that slot's map unset.
+									AppData.maps_[nowStoreIndex] = new game.Map(nowStoreIndex);
+									AppData.maps_[nowStoreIndex].Deserialize(byteArrayInputStream);
+								}
+								loadFinish_index = i3;
+							}
+							catch (System.Exception)
+							{
+								// A failed map read is taken to mean the saved map belongs to a
+								// store one extension level smaller. The extension is undone and
+								// its slot is returned to extendable_num_.
+								if (nowStoreIndex != -1 && playerData.now_store[nowStoreIndex] != null)
+								{
+									if (kairo.common.cfg.Config.PRINT)
+									{
+										kairo.unity.util.Log.Info("■AppData.java loadGame() エラーの増築数 p_data.now_store[" + nowStoreIndex + "].extend_num = " + playerData.now_store[nowStoreIndex].extend_num, null);
+									}
+									data.Store store = playerData.now_store[nowStoreIndex];
+									store.extend_num = ClampMin(store.extend_num-1, 0);
+									playerData.extendable_num_++;
+									
+									int[] tmp_menu_set = new int[store.menu_set.Length];
+									int[] tmp_menu_stock = new int[store.menu_stock.Length];
+									int[] tmp_kitchen = new int[store.clerk_kitchen.Length];
+									int[] tmp_hall = new int[store.clerk_hall.Length];
+									for (int i6 = 0; i6 < tmp_menu_set.Length; i6 += 1)
+									{
+										tmp_menu_set[i6] = store.menu_set[i6];
+									}
+									for (int i7 = 0; i7 < tmp_menu_stock.Length; i7 += 1)
+									{
+										tmp_menu_stock[i7] = store.menu_stock[i7];
+									}
+									for (int i8 = 0; i8 < tmp_kitchen.Length; i8 += 1)
+									{
+										tmp_kitchen[i8] = store.clerk_kitchen[i8];
+									}
+									for (int i9 = 0; i9 < tmp_hall.Length; i9 += 1)
+									{
+										tmp_hall[i9] = store.clerk_hall[i9];
+									}
+									
+									// The capacity arrays are indexed by the new extension level,
+									// so the new array sizes match the smaller layout.
+									store.menu_set = new int[store.capa_menuNum_[store.extend_num]];
+									store.menu_stock = new int[store.capa_menuNum_[store.extend_num]];
+									store.clerk_kitchen = new int[store.capa_kitNum_[store.extend_num]];
+									store.clerk_hall = new int[store.capa_hallNum_[store.extend_num]];
+									
+									for (int i10 = 0; i10 < tmp_menu_set.Length; i10 += 1)
+									{
+										if (i10 < store.menu_set.Length)
+										{
+											store.menu_set[i10] = tmp_menu_set[i10];
+										}
+									}
+									for (int i11 = 0; i11 < tmp_menu_stock.Length; i11 += 1)
+									{
+										if (i11 < store.menu_stock.Length)
+										{
+											store.menu_stock[i11] = tmp_menu_stock[i11];
+										}
+									}
+									// Kitchen and hall clerks that no longer fit the shrunk arrays
+									// go back to the clerk stock, so no assigned clerk is lost.
+									// Empty seats (-1) are dropped.
+									for (int i12 = 0; i12 < tmp_kitchen.Length; i12 += 1)
+									{
+										if (i12 < store.clerk_kitchen.Length)
+										{
+											store.clerk_kitchen[i12] = tmp_kitchen[i12];
+										}
+										else
+										{
+											if (tmp_kitchen[i12] != -1)
+											{
+												playerData.clerks_stock.AddElement(new java.lang.JInteger(tmp_kitchen[i12]));
+											}
+										}
+									}
+									for (int i13 = 0; i13 < tmp_hall.Length; i13 += 1)
+									{
+										if (i13 < store.clerk_hall.Length)
+										{
+											store.clerk_hall[i13] = tmp_hall[i13];
+										}
+										else
+										{
+											if (tmp_hall[i13] != -1)
+											{
+												playerData.clerks_stock.AddElement(new java.lang.JInteger(tmp_hall[i13]));
+											}
+										}
+									}
+									break;
+								}
+							}
+						}
+					}
+					byteArrayInputStream.Close();
+					if (kairo.common.cfg.Config.PRINT)
+					{
+						kairo.unity.util.Log.Info("■AppData.java loadGame() loadFinish_index = " + loadFinish_index, null);
+					}
+					// A pass counts as complete only when the last of the three map slots was
+					// reached. Otherwise the next pass tries again with the reduced store sizes.
+					if (loadFinish_index == 2)
+					{
+						break;
+					}
+				}
+				// This repairs a save where two stores are open but the second store sits in slot
+				// 2 with slot 1 empty. The store moves to slot 1, and the maps are re-read packed
+				// into slots 0 and 1.
+				if (playerData.nowStoreNum == 2 && playerData.now_store[1] == null && playerData.now_store[2] != null)
+				{
+					data.Store store2 = playerData.now_store[2];
+					playerData.now_store[1] = store2;
+					playerData.now_store[2] = null;
+					int j = 0;
+					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
+					for (int i14 = 0; i14 < 3; i14 += 1)
+					{
+						int i15 = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
+						try
+						{
+							if (i15 != -1)
+							{
+								AppData.maps_[j] = new game.Map(j);
+								AppData.maps_[j].Deserialize(byteArrayInputStream);
+								j++;
+								if (j == 2)
+								{
+									break;
+								}
+							}
+						}
+						catch (System.Exception e)
+						{
+							kairo.unity.util.Log.Info(e);
+						}
+					}
+					byteArrayInputStream.Close();
+					// Dish, guest, clerk and group lists for slots 1 and 2 are emptied because
+					// they were restored for the old slot layout. flg_bugIndex2on1 makes slot 1's
+					// clerks be rebuilt after Deserialize2.
+					if (this.hm.dishs[1].Size() > 0)
+					{
+						this.hm.dishs[1].RemoveAllElements();
+					}
+					if (this.hm.dishs[2].Size() > 0)
+					{
+						this.hm.dishs[2].RemoveAllElements();
+					}
+					if (this.hm.humans_s[1].Size() > 0)
+					{
+						this.hm.humans_s[1].RemoveAllElements();
+					}
+					if (this.hm.humans_s[2].Size() > 0)
+					{
+						this.hm.humans_s[2].RemoveAllElements();
+					}
+					if (this.hm.clerks_s[1].Size() > 0)
+					{
+						this.hm.clerks_s[1].RemoveAllElements();
+					}
+					if (this.hm.clerks_s[2].Size() > 0)
+					{
+						this.hm.clerks_s[2].RemoveAllElements();
+					}
+					if (this.hm.groups_s[1].Size() > 0)
+					{
+						this.hm.groups_s[1].RemoveAllElements();
+					}
+					if (this.hm.groups_s[2].Size() > 0)
+					{
+						this.hm.groups_s[2].RemoveAllElements();
+					}
+					this.ChSetTable();
+					AppData.flg_bugIndex2on1 = true;
+				}
+
+				for (int i17 = 0; i17 < storeIds.Length; i17 += 1)
+				{
+					storeIds[i17] = -1;
+				}
+				// This is a last plain read of the map section, used when no retry pass reached
+				// slot 2. Read errors are swallowed here, so a map that cannot be read stays
+				// unloaded.
+				if (loadFinish_index != 2)
+				{
+					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
+					for (int i18 = 0; i18 < AppData.maps_.Length; i18 += 1)
+					{
+						int nowStoreIndex2 = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
+						storeIds[i18] = nowStoreIndex2;
+						if (kairo.common.cfg.Config.PRINT)
+						{
+							kairo.unity.util.Log.Info("■AppData.java loadGame() i="+i18+", nowStoreIndex="+nowStoreIndex2, null);
+						}
+						if (i18 > 0)
+						{
+							bool unlinked = false;
+							for (int i5 = i18 - 1; i5 >= 0; i5 -= 1)
+							{
+								if (storeIds[i18] == storeIds[i5])
+								{
+									if (kairo.common.cfg.Config.PRINT)
+									{
+										kairo.unity.util.Log.Info("■AppData.java loadGame() i="+i18+", j="+i5+", nowStoreIndex="+nowStoreIndex2+", のnow_store, mapの接続を解除します(マップ接続解除)", null);
+									}
+									storeIds[i18] = -1;
+									playerData.now_store[i18] = null;
+									playerData.nowStoreNum = ClampMin(playerData.nowStoreNum-1, 1);
+									AppData.maps_[i18] = null;
+									this.SetNowStoreIndex(0);
+									if (this.mplan_[2].state_ == 2)
+									{
+										this.mplan_[2].ChangeState(1);
+									}
+									unlinked = true;
+									break;
+								}
+							}
+							if (unlinked)
+							{
+								loadFinish_index = i18;
+								continue;
+							}
+						}
+						try
+						{
+							if (nowStoreIndex2 != -1)
+							{
+								AppData.maps_[nowStoreIndex2] = new game.Map(nowStoreIndex2);
+								AppData.maps_[nowStoreIndex2].Deserialize(byteArrayInputStream);
+							}
+							loadFinish_index = i18;
+						}
+						catch (System.Exception)
+						{
+						}
+					}
+					byteArrayInputStream.Close();
+					this.ChSetTable();
+				}
+				//Clerkクリア
+				for (int i19 = playerData.clerks_stock.Size()-1; i19 >= 0; i19 -= 1)
+				{
+					int clerk_id = ((java.lang.JInteger)playerData.clerks_stock.ElementAt(i19)).IntValue();
+					if (clerk_id == -1)
+					{
+						playerData.clerks_stock.RemoveElementAt(i19);
+					}
+				}
+				bool[] regist = new bool[this.clerkData_.Length];
+				for (int i20 = 0; i20 < regist.Length; i20 += 1)
+				{
+					regist[i20] = false;
+				}
+				for (int i21 = 0; i21 < this.clerkData_.Length; i21 += 1)
+				{
+					if (this.clerkData_[i21].state_ == 0)
+					{
+						regist[i21] = true;
+					}
+				}
+				for (int i22 = 0; i22 < playerData.now_store.Length; i22 += 1)
+				{
+					if (playerData.now_store[i22] == null)
+					{
+						continue;
+					}
+					data.Store store = playerData.now_store[i22];
+					for (int i23 = 0; i23 < store.clerk_kitchen.Length; i23 += 1)
+					{
+						if (store.clerk_kitchen[i23] == -1)
+						{
+							continue;
+						}
+						// The seat value is used directly as a clerkData_ index. A value other
+						// than -1 must lie within clerkData_.
+						regist[store.clerk_kitchen[i23]] = true;
+					}
+					for (int i24 = 0; i24 < store.clerk_hall.Length; i24 += 1)
+					{
+						if (store.clerk_hall[i24] == -1)
+						{
+							continue;
+						}
+						regist[store.clerk_hall[i24]] = true;
+					}
+				}
+				for (int i25 = 0; i25 < playerData.clerks_stock.Size(); i25 += 1)
+				{
+					int clerk_id = ((java.lang.JInteger)playerData.clerks_stock.ElementAt(i25)).IntValue();
+					if (clerk_id == -1)
+					{
+						continue;
+					}
+					regist[clerk_id] = true;
+				}
+				for (int i26 = 0; i26 < regist.Length; i26 += 1)
+				{
+					if (regist[i26])
+					{
+						continue;
+					}
+					playerData.clerks_stock.AddElement(new java.lang.JInteger(i26));
+				}
+				for (int i27 = 0; i27 < storeIds.Length; i27 += 1)
+				{
+					storeIds[i27] = -1;
+				}
+				// This is a final duplicate-store check on the repaired now_store array. It
+				// applies the same detach rule as the map passes, in case the repairs above left
+				// two slots holding one store.
+				for (int i28 = 0; i28 < playerData.now_store.Length; i28 += 1)
+				{
+					if (playerData.now_store[i28] == null)
+					{
+						continue;
+					}
+					storeIds[i28] = playerData.now_store[i28].id_;
+					if (kairo.common.cfg.Config.PRINT)
+					{
+						kairo.unity.util.Log.Info("■AppData.java loadGame() 重複チェック(store_id) i="+i28+", store_id="+playerData.now_store[i28].id_, null);
+					}
+					if (i28 == 0)
+					{
+						continue;
+					}
+					for (int i29 = i28 - 1; i29 >= 0; i29 -= 1)
+					{
+						if (storeIds[i28] == storeIds[i29])
+						{
+							if (kairo.common.cfg.Config.PRINT)
+							{
+								kairo.unity.util.Log.Info("■AppData.java loadGame() 重複チェック(store_id) i="+i28+", のnow_store, mapの接続を解除します", null);
+							}
+							storeIds[i28] = -1;
+							playerData.now_store[i28] = null;
+							playerData.nowStoreNum = ClampMin(playerData.nowStoreNum-1, 1);
+							AppData.maps_[i28] = null;
+							this.SetNowStoreIndex(0);
+							if (this.mplan_[2].state_ == 2)
+							{
+								this.mplan_[2].ChangeState(1);
+							}
+							break;
+						}
+					}
+				}
+				// After event 76, with exactly two stores, a plan-2 state of 2 is forced back to 1
+				// directly, without going through ChangeState.
+				if (this.CheckAlreadyEvent(76) && playerData.nowStoreNum == 2 && this.mplan_[2].state_ == 2)
+				{
+					this.mplan_[2].state_ = 1;
+				}
+				// The second-phase restores run only after all store and map slots are settled,
+				// because they follow the final slot layout.
+				this.hm.Deserialize2();
+				for (int i30 = 0; i30 < AppData.maps_.Length; i30 += 1)
+				{
+					if (AppData.maps_[i30] == null)
+					{
+						continue;
+					}
+					AppData.maps_[i30].Deserialize2(i30);
+				}
+				if (AppData.flg_bugIndex2on1)
+				{
+					if (this.hm.dishs[1].Size() > 0)
+					{
+						this.hm.dishs[1].RemoveAllElements();
+					}
+					if (this.hm.humans_s[1].Size() > 0)
+					{
+						this.hm.humans_s[1].RemoveAllElements();
+					}
+					if (this.hm.clerks_s[1].Size() > 0)
+					{
+						this.hm.clerks_s[1].RemoveAllElements();
+					}
+					if (this.hm.groups_s[1].Size() > 0)
+					{
+						this.hm.groups_s[1].RemoveAllElements();
+					}
+					// This assumes now_store[1] is set, which the slot-2-to-1 move above
+					// guarantees whenever the flag was set there.
+					data.Store store = playerData.now_store[1];
+					for (int i31 = 0; i31 < store.clerk_kitchen.Length; i31 += 1)
+					{
+						if (store.clerk_kitchen[i31] == -1)
+						{
+							continue;
+						}
+						data.ClerkData cd = this.clerkData_[store.clerk_kitchen[i31]];
+						this.hm.AddClerk(1, cd.jobInfo_, cd.id_);
+					}
+					for (int i32 = 0; i32 < store.clerk_hall.Length; i32 += 1)
+					{
+						if (store.clerk_hall[i32] == -1)
+						{
+							continue;
+						}
+						data.ClerkData cd = this.clerkData_[store.clerk_hall[i32]];
+						this.hm.AddClerk(1, cd.jobInfo_, cd.id_);
+					}
+				}
+
+				data.PlayerData.GetInstance().RefreshStoreParam();
+			}
+			finally
+			{
+				if (byteArrayInputStream != null)
+				{
+					byteArrayInputStream.Close();
+				}
+				byteArrayInputStream = null;
+				if (recordStore != null)
+				{
+					recordStore.CloseRecordStore();
+				}
+				recordStore = null;
+			}
+			AppData.canvas_.SetLinearFilterEnable(this.save_.ints[12] == 1);
+			// The old-load marker is cleared only in memory, so it is gone the next time this data
+			// is saved.
+			if (this.save_.ints[16] == 1)
+			{
+				this.save_.ints[16] = 0;
+			}
+		}
+		public void DrawWindow(kairo.unity.ui.Graphics g, int GWidth, int GHeight, int GTop, string T_S)
+		{
+			this.DrawWindow(g, GWidth, GHeight, GTop, T_S, 0);
+		}
+		/// <summary>
+		/// Draws on a 240-wide layout centred at x 120. OY is shifted by half of VIEW_Y. For
+		/// example, a GWidth of 200 starts at x 20. A null title skips only the text, and the frame
+		/// is still drawn.
+		/// </summary>
+		public void DrawWindow(kairo.unity.ui.Graphics g, int GWidth, int GHeight, int GTop, string T_S, int OY)
+		{
+			kairo.unity.ui.Font defFont = g.GetFont(null);
+			int GSPACE = 240;
+			int GY = 240;
+			OY += form.GameForm.VIEW_Y / 2;
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 235, 207));
+			g.FillRect((float)(120 - GWidth / 2), (float)(OY + GY / 2 - GHeight / 2 + GTop), (float)GWidth, (float)GHeight);
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(199, 146, 105));
+			g.DrawRect((float)(GSPACE / 2 - GWidth / 2 - 1), (float)(OY + GY / 2 - GHeight / 2 - 1 + GTop - 1), (float)(GWidth + 1), (float)(GHeight + 2));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(239, 239, 221));
+			g.DrawRect((float)(GSPACE / 2 - GWidth / 2), (float)(OY + GY / 2 - GHeight / 2 - 1 + GTop), (float)(GWidth - 1), (float)GHeight);
+			// The title bar image is taken from the same x offset as on screen and is 17 pixels
+			// high.
+			g.DrawImage(this.resCom_.img[30], (float)(120 - GWidth / 2 + 1), (float)(OY + GY / 2 - GHeight / 2 + GTop), 120 - GWidth / 2 + 1, 0, GWidth - 2, 17);
+			g.SetColor(form.SubForm.SC_WINDOW_TITLE);
+			if (T_S == null)
+			{
+				return;
+			}
+			g.DrawString(T_S, (float)(120 - defFont.StringWidth(T_S) / 2), (float)(OY + GY / 2 - GHeight / 2 - 1 + GTop + 3));
+		}
+		public void DrawBox(kairo.unity.ui.Graphics g, int BoxX1, int BoxY1, int BoxX2, int BoxY2)
+		{
+			this.DrawBox(g, BoxX1, BoxY1, BoxX2, BoxY2, 0);
+		}
+		/// <summary>
+		/// BoxX2 and BoxY2 are exclusive corners. A box from 10 to 50 is 40 wide. The four corner
+		/// frames of seb 27 are drawn at the raw corner coordinates.
+		/// </summary>
+		public void DrawBox(kairo.unity.ui.Graphics g, int BoxX1, int BoxY1, int BoxX2, int BoxY2, int OY)
+		{
+			int boxW = BoxX2 - BoxX1;
+			int boxH = BoxY2 - BoxY1;
+			BoxY1 += form.GameForm.VIEW_Y / 2 + OY;
+			BoxY2 += form.GameForm.VIEW_Y / 2 + OY;
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
+			g.FillRect((float)BoxX1, (float)BoxY1, (float)boxW, (float)boxH);
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(232, 187, 161));
+			g.DrawRect((float)BoxX1, (float)BoxY1, (float)(boxW - 1), (float)(boxH - 1));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(242, 221, 225));
+			g.DrawRect((float)(BoxX1 + 1), (float)(BoxY1 + 1), (float)(boxW - 2 - 1), (float)(boxH - 2 - 1));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
+			g.DrawRect((float)(BoxX1 + 2), (float)(BoxY1 + 2), (float)(boxW - 4 - 1), (float)(boxH - 4 - 1));
+			this.resCom_.seb[27].DrawFrame(g, (float)BoxX1, (float)BoxY1, this.resCom_.img, 0, -1);
+			this.resCom_.seb[27].DrawFrame(g, (float)BoxX2, (float)BoxY1, this.resCom_.img, 1, -1);
+			this.resCom_.seb[27].DrawFrame(g, (float)BoxX2, (float)BoxY2, this.resCom_.img, 2, -1);
+			this.resCom_.seb[27].DrawFrame(g, (float)BoxX1, (float)BoxY2, this.resCom_.img, 3, -1);
+		}
+		/// <summary>
+		/// r must be at most half of w and h, or the straight edges turn inverted.
+		/// </summary>
+		public void DrawArcRect(kairo.unity.ui.Graphics g, int x, int y, int w, int h, int r)
+		{
+			g.DrawLine((float)x, (float)(y + r), (float)x, (float)(y + h - r), 1f);
+			g.DrawLine((float)(x + w), (float)(y + r), (float)(x + w), (float)(y + h - r), 1f);
+			g.DrawLine((float)(x + r), (float)y, (float)(x + w - r), (float)y, 1f);
+			g.DrawLine((float)(x + r), (float)(y + h), (float)(x + w - r), (float)(y + h), 1f);
+			g.DrawArc((float)x, (float)y, (float)(r * 2), (float)(r * 2), 90f, 90f, 1f);
+			g.DrawArc((float)x, (float)(y + h - r * 2), (float)(r * 2), (float)(r * 2), 180f, 90f, 1f);
+			g.DrawArc((float)(x + w - r * 2), (float)y, (float)(r * 2), (float)(r * 2), 0f, 90f, 1f);
+			g.DrawArc((float)(x + w - r * 2), (float)(y + h - r * 2), (float)(r * 2), (float)(r * 2), 270f, 90f, 1f);
+		}
+		/// <summary>
+		/// The four edge strips and the centre cover the rectangle, and the quarter circles fill
+		/// the corners.
+		/// </summary>
+		public void FillArcRect(kairo.unity.ui.Graphics g, int x, int y, int w, int h, int r)
+		{
+			int r2 = r * 2;
+			g.FillRect((float)x, (float)(y + r), (float)r, (float)(h - r2));
+			g.FillRect((float)(x + w - r), (float)(y + r), (float)r, (float)(h - r2));
+			g.FillRect((float)(x + r), (float)y, (float)(w - r2), (float)r);
+			g.FillRect((float)(x + r), (float)(y + h - r), (float)(w - r2), (float)r);
+			g.FillRect((float)(x + r), (float)(y + r), (float)(w - r2), (float)(h - r2));
+			g.FillArc((float)x, (float)y, (float)(r * 2), (float)(r * 2), 90f, 90f);
+			g.FillArc((float)x, (float)(y + h - r * 2), (float)(r * 2), (float)(r * 2), 180f, 90f);
+			g.FillArc((float)(x + w - r * 2), (float)y, (float)(r * 2), (float)(r * 2), 0f, 90f);
+			g.FillArc((float)(x + w - r * 2), (float)(y + h - r * 2), (float)(r * 2), (float)(r * 2), 270f, 90f);
+		}
+		public void DrawFillArcRect(kairo.unity.ui.Graphics g, int x, int y, int w, int h, int r, int r0, int g0, int b0, int r1, int g1, int b1)
+		{
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(r0, g0, b0));
+			// The fill is inset by 1 and the outline uses w-1 and h-1, so the outline hugs the
+			// fill.
+			this.FillArcRect(g, x + 1, y + 1, w - 2, h - 2, r);
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(r1, g1, b1));
+			this.DrawArcRect(g, x, y, w - 1, h - 1, r);
+		}
+		/// <summary>
+		/// colors holds outer frame, fill, top-left highlight and bottom-right shadow, each as RGB.
+		/// The panel needs a width and height of at least 4.
+		/// </summary>
+		public void Draw3DBox(kairo.unity.ui.Graphics g, int offset_x, int offset_y, int width, int height, int[][] colors)
+		{
+			int panel_x = offset_x;
+			int panel_y = offset_y;
+			int panel_width = width;
+			int panel_height = height;
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(colors[0][0], colors[0][1], colors[0][2]));
+			g.DrawRect((float)panel_x, (float)panel_y, (float)(panel_width - 1), (float)(panel_height - 1));
+			int clip_panel_x = offset_x + 1;
+			int clip_panel_y = offset_y + 1;
+			int clip_panel_width = width - 2;
+			int clip_panel_height = height - 2;
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(colors[2][0], colors[2][1], colors[2][2]));
+			g.DrawLine((float)clip_panel_x, (float)clip_panel_y, (float)(clip_panel_x + clip_panel_width - 1), (float)clip_panel_y, 1f);
+			g.DrawLine((float)clip_panel_x, (float)(clip_panel_y + 1), (float)clip_panel_x, (float)(clip_panel_y + clip_panel_height - 2), 1f);
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(colors[3][0], colors[3][1], colors[3][2]));
+			g.DrawLine((float)clip_panel_x, (float)(clip_panel_y + clip_panel_height - 1), (float)(clip_panel_x + clip_panel_width - 1), (float)(clip_panel_y + clip_panel_height - 1), 1f);
+			g.DrawLine((float)(clip_panel_x + clip_panel_width - 1), (float)(clip_panel_y + 1), (float)(clip_panel_x + clip_panel_width - 1), (float)(clip_panel_y + clip_panel_height - 2), 1f);
+			int clip_clip_panel_x = offset_x + 2;
+			int clip_clip_panel_y = offset_y + 2;
+			int clip_clip_panel_width = width - 4;
+			int clip_clip_panel_height = height - 4;
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(colors[1][0], colors[1][1], colors[1][2]));
+			g.FillRect((float)clip_clip_panel_x, (float)clip_clip_panel_y, (float)clip_clip_panel_width, (float)clip_clip_panel_height);
+		}
+		public bool IsTopForm(kairo.unity.form.FormBase formBase)
+		{
+			form.FormManager instance = form.FormManager.GetInstance();
+			return (object)formBase == (object)instance.GetTopForm();
+		}
+		public int DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int w1000, int h1000)
+		{
+			return this.DrawSeb(g, x, y, seb, imgs, frame, w1000, h1000, -1, -1);
+		}
+		/// <summary>
+		/// w1000 and h1000 are scales in thousandths, clamped to 0..1000. With a width of 48 and
+		/// 500, the drawn width is 24. A scale of zero draws nothing and returns x. The method
+		/// returns the furthest right edge reached. A limit of -1 uses the sprite's own size.
+		/// </summary>
+		public int DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int w1000, int h1000, int maxWidth, int maxHeight)
+		{
+			int wfx = x;
+			w1000 = Clamp(w1000, 0, 1000);
+			h1000 = Clamp(h1000, 0, 1000);
+			if (w1000 <= 0 || h1000 <= 0)
+			{
+				return wfx;
+			}
+			int[][] sprites = seb.GetSprites(frame);
+			for (int i = 0; i < sprites.Length; i += 1)
+			{
+				int[] param = sprites[i];
+				int sw = maxWidth;
+				int sh = maxHeight;
+				if (sw == -1)
+				{
+					sw = param[4];
+				}
+				if (sh == -1)
+				{
+					sh = param[5];
+				}
+				kairo.unity.ui.Image seImg = imgs[param[1]];
+				g.DrawImage(seImg, (float)(x + param[6]), (float)(y + param[7]), param[2], param[3], (sw * w1000) / 1000, (sh * h1000) / 1000);
+				int rx = x + param[6] + (sw * w1000) / 1000;
+				if (wfx < rx)
+				{
+					wfx = rx;
+				}
+			}
+			return wfx;
+		}
+		/// <summary>
+		/// ucnt steps the source x by whole sprite widths, which picks a cell in a horizontal
+		/// strip. Both branches draw the same cell.
+		/// </summary>
+		public void DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int ucnt)
+		{
+			int[][] sprites = seb.GetSprites(frame);
+			for (int i = 0; i < sprites.Length; i += 1)
+			{
+				int[] param = sprites[i];
+				kairo.unity.ui.Image seImg = imgs[param[1]];
+				if (param[2] + ucnt * param[4] + param[4] < seImg.GetWidth())
+				{
+					g.DrawImage(seImg, (float)(x + param[6]), (float)(y + param[7]), param[2] + ucnt * param[4], param[3], param[4], param[5]);
+				}
+				else
+				{
+					g.DrawImage(seImg, (float)(x + param[6]), (float)(y + param[7]), param[2] + ucnt * param[4], param[3], param[4], param[5]);
+				}
+			}
+		}
+		/// <summary>
+		/// vcnt works the same way vertically, stepping the source y by sprite heights.
+		/// </summary>
+		public void DrawSebV(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int vcnt)
+		{
+			int[][] sprites = seb.GetSprites(frame);
+			for (int i = 0; i < sprites.Length; i += 1)
+			{
+				int[] param = sprites[i];
+				kairo.unity.ui.Image seImg = imgs[param[1]];
+				if (param[3] + vcnt * param[5] + param[5] < seImg.GetHeight())
+				{
+					g.DrawImage(seImg, (float)(x + param[6]), (float)(y + param[7]), param[2], param[3] + vcnt * param[5], param[4], param[5]);
+				}
+				else
+				{
+					g.DrawImage(seImg, (float)(x + param[6]), (float)(y + param[7]), param[2], param[3] + vcnt * param[5], param[4], param[5]);
+				}
+			}
+		}
+    }
+
+}
