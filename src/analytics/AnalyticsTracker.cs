@@ -1,4 +1,3 @@
-using kairo.unity.analytics;
 
 namespace analytics
 {

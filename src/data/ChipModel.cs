@@ -1,4 +1,3 @@
-using System;
 using kairo.unity.ui;
 using kairo.unity.util;
 using main;

@@ -1,4 +1,3 @@
-using System;
 using game;
 using kairo.unity.util;
 using main;

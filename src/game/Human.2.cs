@@ -1,16 +1,9 @@
-using UnityEngine;
 namespace game
 {
-    using System ;
-    using kairo;
-    using kairo.unity;
     using kairo.unity.util;
-    using main;
     using data;
-    using java.io;
     using java.util;
     using java.lang;
-    using kairo.unity.m3d4.util3d;
 
     public partial class Human
     {

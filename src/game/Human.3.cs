@@ -2,7 +2,6 @@ using System;
 using kairo.unity.util;
 using java.util;
 using data;
-using main;
 using kairo.unity.m3d4.util3d;
 
 

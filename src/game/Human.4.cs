@@ -1,15 +1,8 @@
 namespace game
 {
-	using System;
-	using Kairopus;
-	using Kairopus.Shopmanager;
-	using bririlin.unity.util;
-	using UnityEngine;
-	using data = src.data;
-	using form = src.form;
+	using kairo.unity.util;
 	using java.lang;
 	using java.util;
-	using main = src.main;
 	
 	public partial class Human
 	{

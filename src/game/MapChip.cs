@@ -1,11 +1,4 @@
-using kairo.common.method;
-using java.lang;
 using java.util;
-using kairo.unity.m3d4.draw;
-using kairo.unity.m3d4.draw.cuboid;
-using kairo.unity.m3d4.model;
-using kairo.unity.m3d4.util3d;
-using kairo.common.method3d;
 using data;
 
 namespace game

@@ -1,13 +1,7 @@
 using System;
-using m2d;
 using java.lang;
 using java.util;
 using kairo.unity.m3d4.util3d;
-using block;
-using main;
-using data;
-using kairo.unity.safe;
-using kairo.unity.util;
 
 namespace game
 {

@@ -1,32 +1,11 @@
 using System;
 using java.lang;
 using java.util;
-using kairo.unity.m3d4.util3d;
-using kairo.unity.m3d4.model;
 using main;
-using game;
 using kairo.unity.ui;
-using kairo.unity.draw;
-using m2d;
-using block;
-using state;
-using page;
-using common;
 using data;
-using kairo.unity.draw.mesh;
-using kairo.common.method;
-using kairo.common.method3d;
 using kairo.unity.util;
-using kairo.unity.m3d4.method;
-using kairo.unity.m3d4.draw;
-using kairo.unity.m3d4.camera;
-using kairo.unity.m3d4;
 using kairo.common.cfg;
-using kairo.unity.m3d4.draw.mesh;
-using kairo.unity.file;
-using kairo.unity.draw.index;
-using kairo.unity.m3d4.draw.cuboid;
-using kairo.unity.m3d4.draw.wall;
 
 namespace game
 {

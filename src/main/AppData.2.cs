@@ -1,17 +1,11 @@
 namespace main {
 
-    using System;
 
-    using data;
 
-    using form;
 
-    using game;
 
     using java.io;
 
-    using java.lang;
-    using java.util;
 
     public partial class AppData
 	{

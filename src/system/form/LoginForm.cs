@@ -1,7 +1,6 @@
 using java.lang;
 using java.net;
 using kairo.common.cfg;
-using kairo.unity.io;
 using kairo.unity.surface;
 using kairo.unity.system;
 using kairo.unity.ui;
@@ -12,7 +11,6 @@ using surface;
 using PlayerPrefs = UnityEngine.PlayerPrefs;
 using System.Collections;
 
-using kairo.unity.form;
 using form;
 
 namespace system.form {

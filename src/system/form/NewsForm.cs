@@ -1,12 +1,8 @@
 using java.lang;
-using java.net;
-using kairo.common.cfg;
-using kairo.unity.form;
 using kairo.unity.io;
 using kairo.unity.system;
 using kairo.unity.ui;
 using kairo.unity.util;
-using main;
 using form;
 
 namespace system.form {

@@ -1,0 +1,41 @@
+using java.util;
+using kairo.unity.form;
+
+namespace form
+{
+	/// <summary> The stack of open forms; the top one is updated, drawn and touched. </summary>
+	public class FormManager
+	{
+		private static FormManager instance_ = null;
+		private Vector forms_ = new Vector();
+
+		public static FormManager GetInstance()
+		{
+			if (instance_ == null)
+			{
+				instance_ = new FormManager();
+			}
+			return instance_;
+		}
+
+		public void Push(FormBase f)
+		{
+			f.Init();
+			forms_.AddElement(f);
+		}
+
+		public void Pop()
+		{
+			FormBase f = GetTopForm();
+			if (f == null) return;
+			forms_.RemoveElement(f);
+			f.Finish();
+		}
+
+		/// <summary> The form on top, or null when none is open. </summary>
+		public FormBase GetTopForm()
+		{
+			return forms_.Size() == 0 ? null : (FormBase)forms_.LastElement();
+		}
+	}
+}
