@@ -66,7 +66,7 @@ namespace data
 		public const int PARAM_CHARM = 999;
 		public const int PARAM_COOK = 99;
 		public const int PARAM_STUDY = 99;
-		public const int PARAM_STUDY_MIN = 99;
+		public const int PARAM_STUDY_MIN = 3;
 		public const int PARAM_STUDY_MAX = 99;
 		public const int PARAM_ELSE_MAX = 999;
 
@@ -358,7 +358,8 @@ namespace data
 		}
 
 		/// <summary>
-		/// disp_v = (base + bonus) * job rate / 100, so (200+0)*150/100 = 300. disp_v_nonSkill
+		/// disp_v = (base + bonus) * job rate / 100, so (200+0)*150/100 = 300, kept within 0..999 (study
+		/// 3..99). disp_v_nonSkill
 		/// keeps the value before skill effects 12 and 11 are added to cook and study.
 		/// </summary>
 		public void SetDispValue()
@@ -368,14 +369,14 @@ namespace data
 				if(i==3){
 					disp_v[i] = AppData.Clamp(disp_v[i], PARAM_STUDY_MIN, PARAM_STUDY_MAX);
 				}else{
-					disp_v[i] = AppData.Clamp(disp_v[i],PARAM_ELSE_MAX,PARAM_ELSE_MAX);
+					disp_v[i] = AppData.Clamp(disp_v[i],0,PARAM_ELSE_MAX);
 				}
 
 				disp_v_nonSkill[i] = disp_v[i];
 
 				if(i==2){
 					int nowContinue = Skill.GetSkillEffect(12, this);
-					disp_v[i] = AppData.Clamp(disp_v[i] + nowContinue, PARAM_ELSE_MAX, PARAM_ELSE_MAX);
+					disp_v[i] = AppData.Clamp(disp_v[i] + nowContinue, 0, PARAM_ELSE_MAX);
 				} else if(i==3){
 					int effectV = Skill.GetSkillEffect(11, this);
 					disp_v[i] = AppData.Clamp(disp_v[i] + effectV, PARAM_STUDY_MIN, PARAM_STUDY_MAX);
