@@ -38,10 +38,10 @@ namespace game
 			HUMAN_SP_VALUE = 100;
 			HALL_SP_VALUE = 100;
 			KIT_SP_VALUE = 100;
-			HUMAN_V = 250f;
-			HUMAN_V_INTABLE = 100f;
-			CLERK_V = 300f;
-			CLERK_V_IDLE = 150f;
+			HUMAN_V = 500f;
+			HUMAN_V_INTABLE = 150f;
+			CLERK_V = 600f;
+			CLERK_V_IDLE = 300f;
 			CLERK_IDLE_DISPERSE = 70;
 			// -1: the debug overrides are off and the pick stays random.
 			HUMAN_USE_TABLEDIRECT = -1;
@@ -218,8 +218,10 @@ namespace game
 					}
 					return true;
 				case SCR_IDLE:
-					// An order is taken once the table reaches state 4; the customer then waits for the dish.
-					if (c[1] == IDLE_OLDER && (group == null || group.leader == this) && use_tableSetMath != null && use_tableSetMath.state >= 4)
+					// The order is given once the table reaches state 4 and CLERK_OLDER_WAIT frames have passed; the
+					// customer then waits for the dish.
+					if (c[1] == IDLE_OLDER && (group == null || group.leader == this) && use_tableSetMath != null && use_tableSetMath.state >= 4
+						&& state_cnt >= CLERK_OLDER_WAIT)
 						AddCommandChangeNextState();
 					else
 						Proc_idle(c[1]);

@@ -15,7 +15,7 @@ namespace game
 		public const int MAP_NUM = 3;
 		/// <summary> Frames between two arrivals: ARRIVE_INTERVAL plus up to as many again. </summary>
 		public const int ARRIVE_INTERVAL = 150;
-		public const int CUSTOMER_MAX = 12;
+		public const int CUSTOMER_MAX = 6;
 		/// <summary> One customer in GROUP_RATE comes with a companion. </summary>
 		public const int GROUP_RATE = 4;
 
@@ -149,7 +149,7 @@ namespace game
 				arriveWait_[mapId] = ARRIVE_INTERVAL + GameUtil.Random(ARRIVE_INTERVAL);
 				if (humans_s[mapId].Size() < CUSTOMER_MAX) Appear(map, mapId);
 			}
-			SeatEntrance(map, mapId);
+			SeatEntrance(map, mapId, open);
 			HandTasks(map, mapId);
 
 			for (int i = 0; i < clerks_s[mapId].Size(); i++)
@@ -209,7 +209,7 @@ namespace game
 		}
 
 		/// <summary> Those who reached the entrance queue up; the first leader or lone customer is seated when a table is free. </summary>
-		private void SeatEntrance(Map map, int mapId)
+		private void SeatEntrance(Map map, int mapId, bool open)
 		{
 			for (int i = 0; i < humans_s[mapId].Size(); i++)
 			{
@@ -226,11 +226,12 @@ namespace game
 			{
 				if (map.setmath_node[i].state == 0) free = true;
 			}
-			for (int i = 0; free && i < map.ps_entrance.Size(); i++)
+			// Proc_decideSeat refuses outside business hours: the customer then goes home.
+			for (int i = 0; (free || !open) && i < map.ps_entrance.Size(); i++)
 			{
 				Human h = (Human)map.ps_entrance.ElementAt(i);
 				if (h.group != null && h.group.leader != h) continue;
-				h.Proc_decideSeat();
+				if (!h.Proc_decideSeat()) h.ChangeState(Human.STATE_REST_FORCERETURN);
 				break;
 			}
 		}

@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using data;
+using game;
+using main;
+using Xunit;
+
+/// <summary> The store's day, through HumanManager's update as the store screen drives it. </summary>
+public class PeopleTests
+{
+	/// <summary>
+	/// One customer (a companion, if one comes, is sent away) arrives; every state change of it and of the clerks
+	/// is recorded until it leaves, or until stop says so.
+	/// </summary>
+	private static Dictionary<Human, List<int>> Visit(AppData apdat, out Human customer, System.Func<Human, bool> stop = null)
+	{
+		Dictionary<Human, List<int>> states = new Dictionary<Human, List<int>>();
+		apdat.hm.arriveWait_[0] = 200;
+		customer = null;
+		for (int f = 0; f < 6000 && (customer == null || apdat.hm.GetHumans_s(0).Size() > 0); f++)
+		{
+			apdat.frmGame_.Update();
+			java.util.Vector humans = apdat.hm.GetHumans_s(0);
+			if (customer == null && humans.Size() > 0)
+			{
+				customer = (Human)humans.ElementAt(0);
+				apdat.hm.arriveWait_[0] = int.MaxValue;
+				if (customer.group != null)
+				{
+					humans.RemoveElement(customer.group.sub[0]);
+					apdat.hm.GetGrooup_s(0).RemoveAllElements();
+					customer.group = null;
+				}
+			}
+			foreach (java.util.Vector v in new[] { humans, apdat.hm.GetClerks_s(0) })
+			{
+				for (int i = 0; i < v.Size(); i++)
+				{
+					Human h = (Human)v.ElementAt(i);
+					if (!states.ContainsKey(h)) states[h] = new List<int>();
+					if (states[h].Count == 0 || states[h][states[h].Count - 1] != h.state) states[h].Add(h.state);
+				}
+			}
+			if (stop != null && customer != null && stop(customer)) break;
+		}
+		return states;
+	}
+
+	/// <summary> True when want appears in got in that order, other states between. </summary>
+	private static bool InOrder(List<int> got, params int[] want)
+	{
+		int k = 0;
+		foreach (int s in got) if (k < want.Length && s == want[k]) k++;
+		return k == want.Length;
+	}
+
+	[Fact]
+	public void CustomerVisitsOrdersEatsPaysAndLeaves()
+	{
+		AppData apdat = TestGame.NewGame();
+		PlayerData pd = PlayerData.GetInstance();
+		int money = pd.money_;
+		Human customer;
+		Dictionary<Human, List<int>> states = Visit(apdat, out customer);
+		Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 }, states[customer]);
+		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
+		int[] older = (int[])customer.older_menu.ElementAt(0);
+		Assert.Equal(money + apdat.menu_[older[0]].GetMenuPrice() * older[1], pd.money_);
+		Assert.Equal(older[1], pd.now_store[0].sell_num_);
+		Assert.Equal(older[1], apdat.menu_[older[0]].sell_num_);
+		Assert.Equal(1, customer.dish_num);
+		Assert.Equal(0, customer.use_tableSetMath.state);
+		Assert.True(pd.now_store[0].eva_num_ == 1);
+	}
+
+	[Fact]
+	public void ClerksTakeTheOrderCookAndServe()
+	{
+		AppData apdat = TestGame.NewGame();
+		Human customer;
+		Dictionary<Human, List<int>> states = Visit(apdat, out customer);
+		List<int> hall = new List<int>(), kitchen = new List<int>();
+		foreach (KeyValuePair<Human, List<int>> kv in states)
+		{
+			if (kv.Key.job == Human.JOB_CLERK && kv.Value.Count > 2) (kv.Key.job_info == Human.JOB_INFO_FLOOR ? hall : kitchen).AddRange(kv.Value);
+		}
+		// Hall: to the table, take the order, then fetch the dish from the counter and serve it.
+		Assert.True(InOrder(hall, 34, 17, 18, 19, 17, 20, 21, 22, 17), string.Join(",", hall));
+		// Kitchen: season the dish, then carry it to the counter.
+		Assert.True(InOrder(kitchen, 34, 30, 32, 30, 31, 30), string.Join(",", kitchen));
+		Assert.True(apdat.clerkData_[0].exp_storage_ + apdat.clerkData_[2].exp_storage_ > PlayerData.EXP_KIND[1] + PlayerData.EXP_KIND[2]);
+	}
+
+	[Fact]
+	public void EmptyMenuSendsSeatedCustomersHome()
+	{
+		AppData apdat = TestGame.NewGame();
+		Store store = PlayerData.GetInstance().now_store[0];
+		Human customer;
+		Visit(apdat, out customer, h => h.state == Human.STATE_REST_OLDER_YET);
+		SetMath table = customer.use_tableSetMath;
+		for (int i = 0; i < store.menu_set.Length; i++) store.menu_set[i] = Store.MENU_NONE;
+		Dictionary<Human, List<int>> states = Visit(apdat, out customer);
+		Assert.True(InOrder(states[customer], Human.STATE_REST_FORCERETURN), string.Join(",", states[customer]));
+		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
+		Assert.Equal(0, table.state);
+		Assert.Equal(0, store.sell_num_);
+	}
+
+	[Fact]
+	public void NextStateFollowsTheBusinessForm()
+	{
+		TestGame.NewGame();
+		Human h = new Human();
+		h.Init(0, 0, Human.JOB_CUSTOMER, Human.JOB_INFO_CUSTOMER);
+		h.ChangeState(Human.STATE_REST_START);
+		h.ChangeNextState();
+		Assert.Equal(Human.STATE_REST_ENTRANCE, h.state);
+		h.business_form = Human.BUSINESS_FORM_FASTFOOD;
+		h.ChangeNextState();
+		Assert.Equal(Human.STATE_REST_MOVE_REGI, h.state);
+		// A state that is not in the form's list gives the list's second entry.
+		h.state = Human.STATE_REST_C_IDLE;
+		h.business_form = Human.BUSINESS_FORM_RESTAURANT;
+		h.ChangeNextState();
+		Assert.Equal(Human.STATE_REST_ENTRANCE, h.state);
+	}
+}
