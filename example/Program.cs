@@ -27,7 +27,7 @@ public static class Program
 			UnityEngine.MonoBehaviour.RunFrame();
 		}
 		Console.WriteLine("after " + frames + " frames: " + apdat.frmGame_.GetClock() + "  money " + pd.money_
-			+ "  customers served " + pd.now_store[0].sell_num_ + " portions, seated " + pd.player_restComeNumTotal
+			+ "  customers seated " + pd.player_restComeNumTotal + ", portions sold " + pd.now_store[0].sell_num_
 			+ ", in the store now " + apdat.hm.GetHumans_s(0).Size());
 		for (int i = 0; i < apdat.hm.GetClerks_s(0).Size(); i++)
 		{
@@ -54,6 +54,7 @@ public static class Program
 		apdat.frmGame_.Touch(TouchEvent.EVENT_CLICK, x, y);
 		for (int f = 0; f < 10 && UnityEngine.MonoBehaviour.RunningCount > 0; f++) UnityEngine.MonoBehaviour.RunFrame();
 		Console.WriteLine("browser " + (Canvas.openedUrls.Count > 0 ? Canvas.openedUrls[Canvas.openedUrls.Count - 1] : "(nothing opened)"));
+		Console.WriteLine("account " + (system.form.LoginForm.IsLogined() ? "linked as " + system.form.LoginForm.GetUsrObjId() : "not linked") + " after the click");
 		kairo.unity.form.FormBase top = form.FormManager.GetInstance().GetTopForm();
 		if (top is form.SubForm) Console.WriteLine("dialog  " + ((form.SubForm)top).msg_.Replace("\n", " "));
 

@@ -26,6 +26,11 @@ namespace form
 		{
 		}
 
+		public override string ToString()
+		{
+			return "GameForm";
+		}
+
 		/// <summary> True while the store is open: OPEN_FRAME up to CLOSE_FRAME of the day. </summary>
 		public bool ChBusinessHour()
 		{

@@ -14,6 +14,13 @@ namespace form
 		{
 		}
 
+		/// <summary> Each form opened counts as a page view. </summary>
+		public override bool Init()
+		{
+			analytics.AnalyticsTracker.TrackPageView(false, "form", ToString());
+			return base.Init();
+		}
+
 		/// <summary> The text in the configured language, or the text itself when the table has none. </summary>
 		public string LT(string text)
 		{

@@ -21,6 +21,11 @@ namespace form
 		{
 		}
 
+		public override string ToString()
+		{
+			return "SubForm";
+		}
+
 		public static SubForm MakeDialog(string msg)
 		{
 			SubForm f = new SubForm(FORMID_DIALOG);

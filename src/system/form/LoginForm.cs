@@ -381,9 +381,8 @@ namespace system.form {
 		public static string GetUsrObjId() {
 			// UIスレッドで実行(コンストラクタでエラーになるのでコルーチンから実行するとき追加)
 			return (string)IApplication.GetCurrentApp().RunOnUiThread(delegate() {
-				// The default is null, so an ID that was never stored reads as null. IsLogined
-				// compares against string.Empty, so null counts as logged in.
-				return PlayerPrefs.GetString("USR_OBJ_ID", null);
+				// The default is empty, so an ID that was never stored reads as not logged in.
+				return PlayerPrefs.GetString("USR_OBJ_ID", "");
 			}, true);
 		}
 		
