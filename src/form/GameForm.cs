@@ -44,6 +44,10 @@ namespace form
 			AppData apdat = AppData.GetInstance();
 			int[] ints = apdat.save_.ints;
 			apdat.save_.lngs[0]++;
+			for (int i = apdat.effects_.Size() - 1; i >= 0; i--)
+			{
+				if (--((int[])apdat.effects_.ElementAt(i))[5] <= 0) apdat.effects_.RemoveElementAt(i);
+			}
 			for (int i = 0; i < apdat.GetMaps().Length; i++)
 			{
 				apdat.hm.Update(i);
@@ -91,6 +95,11 @@ namespace form
 			}
 			DrawPeople(g, apdat.hm.GetClerks_s(apdat.GetNowStoreIndex()));
 			DrawPeople(g, apdat.hm.GetHumans_s(apdat.GetNowStoreIndex()));
+			for (int i = 0; i < apdat.effects_.Size(); i++)
+			{
+				int[] e = (int[])apdat.effects_.ElementAt(i);
+				if (e[1] == apdat.GetNowStoreIndex() && e[0] == AppData.EFFECT_INCOME) g.DrawString("+" + e[4], e[2], e[3] + VIEW_Y);
+			}
 			g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 			g.DrawString(GetClock(), 2, 2);
 			g.DrawString(PlayerData.GetInstance().money_ + "G", 2, 16);

@@ -259,7 +259,7 @@ namespace game
 					frame = c[1];
 					return true;
 				case SCR_EFFECT:
-					apdat_.AddEffect(c[1], c[2], c[4], c[5], c[3]);
+					apdat_.AddEffect(c[1], c[2], c[5], c[6], c[3], c[4]);
 					return true;
 				case SCR_MONEY:
 					PlayerData.GetInstance().money_ += c[1];

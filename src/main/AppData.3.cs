@@ -43,7 +43,7 @@ namespace main
 		public ResourceSet resCommanMapChip_;
 		public ResourceSet resChangeMapChip_;
 		public form.GameForm frmGame_;
-		/// <summary> Effects shown over the map: {kind, map, x, y, value}. </summary>
+		/// <summary> Effects shown over the map: {kind, map, x, y, value, frames left}. </summary>
 		public Vector effects_ = new Vector();
 		public int bgm_ = -1;
 		public int se_ = -1;
@@ -305,21 +305,23 @@ namespace main
 			se_ = id;
 		}
 
-		public void AddEffect(int kind, int mapId, int x, int y, int value)
+		/// <summary> An effect shown over the map for time frames (GameForm counts it down). </summary>
+		public void AddEffect(int kind, int mapId, int x, int y, int value, int time)
 		{
-			effects_.AddElement(new int[] { kind, mapId, x, y, value });
+			effects_.AddElement(new int[] { kind, mapId, x, y, value, time });
 		}
 
 		public void AddEffectIncome(int mapId, int x, int y, int income, int opt)
 		{
-			AddEffect(EFFECT_INCOME, mapId, x, y, income);
+			AddEffect(EFFECT_INCOME, mapId, x, y, income, PlayerData.EFF_MONEY_TIME);
 		}
 		public const int EFFECT_INCOME = 100;
 		public const int EFFECT_STOREEVA = 101;
 
+		/// <summary> The change of a guest's rating, shown after wait frames for Human.DISP_STOREEVA frames. </summary>
 		public void AddEffectStoreEvaFukidashi(int mapId, int wait, int humanId, int before, int after)
 		{
-			AddEffect(EFFECT_STOREEVA, mapId, humanId, wait, after - before);
+			AddEffect(EFFECT_STOREEVA, mapId, 0, 0, after - before, wait + Human.DISP_STOREEVA);
 		}
 
 		public static int Clamp(int v, int min, int max)
