@@ -100,12 +100,6 @@ namespace data
 			sell_lastMenuName_ = menuName;
 		}
 
-		/// <summary> The average rating the customers gave, 0..HFMEM_RATE; 0 before anyone rated. </summary>
-		public int GetStoreEva()
-		{
-			return eva_num_ == 0 ? 0 : eva_sum_ / eva_num_;
-		}
-
 		public void Serialize(java.io.OutputStream os)
 		{
 			StreamUtil.WriteInt(os, flag_);

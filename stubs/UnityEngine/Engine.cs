@@ -71,16 +71,23 @@ namespace UnityEngine
 	{
 		private static string FilePath { get { return System.IO.Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 
+		private static Dictionary<string, string> values_;
+		private static string readFrom_;
+
+		/// <summary> The values, read from the file once per data folder. </summary>
 		private static Dictionary<string, string> ReadAll()
 		{
-			Dictionary<string, string> d = new Dictionary<string, string>();
-			if (!System.IO.File.Exists(FilePath)) return d;
-			foreach (string line in System.IO.File.ReadAllLines(FilePath))
+			string path = FilePath;
+			if (readFrom_ == path) return values_;
+			values_ = new Dictionary<string, string>();
+			readFrom_ = path;
+			if (!System.IO.File.Exists(path)) return values_;
+			foreach (string line in System.IO.File.ReadAllLines(path))
 			{
 				int tab = line.IndexOf('\t');
-				if (tab > 0) d[line.Substring(0, tab)] = line.Substring(tab + 1);
+				if (tab > 0) values_[line.Substring(0, tab)] = line.Substring(tab + 1);
 			}
-			return d;
+			return values_;
 		}
 
 		public static string GetString(string key, string defaultValue)
