@@ -73,6 +73,24 @@ public class MapSaveTests
 		for (int f = 0; f < 1500; f++) apdat.frmGame_.Update();
 	}
 
+	[Fact]
+	public void StartContinuesADaySavedOnlyByItsEndOfDaySave()
+	{
+		TestGame.NewDataDir();
+		AppData.instance_ = null;
+		kairo.unity.analytics.AnalyticsTracker.lastPage = null;
+		new main.Main().Start();
+		// The game's config sends no page views.
+		Assert.Null(kairo.unity.analytics.AnalyticsTracker.lastPage);
+		AppData apdat = AppData.GetInstance();
+		for (int f = 0; f < form.GameForm.DAY_FRAMES; f++) apdat.frmGame_.Update();
+		int money = PlayerData.GetInstance().money_;
+		AppData.instance_ = null;
+		new main.Main().Start();
+		Assert.Equal("Y1 4/2 0:00", AppData.GetInstance().frmGame_.GetClock());
+		Assert.Equal(money, PlayerData.GetInstance().money_);
+	}
+
 	/// <summary> What a save must bring back, as text. </summary>
 	private static string[] Snapshot(AppData apdat)
 	{

@@ -87,13 +87,19 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
-	public void FailingEncryptionShowsTheErrorCode()
+	public void FailingEncryptionShowsTheErrorCodeAndATapClosesIt()
 	{
 		server_.Stop();
+		while (form.FormManager.GetInstance().GetTopForm() != null) form.FormManager.GetInstance().Pop();
 		Click(TouchEvent.EVENT_CLICK);
 		form.SubForm dialog = (form.SubForm)form.FormManager.GetInstance().GetTopForm();
 		Assert.Contains("(" + LoginForm.ENC_PID_ERR_01 + ")", dialog.msg_);
-		dialog.Close();
+		// A tap on the dialog over the button closes it; nothing of the tap reaches the button.
+		form.GameForm game = new form.GameForm();
+		game.Touch(TouchEvent.EVENT_DOWN, 175, 5);
+		game.Touch(TouchEvent.EVENT_CLICK, 175, 5);
+		for (int f = 0; f < 20; f++) UnityEngine.MonoBehaviour.RunFrame();
+		Assert.Null(form.FormManager.GetInstance().GetTopForm());
 	}
 
 	[Fact]

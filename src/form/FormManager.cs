@@ -3,7 +3,7 @@ using kairo.unity.form;
 
 namespace form
 {
-	/// <summary> The stack of open forms; the top one is updated, drawn and touched. </summary>
+	/// <summary> The stack of open forms; the top one is updated and touched, all are drawn from the bottom up. </summary>
 	public class FormManager
 	{
 		private static FormManager instance_ = null;
@@ -30,6 +30,11 @@ namespace form
 			if (f == null) return;
 			forms_.RemoveElement(f);
 			f.Finish();
+		}
+
+		public void Draw(kairo.unity.ui.Graphics g)
+		{
+			for (int i = 0; i < forms_.Size(); i++) ((FormBase)forms_.ElementAt(i)).Draw(g);
 		}
 
 		/// <summary> The form on top, or null when none is open. </summary>

@@ -125,13 +125,13 @@ namespace form
 			}
 		}
 
-		/// <summary> A touch on the screen: it closes a window on top, or goes to the touch area under it. </summary>
+		/// <summary> A touch on the screen: a tap (its click) closes a window on top, or the touch goes to the touch area under it. </summary>
 		public void Touch(int type, int x, int y)
 		{
 			FormBase top = FormManager.GetInstance().GetTopForm();
 			if (top is SubForm)
 			{
-				((SubForm)top).Close();
+				if (type == kairo.unity.surface.TouchEvent.EVENT_CLICK) ((SubForm)top).Close();
 				return;
 			}
 			kairo.unity.surface.TouchEvent e = surface.GameView.GetInstance().Touch(type, x, y);

@@ -14,10 +14,10 @@ namespace form
 		{
 		}
 
-		/// <summary> Each form opened counts as a page view. </summary>
+		/// <summary> Each form opened counts as a page view, when the game's config sends them. </summary>
 		public override bool Init()
 		{
-			analytics.AnalyticsTracker.TrackPageView(false, "form", ToString());
+			if (cfg.MyConfig.COUNT_ENABLE) analytics.AnalyticsTracker.TrackPageView(false, "form", ToString());
 			return base.Init();
 		}
 

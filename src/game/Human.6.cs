@@ -362,6 +362,12 @@ namespace game
 			}
 		}
 
+		/// <summary> The table's index as loaded, before Deserialize2 turns it into use_tableSetMath; -1 for none. </summary>
+		public int GetSavedTableIndex()
+		{
+			return use_smId;
+		}
+
 		/// <summary> The chair this person sits on: 0 or 1. </summary>
 		public int GetChairId()
 		{

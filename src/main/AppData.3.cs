@@ -169,6 +169,7 @@ namespace main
 		public void NewGame(int slot, string name)
 		{
 			currentSaveSlot_ = slot;
+			flg_bugIndex2on1 = false;
 			save_ = new Property(defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
 			save_.ints[SAVEI_YEAR] = 1;
 			save_.ints[SAVEI_MONTH] = 4;
@@ -246,7 +247,7 @@ namespace main
 
 		/// <summary>
 		/// After the maps were re-read for a repaired slot layout: a table that no customer of its map uses any more
-		/// is free again.
+		/// is free again. It runs before Deserialize2, so a customer's table is the index it was saved with.
 		/// </summary>
 		public void ChSetTable()
 		{
@@ -259,7 +260,7 @@ namespace main
 					bool used = false;
 					for (int j = 0; j < hm.humans_s[m].Size(); j++)
 					{
-						if (((Human)hm.humans_s[m].ElementAt(j)).use_tableSetMath == sm) used = true;
+						if (((Human)hm.humans_s[m].ElementAt(j)).GetSavedTableIndex() == sm.index) used = true;
 					}
 					if (!used) sm.ClearTable(m);
 				}

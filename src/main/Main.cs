@@ -24,7 +24,8 @@ namespace main
 
 		/// <summary>
 		/// Takes the debug flags from the game's config, makes the device key once, loads the slot played last
-		/// (a new game when it holds no save), reads the news and opens the store screen.
+		/// from the newer of its manual and auto saves (a new game when it holds no save), reads the news and
+		/// opens the store screen.
 		/// </summary>
 		public void Start()
 		{
@@ -37,9 +38,13 @@ namespace main
 			AppData apdat = AppData.GetInstance();
 			apdat.frmGame_ = new GameForm();
 			int slot = apdat.sysSave_.ints[8];
-			if (apdat.sysSave_.ints[AppData.SYSSAVEI_SAVE1_DATE + slot] != 0)
+			int[] dates = apdat.sysSave_.ints;
+			string[] times = apdat.sysSave_.strs;
+			bool auto = dates[11 + slot] > dates[AppData.SYSSAVEI_SAVE1_DATE + slot]
+				|| (dates[11 + slot] == dates[AppData.SYSSAVEI_SAVE1_DATE + slot] && PlayTime(times[8 + slot]) > PlayTime(times[4 + slot]));
+			if (dates[(auto ? 11 : AppData.SYSSAVEI_SAVE1_DATE) + slot] != 0)
 			{
-				apdat.LoadGame(slot);
+				apdat.LoadGame(slot, auto);
 			}
 			else
 			{
@@ -49,6 +54,12 @@ namespace main
 			FormManager.GetInstance().Push(apdat.frmGame_);
 		}
 
+		/// <summary> The play time that the system save keeps as a decimal string, 0 when none was saved. </summary>
+		private static long PlayTime(string s)
+		{
+			return string.IsNullOrEmpty(s) ? 0 : long.Parse(s);
+		}
+
 		public void Update()
 		{
 			FormManager.GetInstance().GetTopForm().Update();
@@ -56,7 +67,7 @@ namespace main
 
 		public void Draw(Graphics g)
 		{
-			FormManager.GetInstance().GetTopForm().Draw(g);
+			FormManager.GetInstance().Draw(g);
 		}
 	}
 }
