@@ -29,15 +29,25 @@ public class MapSaveTests
 		Assert.False(apdat.hm.SetRouteStart(map, h, map.GetObj(16), MoveNode.LINE_PROCESSION_ONLY));
 		Assert.True(apdat.hm.SetRouteStart(map, h, map.GetObj(16), MoveNode.LINE_MOVE));
 		Assert.Equal(new[] { 21, 4, 5, 15, 17, 16 }, Route(h));
-		// Asked again, the route comes from the cache: no search is made.
-		kairo.common.cfg.Config.DEBUG_CMD = true;
-		int searches = PlayerData.GetInstance().routeSearchNum_;
-		Assert.True(apdat.hm.SetRouteStart(map, h, map.GetObj(16), MoveNode.LINE_MOVE));
-		kairo.common.cfg.Config.DEBUG_CMD = false;
-		Assert.Equal(searches, PlayerData.GetInstance().routeSearchNum_);
-		Assert.Equal(new[] { 21, 4, 5, 15, 17, 16 }, Route(h));
 		apdat.hm.SetRouteEnd(map, h);
 		Assert.Equal(6, h.script_.Size());
+		// A route that begins at a street node is cached: from another start beside that node, no search is made.
+		kairo.common.cfg.Config.DEBUG_CMD = true;
+		h.moveNode_p1 = map.GetObj(0);
+		Assert.True(apdat.hm.SetRouteStart(map, h, map.GetObj(2), MoveNode.LINE_PROCESSION));
+		int searches = PlayerData.GetInstance().routeSearchNum_;
+		h.moveNode_p1 = map.GetObj(23);
+		Assert.True(apdat.hm.SetRouteStart(map, h, map.GetObj(2), MoveNode.LINE_MOVE));
+		Assert.Equal(searches, PlayerData.GetInstance().routeSearchNum_);
+		Assert.Equal(new[] { 1, 2 }, Route(h));
+		// Any other route is not: kitchen 17 to 19 goes by 16, but from 18, beside 16, it goes straight on.
+		h.moveNode_p1 = map.GetObj(17);
+		Assert.True(apdat.hm.SetRouteStart(map, h, map.GetObj(19), MoveNode.LINE_MOVE));
+		Assert.Equal(new[] { 16, 19 }, Route(h));
+		h.moveNode_p1 = map.GetObj(18);
+		Assert.True(apdat.hm.SetRouteStart(map, h, map.GetObj(19), MoveNode.LINE_MOVE));
+		kairo.common.cfg.Config.DEBUG_CMD = false;
+		Assert.Equal(new[] { 19 }, Route(h));
 	}
 
 	[Fact]

@@ -8,10 +8,10 @@ using Xunit;
 public class PeopleTests
 {
 	/// <summary>
-	/// One customer (a companion, if one comes, is sent away) arrives; every state change of it and of the clerks
-	/// is recorded until it leaves, or until stop says so.
+	/// One customer arrives (a companion, if one comes, is sent away; with party, only a party is let in); every
+	/// state change of it, its companion and the clerks is recorded until they have left, or until stop says so.
 	/// </summary>
-	private static Dictionary<Human, List<int>> Visit(AppData apdat, out Human customer, System.Func<Human, bool> stop = null)
+	private static Dictionary<Human, List<int>> Visit(AppData apdat, out Human customer, System.Func<Human, bool> stop = null, bool party = false)
 	{
 		Dictionary<Human, List<int>> states = new Dictionary<Human, List<int>>();
 		apdat.hm.arriveWait_[0] = 200;
@@ -23,8 +23,15 @@ public class PeopleTests
 			if (customer == null && humans.Size() > 0)
 			{
 				customer = (Human)humans.ElementAt(0);
+				if (party && customer.group == null)
+				{
+					humans.RemoveAllElements();
+					customer = null;
+					apdat.hm.arriveWait_[0] = 1;
+					continue;
+				}
 				apdat.hm.arriveWait_[0] = int.MaxValue;
-				if (customer.group != null)
+				if (!party && customer.group != null)
 				{
 					humans.RemoveElement(customer.group.sub[0]);
 					apdat.hm.GetGrooup_s(0).RemoveAllElements();
@@ -91,15 +98,74 @@ public class PeopleTests
 	}
 
 	[Fact]
-	public void EmptyMenuSendsSeatedCustomersHome()
+	public void PartyPaysAtTheRegisterAndLeavesTogether()
+	{
+		AppData apdat = TestGame.NewGame();
+		Human customer, regi = null;
+		int exp = 0;
+		Dictionary<Human, List<int>> states = Visit(apdat, out customer, h =>
+		{
+			java.util.Vector clerks = apdat.hm.GetClerks_s(0);
+			for (int i = 0; regi == null && i < clerks.Size(); i++)
+			{
+				Human c = (Human)clerks.ElementAt(i);
+				if (c.state == Human.STATE_REST_C_REGI) { regi = c; exp = apdat.clerkData_[c.data_index].exp_storage_; }
+			}
+			return false;
+		}, true);
+		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
+		Assert.True(InOrder(states[customer.group.sub[0]], Human.STATE_REST_SUB_WALK_STOREIN, Human.STATE_REST_SUB_WALK_STOREOUT), string.Join(",", states[customer.group.sub[0]]));
+		Assert.NotNull(regi);
+		Assert.True(InOrder(states[regi], Human.STATE_REST_C_MOVE_REGI, Human.STATE_REST_C_WAIT_REGI, Human.STATE_REST_C_REGI, Human.STATE_REST_C_WAIT_REGI), string.Join(",", states[regi]));
+		Assert.True(apdat.clerkData_[regi.data_index].exp_storage_ >= exp + PlayerData.EXP_KIND[3]);
+		Assert.Equal(0, apdat.GetMaps()[0].ps_regi.Size());
+	}
+
+	[Fact]
+	public void IdleHallClerksKeepIdlingAndTheLastClosesUp()
+	{
+		AppData apdat = TestGame.NewGame();
+		Map map = apdat.GetMaps()[0];
+		java.util.Vector clerks = apdat.hm.GetClerks_s(0);
+		apdat.hm.arriveWait_[0] = int.MaxValue;
+		for (int f = 0; f < 2400; f++)
+		{
+			apdat.frmGame_.Update();
+			for (int i = 0; i < clerks.Size(); i++)
+			{
+				Human c = (Human)clerks.ElementAt(i);
+				Assert.False(c.state == Human.STATE_REST_C_IDLE && c.script_.Size() == 0, "an idle hall clerk without a script");
+			}
+		}
+		apdat.save_.ints[AppData.SAVEI_TIME] = form.GameForm.CLOSE_FRAME;
+		HashSet<Human> closers = new HashSet<Human>(), byDoor = new HashSet<Human>();
+		for (int f = 0; f < 600; f++)
+		{
+			apdat.frmGame_.Update();
+			for (int i = 0; i < clerks.Size(); i++)
+			{
+				Human c = (Human)clerks.ElementAt(i);
+				for (int j = 0; j < c.script_.Size(); j++) if (((int[])c.script_.ElementAt(j))[0] == Human.SCR_MAPFLAG_ON) closers.Add(c);
+				if (c.moveNode_p1.data[MoveNode.INFO_PROPERTY] == MoveNode.PROPERTY_CLERK_OPENAUTODOOR) byDoor.Add(c);
+			}
+		}
+		Human closer = Assert.Single(closers);
+		Assert.Equal(Human.JOB_INFO_FLOOR, closer.job_info);
+		Assert.Contains(closer, byDoor);
+		Assert.True(kairo.unity.util.BitUtil.Check(map.flag_, 4));
+		for (int i = 0; i < clerks.Size(); i++) Assert.True(kairo.unity.util.BitUtil.Check(((Human)clerks.ElementAt(i)).flag_, Human.FLG_NOTDISP));
+	}
+
+	[Fact]
+	public void EmptyMenuSendsSeatedPartiesHome()
 	{
 		AppData apdat = TestGame.NewGame();
 		Store store = PlayerData.GetInstance().now_store[0];
 		Human customer;
-		Visit(apdat, out customer, h => h.state == Human.STATE_REST_OLDER_YET);
+		Visit(apdat, out customer, h => h.state == Human.STATE_REST_OLDER_YET, true);
 		SetMath table = customer.use_tableSetMath;
 		for (int i = 0; i < store.menu_set.Length; i++) store.menu_set[i] = Store.MENU_NONE;
-		Dictionary<Human, List<int>> states = Visit(apdat, out customer);
+		Dictionary<Human, List<int>> states = Visit(apdat, out customer, null, true);
 		Assert.True(InOrder(states[customer], Human.STATE_REST_FORCERETURN), string.Join(",", states[customer]));
 		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
 		Assert.Equal(0, table.state);

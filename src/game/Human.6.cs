@@ -227,7 +227,8 @@ namespace game
 						Proc_idle(c[1]);
 					return true;
 				case SCR_IDLE_CLERK:
-					Proc_idleClerk(c[1]);
+					// No step found: the clerk idles on after the waits.
+					if (!Proc_idleClerk(c[1])) AddCommandIdleClerk(1);
 					return true;
 				case SCR_IDLE_KITCHEN:
 					Proc_idleKitchen(c[1]);

@@ -142,7 +142,7 @@ namespace game
 				if (open && c.state == Human.STATE_REST_C_RETURN && c.script_.Size() == 0)
 					c.Proc_goingWork(0);
 				else if (!open && humans_s[mapId].Size() == 0 && (c.state == Human.STATE_REST_C_IDLE || c.state == Human.STATE_REST_CK_IDLE))
-					c.Proc_returnWork(0);
+					c.Proc_returnWork(c.job_info == Human.JOB_INFO_FLOOR && HallAtWork(mapId) == 1 ? 1 : 0);
 			}
 			if (open && --arriveWait_[mapId] <= 0)
 			{
@@ -159,8 +159,12 @@ namespace game
 			for (int i = 0; i < humans_s[mapId].Size(); i++)
 			{
 				Human h = (Human)humans_s[mapId].ElementAt(i);
+				// A companion that has left its chair while its leader goes to pay follows the leader out.
+				if (h.group != null && h.group.leader != h && h.state != Human.STATE_REST_SUB_WALK_STOREOUT && h.script_.Size() == 0
+					&& h.group.leader.state >= Human.STATE_REST_MOVE_REGI && h.group.leader.state <= Human.STATE_REST_FORCERETURN)
+					h.ChangeState(Human.STATE_REST_SUB_WALK_STOREOUT);
 				h.Update();
-				h.Proc_chForceReturn();
+				if (h.state != Human.STATE_REST_END) h.Proc_chForceReturn();
 			}
 			for (int i = humans_s[mapId].Size() - 1; i >= 0; i--)
 			{
@@ -236,9 +240,48 @@ namespace game
 			}
 		}
 
-		/// <summary> Hands waiting tables and dishes to idle clerks: orders and ready dishes to the hall, cooking and carrying to the kitchen. </summary>
+		/// <summary> Hall clerks not (yet) on their way home. </summary>
+		private int HallAtWork(int mapId)
+		{
+			int num = 0;
+			for (int i = 0; i < clerks_s[mapId].Size(); i++)
+			{
+				Human c = (Human)clerks_s[mapId].ElementAt(i);
+				if (c.job_info == Human.JOB_INFO_FLOOR && c.state != Human.STATE_REST_C_RETURN) num++;
+			}
+			return num;
+		}
+
+		/// <summary>
+		/// Hands waiting tables and dishes to idle clerks: orders, ready dishes and the register to the hall, cooking
+		/// and carrying to the kitchen. A customer who comes to pay joins ps_regi; a clerk waiting at the register
+		/// rings up the first of them who is paying.
+		/// </summary>
 		private void HandTasks(Map map, int mapId)
 		{
+			Human regi = null;
+			for (int i = 0; i < humans_s[mapId].Size(); i++)
+			{
+				Human h = (Human)humans_s[mapId].ElementAt(i);
+				if (h.state == Human.STATE_REST_MOVE_REGI && h.dish_num > 0 && map.ps_regi.IndexOf(h) == -1) map.ps_regi.AddElement(h);
+			}
+			for (int i = 0; i < clerks_s[mapId].Size(); i++)
+			{
+				Human c = (Human)clerks_s[mapId].ElementAt(i);
+				if (c.state >= Human.STATE_REST_C_MOVE_REGI && c.state <= Human.STATE_REST_C_REGI) regi = c;
+			}
+			if (regi == null && map.ps_regi.Size() > 0)
+			{
+				regi = IdleClerk(mapId, Human.JOB_INFO_FLOOR);
+				if (regi != null) regi.ChangeState(Human.STATE_REST_C_MOVE_REGI);
+			}
+			if (regi != null && regi.state == Human.STATE_REST_C_WAIT_REGI && map.ps_regi.Size() > 0
+				&& ((Human)map.ps_regi.ElementAt(0)).state == Human.STATE_REST_REGI)
+			{
+				map.ps_regi.RemoveElementAt(0);
+				regi.ClearScript();
+				regi.ChangeState(Human.STATE_REST_C_REGI);
+			}
 			for (int i = 0; i < map.setmath_node.Length; i++)
 			{
 				SetMath sm = map.setmath_node[i];

@@ -74,8 +74,6 @@ namespace game
 				sm.furniture_set = apdat.furnitureSet_[t[1]];
 				sm.toTable_node[0] = move_node[t[2]];
 				sm.toTable_node[1] = move_node[t[3]];
-				sm.global_pos.x_ = (sm.toTable_node[0].global_pos.x_ + sm.toTable_node[1].global_pos.x_) / 2;
-				sm.global_pos.z_ = (sm.toTable_node[0].global_pos.z_ + sm.toTable_node[1].global_pos.z_) / 2;
 				sm.toTable_node[0].belong_setMath = sm;
 				sm.toTable_node[1].belong_setMath = sm;
 				tables.AddElement(sm);
@@ -165,8 +163,13 @@ namespace game
 			return null;
 		}
 
+		/// <summary>
+		/// Keeps a route that begins at a street node: every start beside it enters the same way. A route from any
+		/// other node could be a detour from a start beside it, and is not kept.
+		/// </summary>
 		public void SetChasheRoute(int property, Vector route, int job)
 		{
+			if (property != MoveNode.PROPERTY_LINENODE_APPEAR && property != MoveNode.PROPERTY_LINENODE_MOVE && property != MoveNode.PROPERTY_LINENODE_APPEAR2) return;
 			int[] r = new int[route.Size() + 2];
 			r[0] = property;
 			r[1] = job;

@@ -1,5 +1,3 @@
-using kairo.unity.m3d4.util3d;
-
 namespace game
 {
 	/// <summary>
@@ -14,7 +12,6 @@ namespace game
 		public int index;
 		public int state;
 		public MoveNode[] toTable_node = new MoveNode[2];
-		public Vector3D global_pos = new Vector3D();
 		public int[] chairMove_ = new int[2];
 		private Human usingCustomer_;
 
