@@ -103,18 +103,24 @@ public class PeopleTests
 		AppData apdat = TestGame.NewGame();
 		Human customer, regi = null;
 		int exp = 0;
-		Dictionary<Human, List<int>> states = Visit(apdat, out customer, h =>
+		Dictionary<Human, List<int>> states = null;
+		// A register clerk from the far side of the hall may come too late for one party: a few parties come.
+		for (int visit = 0; visit < 4 && regi == null; visit++)
 		{
-			java.util.Vector clerks = apdat.hm.GetClerks_s(0);
-			for (int i = 0; regi == null && i < clerks.Size(); i++)
+			apdat.save_.ints[AppData.SAVEI_TIME] = form.GameForm.OPEN_FRAME;
+			states = Visit(apdat, out customer, h =>
 			{
-				Human c = (Human)clerks.ElementAt(i);
-				if (c.state == Human.STATE_REST_C_REGI) { regi = c; exp = apdat.clerkData_[c.data_index].exp_storage_; }
-			}
-			return false;
-		}, true);
-		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
-		Assert.True(InOrder(states[customer.group.sub[0]], Human.STATE_REST_SUB_WALK_STOREIN, Human.STATE_REST_SUB_WALK_STOREOUT), string.Join(",", states[customer.group.sub[0]]));
+				java.util.Vector clerks = apdat.hm.GetClerks_s(0);
+				for (int i = 0; regi == null && i < clerks.Size(); i++)
+				{
+					Human c = (Human)clerks.ElementAt(i);
+					if (c.state == Human.STATE_REST_C_REGI) { regi = c; exp = apdat.clerkData_[c.data_index].exp_storage_; }
+				}
+				return false;
+			}, true);
+			Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
+			Assert.True(InOrder(states[customer.group.sub[0]], Human.STATE_REST_SUB_WALK_STOREIN, Human.STATE_REST_SUB_WALK_STOREOUT), string.Join(",", states[customer.group.sub[0]]));
+		}
 		Assert.NotNull(regi);
 		Assert.True(InOrder(states[regi], Human.STATE_REST_C_MOVE_REGI, Human.STATE_REST_C_WAIT_REGI, Human.STATE_REST_C_REGI, Human.STATE_REST_C_WAIT_REGI), string.Join(",", states[regi]));
 		Assert.True(apdat.clerkData_[regi.data_index].exp_storage_ >= exp + PlayerData.EXP_KIND[3]);
