@@ -51,6 +51,29 @@ public class MapSaveTests
 	}
 
 	[Fact]
+	public void StoreScreenDrawsTilesByVariantAndSeasonOverTheirGround()
+	{
+		AppData apdat = TestGame.NewGame();
+		kairo.unity.ui.Graphics g = new kairo.unity.ui.Graphics();
+		apdat.frmGame_.Draw(g);
+		// April: the tree's spring image over its street ground chip, at the same place; counters of variant 0.
+		int tree = g.calls.FindIndex(c => c.StartsWith("DrawImage common 211 "));
+		Assert.True(tree > 0);
+		Assert.Equal("DrawImage common 10" + g.calls[tree].Substring("DrawImage common 211".Length), g.calls[tree - 1]);
+		Assert.Contains(g.calls, c => c.StartsWith("DrawImage change 2 "));
+		Assert.Contains("DrawImage Unlinked 170,0 160x64", g.calls);
+		// January at a store of counter variant 1: winter images and the variant's counter.
+		PlayerData.GetInstance().now_store[0].root_regi_ = 1;
+		apdat.save_.ints[AppData.SAVEI_MONTH] = 1;
+		g.calls.Clear();
+		apdat.frmGame_.Draw(g);
+		tree = g.calls.FindIndex(c => c.StartsWith("DrawImage common 111 "));
+		Assert.StartsWith("DrawImage common 110 ", g.calls[tree - 1]);
+		Assert.Contains(g.calls, c => c.StartsWith("DrawImage change 102 "));
+		Assert.DoesNotContain(g.calls, c => c.StartsWith("DrawImage change 2 "));
+	}
+
+	[Fact]
 	public void SavedSlotsLoadBackAfterARestart()
 	{
 		AppData apdat = TestGame.NewGame();

@@ -86,12 +86,13 @@ namespace form
 		{
 			AppData apdat = AppData.GetInstance();
 			Map map = apdat.GetMaps()[apdat.GetNowStoreIndex()];
+			Store store = PlayerData.GetInstance().now_store[apdat.GetNowStoreIndex()];
 			for (int i = 0; map != null && i < map.chips_.Length; i++)
 			{
 				ChipModel model = map.chips_[i].GetModel();
 				if (model == null) continue;
-				Image[] imgs = model.root_ == ChipModel.ROOT_COMMON ? apdat.resCommanMapChip_.img : apdat.resChangeMapChip_.img;
-				model.GetSeb().DrawFrame(g, map.chips_[i].drawX_, map.chips_[i].drawY_ + VIEW_Y, imgs, model.frame_, -1);
+				if (model.GetGroundModel() != null) DrawChip(g, model.GetGroundModel(), store, map.chips_[i]);
+				DrawChip(g, model, store, map.chips_[i]);
 			}
 			DrawPeople(g, apdat.hm.GetClerks_s(apdat.GetNowStoreIndex()));
 			DrawPeople(g, apdat.hm.GetHumans_s(apdat.GetNowStoreIndex()));
@@ -110,6 +111,22 @@ namespace form
 				g.DrawImage(bnr, 0, 300, 0, 0, bnr.GetWidth(), bnr.GetHeight());
 			}
 			system.form.LoginForm.DrawButton(g, LOGIN_X, LOGIN_Y);
+		}
+
+		/// <summary> The season of the game's month: winter 12-2, spring 3-5, autumn 9-11; summer is -1, which no chip has a variant for. </summary>
+		public int GetSeason()
+		{
+			int month = AppData.GetInstance().save_.ints[AppData.SAVEI_MONTH];
+			return month == 12 || month <= 2 ? Store.WINTER : (month <= 5 ? Store.SPRING : (month <= 8 ? -1 : Store.AUTUMN));
+		}
+
+		/// <summary> The chip's sprite with the image that the store's variant and the season give. </summary>
+		private void DrawChip(Graphics g, ChipModel model, Store store, MapChip chip)
+		{
+			AppData apdat = AppData.GetInstance();
+			Image[] imgs = model.root_ == ChipModel.ROOT_COMMON ? apdat.resCommanMapChip_.img : apdat.resChangeMapChip_.img;
+			int[] sp = model.GetSeb().GetSprites(model.frame_)[0];
+			g.DrawImage(imgs[model.GetImgId(store, GetSeason())], chip.drawX_ + sp[6], chip.drawY_ + VIEW_Y + sp[7], sp[2], sp[3], sp[4], sp[5]);
 		}
 
 		private void DrawPeople(Graphics g, java.util.Vector people)

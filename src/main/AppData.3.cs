@@ -112,9 +112,9 @@ namespace main
 			clerkData_ = new ClerkData[rows.Length];
 			for (int i = 0; i < rows.Length; i++) clerkData_[i] = new ClerkData(i, rows[i]);
 
-			resCom_ = LoadResource(32);
-			resCommanMapChip_ = LoadResource(8);
-			resChangeMapChip_ = LoadResource(8);
+			resCom_ = LoadResource("com", 32, 32);
+			resCommanMapChip_ = LoadResource("common", 8, ImgNum(commonChipModels_));
+			resChangeMapChip_ = LoadResource("change", 8, ImgNum(changeChipModels_));
 
 			sysSave_ = new Property(0, SYSSAVE_INT_NUM, 0, SYSSAVE_STR_NUM, 0);
 			byte[] sys = RecordStore.ReadRecord(0, 0);
@@ -140,17 +140,20 @@ namespace main
 			return rows;
 		}
 
-		/// <summary> num copies of the blank placeholder image, and as many sprite sets of 4 frames covering it whole. </summary>
-		private static ResourceSet LoadResource(int num)
+		/// <summary>
+		/// imgNum blank placeholder images, each named for its id ("change 207"), and sebNum sprite sets of 4 frames,
+		/// set i covering image i whole.
+		/// </summary>
+		private static ResourceSet LoadResource(string name, int sebNum, int imgNum)
 		{
 #pragma warning disable 618
 			Image blank = Image.Load(System.IO.File.ReadAllBytes(ResPath("blank.png")), Image.Format.PNG, Image.Filter.NEAREST);
 #pragma warning restore 618
-			Image[] img = new Image[num];
-			Seb[] seb = new Seb[num];
-			for (int i = 0; i < num; i++)
+			Image[] img = new Image[imgNum];
+			for (int i = 0; i < imgNum; i++) img[i] = new Image(blank.GetWidth(), blank.GetHeight(), name + " " + i);
+			Seb[] seb = new Seb[sebNum];
+			for (int i = 0; i < sebNum; i++)
 			{
-				img[i] = blank;
 				int[][][] frames = new int[4][][];
 				for (int f = 0; f < frames.Length; f++)
 				{
@@ -159,6 +162,20 @@ namespace main
 				seb[i] = new Seb(frames);
 			}
 			return new ResourceSet(img, seb);
+		}
+
+		/// <summary> One more than the largest image id that the chips give for any store and season (-1 is summer). </summary>
+		private int ImgNum(ChipModel[] models)
+		{
+			int num = 0;
+			foreach (ChipModel m in models)
+			{
+				foreach (Store s in store_)
+				{
+					for (int season = -1; season <= Store.AUTUMN; season++) num = System.Math.Max(num, m.GetImgId(s, season) + 1);
+				}
+			}
+			return num;
 		}
 
 		/// <summary>

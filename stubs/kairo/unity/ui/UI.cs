@@ -1,6 +1,6 @@
 // Stand-in for the maker's renderer (kairo.unity.ui). It draws nothing: it keeps the state that src reads
 // back (origin, matrix and blend stacks, a font's string width, an image's size from its PNG header) and adds
-// each draw call to a list that a run can print. Canvas.OpenBrowser is the stand-in for the device browser:
+// each draw call, with the name of the image it draws, to a list that a run can print. Canvas.OpenBrowser is the stand-in for the device browser:
 // it logs the URL and loads it once, as a browser would.
 using System.Collections.Generic;
 
@@ -13,7 +13,9 @@ namespace kairo.unity.ui
 
 		private readonly int width_;
 		private readonly int height_;
-		public Image(int width, int height) { width_ = width; height_ = height; }
+		/// <summary> The name or id the placeholder was loaded for, which the draw calls show; null when none. </summary>
+		public readonly string name;
+		public Image(int width, int height, string name = null) { width_ = width; height_ = height; this.name = name; }
 		public int GetWidth() { return width_; }
 		public int GetHeight() { return height_; }
 
@@ -102,7 +104,7 @@ namespace kairo.unity.ui
 		public void PopBlendMode() { blends.Pop(); }
 
 		private void Call(string what) { calls.Add(what); }
-		public void DrawImage(Image img, float x, float y, int sx, int sy, int sw, int sh) { Call("DrawImage " + x + "," + y + " " + sw + "x" + sh); }
+		public void DrawImage(Image img, float x, float y, int sx, int sy, int sw, int sh) { Call("DrawImage " + (img.name == null ? "" : img.name + " ") + x + "," + y + " " + sw + "x" + sh); }
 		public void DrawString(string s, float x, float y) { Call("DrawString " + s); }
 		public void DrawLine(float x1, float y1, float x2, float y2, float width) { Call("DrawLine"); }
 		public void DrawRect(float x, float y, float w, float h) { Call("DrawRect"); }
