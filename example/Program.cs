@@ -1,6 +1,6 @@
 // Does the engine's part and no more: creates main.Main as the engine would, calls its start, runs frames
-// (Update, Draw and the coroutines), delivers a click on the account-link button through GameView, saves
-// the game in slot 0, and prints what a player would see.
+// (Update, Draw and the coroutines), delivers a click on the account-link button through GameView (closing
+// any window that is up first, as a player would), saves the game in slot 0, and prints what a player would see.
 using System;
 using kairo.unity.surface;
 using kairo.unity.ui;
@@ -18,6 +18,7 @@ public static class Program
 
 		Graphics g = new Graphics();
 		int calls = 0;
+		kairo.unity.form.FormBase shown = null;
 		for (int f = 0; f < frames; f++)
 		{
 			app.Update();
@@ -25,6 +26,15 @@ public static class Program
 			app.Draw(g);
 			calls = g.calls.Count;
 			UnityEngine.MonoBehaviour.RunFrame();
+			// Each window as it comes up over the store (a window pauses the store until it closes).
+			kairo.unity.form.FormBase open = form.FormManager.GetInstance().GetTopForm();
+			if (open != shown && open is form.SubForm)
+			{
+				form.SubForm w = (form.SubForm)open;
+				Console.WriteLine("window  " + apdat.frmGame_.GetClock() + " " + (w.GetHuman() == null ? w.title_ + ": " + w.msg_.Replace("\n", " ")
+					: "guest: " + apdat.guest_[w.GetHuman().data_index].name_) + "  (draw calls " + calls + ")");
+			}
+			shown = open;
 		}
 		Console.WriteLine("after " + frames + " frames: " + apdat.frmGame_.GetClock() + "  money " + pd.money_
 			+ "  customers seated " + pd.player_restComeNumTotal + ", portions sold " + pd.now_store[0].sell_num_
@@ -46,10 +56,20 @@ public static class Program
 		{
 			Console.WriteLine("news    none");
 		}
+		for (int i = 0; i < apdat.mplan_.Length; i++)
+		{
+			if (apdat.mplan_[i].state_ == data.ManagePlan.STATE_PROGRESS || apdat.mplan_[i].state_ == data.ManagePlan.STATE_DONE)
+				Console.WriteLine("plan    " + apdat.mplan_[i].name_ + (apdat.mplan_[i].state_ == data.ManagePlan.STATE_DONE ? ": done" : ": in progress"));
+		}
 		Console.WriteLine("account " + (system.form.LoginForm.IsLogined() ? "linked" : "not linked"));
 
-		// The player clicks the account-link button where the store screen drew it.
+		// The player taps away any window that is up, then clicks the account-link button where the store screen drew it.
 		int x = form.GameForm.LOGIN_X + 10, y = form.GameForm.LOGIN_Y + 10;
+		while (form.FormManager.GetInstance().GetTopForm() is form.SubForm)
+		{
+			apdat.frmGame_.Touch(TouchEvent.EVENT_DOWN, x, y);
+			apdat.frmGame_.Touch(TouchEvent.EVENT_CLICK, x, y);
+		}
 		apdat.frmGame_.Touch(TouchEvent.EVENT_DOWN, x, y);
 		apdat.frmGame_.Touch(TouchEvent.EVENT_CLICK, x, y);
 		for (int f = 0; f < 10 && UnityEngine.MonoBehaviour.RunningCount > 0; f++) UnityEngine.MonoBehaviour.RunFrame();

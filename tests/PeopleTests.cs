@@ -178,6 +178,47 @@ public class PeopleTests
 		Assert.Equal(0, store.sell_num_);
 	}
 
+	private static int EventCount(AppData apdat, int id)
+	{
+		return apdat.eventNum_[EventData.Search(apdat.eventData_, id)];
+	}
+
+	[Fact]
+	public void PlanGuestComesAloneAndEndsThePlanOrFailsItWhenSentHome()
+	{
+		AppData apdat = TestGame.NewGame(true);
+		ManagePlan plan = apdat.mplan_[1];
+		Assert.Equal(ManagePlan.STATE_PROGRESS, plan.state_);
+		Human customer;
+		Visit(apdat, out customer, h =>
+		{
+			// The player taps the guest's window away: the guest orders.
+			form.SubForm top = form.FormManager.GetInstance().GetTopForm() as form.SubForm;
+			if (top != null && top.GetHuman() == h)
+			{
+				apdat.frmGame_.Touch(kairo.unity.surface.TouchEvent.EVENT_DOWN, 120, 150);
+				apdat.frmGame_.Touch(kairo.unity.surface.TouchEvent.EVENT_CLICK, 120, 150);
+			}
+			return false;
+		});
+		Assert.Equal(new[] { 1, plan.taskOpt_obj_ }, new[] { customer.managePlan_id_, customer.data_index });
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { EventCount(apdat, 59), EventCount(apdat, 60), EventCount(apdat, 67) });
+		Assert.Equal(1, customer.dish_num);
+		Assert.Equal(ManagePlan.STATE_DONE, plan.state_);
+		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
+
+		// Again in progress: this time the menu empties while the guest is seated.
+		plan.ChangeState(ManagePlan.STATE_PROGRESS);
+		Visit(apdat, out customer, h => h.state == Human.STATE_REST_OLDER_YET);
+		Store store = PlayerData.GetInstance().now_store[0];
+		for (int i = 0; i < store.menu_set.Length; i++) store.menu_set[i] = Store.MENU_NONE;
+		Visit(apdat, out customer);
+		Assert.Equal(1, customer.managePlan_id_);
+		Assert.Equal(1, EventCount(apdat, 67));
+		Assert.Equal(plan.nextState_fail_, plan.state_);
+		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
+	}
+
 	[Fact]
 	public void NextStateFollowsTheBusinessForm()
 	{

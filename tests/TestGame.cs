@@ -23,13 +23,17 @@ static class TestGame
 		return apdat;
 	}
 
-	/// <summary> A new game in a new data folder, the clock at opening time. </summary>
-	public static AppData NewGame()
+	/// <summary> A new game in a new data folder, the clock at opening time; no plan brings its guest unless plans. </summary>
+	public static AppData NewGame(bool plans = false)
 	{
 		NewDataDir();
 		AppData apdat = Restart();
 		apdat.NewGame(0, "Test Diner");
 		apdat.save_.ints[AppData.SAVEI_TIME] = form.GameForm.OPEN_FRAME;
+		foreach (data.ManagePlan p in apdat.mplan_)
+		{
+			if (!plans && p.state_ == data.ManagePlan.STATE_PROGRESS) p.ChangeState(data.ManagePlan.STATE_DONE);
+		}
 		return apdat;
 	}
 }

@@ -5,6 +5,10 @@ namespace data
 	/// <summary> A leader's instruction: a task with a target guest and a state. </summary>
 	public class ManagePlan : BaseData
 	{
+		/// <summary> state_: 2 while the plan is in progress (its guest comes), 1 once it is done. </summary>
+		public const int STATE_DONE = 1;
+		public const int STATE_PROGRESS = 2;
+
 		public string name_;
 		public int taskOpt_obj_;
 		public int taskOpt_storeEvaMax_;
@@ -17,7 +21,7 @@ namespace data
 		{
 		}
 
-		/// <summary> Columns are id, name, target guest, store rating max, state after a failure and the starting state. </summary>
+		/// <summary> Columns are id, name, target guest (-1 for none), store rating max, state after a failure and the starting state. </summary>
 		public void Load(int no, string src)
 		{
 			int index = 0;

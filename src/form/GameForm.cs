@@ -100,6 +100,9 @@ namespace form
 			{
 				int[] e = (int[])apdat.effects_.ElementAt(i);
 				if (e[1] == apdat.GetNowStoreIndex() && e[0] == AppData.EFFECT_INCOME) g.DrawString("+" + e[4], e[2], e[3] + VIEW_Y);
+				// A guest's rating change shows once its wait is over.
+				if (e[1] == apdat.GetNowStoreIndex() && e[0] == AppData.EFFECT_STOREEVA && e[5] <= Human.DISP_STOREEVA)
+					g.DrawString((e[4] < 0 ? "" : "+") + e[4] + " rating", e[2], e[3] + VIEW_Y);
 			}
 			g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 			g.DrawString(GetClock(), 2, 2);

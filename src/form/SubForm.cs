@@ -39,15 +39,34 @@ namespace form
 			return true;
 		}
 
+		/// <summary> Closing a guest's window serves the guest it is about: the guest orders. </summary>
 		public void Close()
 		{
-			if (FormManager.GetInstance().GetTopForm() == this) FormManager.GetInstance().Pop();
+			if (FormManager.GetInstance().GetTopForm() != this) return;
+			FormManager.GetInstance().Pop();
+			game.Human h = GetHuman();
+			if (h != null && h.state == game.Human.STATE_REST_WAITCOOK && h.older_menu.Size() == 0) h.OrderPlanGuest();
+		}
+
+		/// <summary> The customer this window is about (human_index in the store nowStore_index), or null. </summary>
+		public game.Human GetHuman()
+		{
+			if (human_index == -1) return null;
+			java.util.Vector humans = AppData.GetInstance().hm.GetHumans_s(nowStore_index);
+			for (int i = 0; i < humans.Size(); i++)
+			{
+				if (((game.Human)humans.ElementAt(i)).id == human_index) return (game.Human)humans.ElementAt(i);
+			}
+			return null;
 		}
 
 		public override void Draw(Graphics g)
 		{
-			AppData.GetInstance().DrawWindow(g, 200, 80, 0, title_);
+			AppData apdat = AppData.GetInstance();
+			apdat.DrawWindow(g, 200, 80, 0, title_);
 			g.DrawString(msg_, 30, 110);
+			game.Human h = GetHuman();
+			if (h != null) g.DrawString(apdat.guest_[h.data_index].name_, 30, 126);
 		}
 	}
 }

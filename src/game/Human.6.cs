@@ -363,6 +363,24 @@ namespace game
 			}
 		}
 
+		/// <summary>
+		/// A plan guest orders once the player has closed its window: the menu it decides, as a customer orders in
+		/// state 5. With no menu to decide, it is sent home.
+		/// </summary>
+		public void OrderPlanGuest()
+		{
+			int num = DecideMenu();
+			if (num == -1)
+			{
+				SetForceReturn();
+				return;
+			}
+			Menu menu = apdat_.menu_[p_data.now_store[map_id].menu_set[num]];
+			older_menu.AddElement(new int[] { menu.id_, DecideMenuOlderNum(num, this) });
+			apdat_.hm.OlderDish(map_id, use_tableSetMath.index, menu.id_);
+			PlayerData.CustomerGetStoreEva(1, this);
+		}
+
 		/// <summary> The table's index as loaded, before Deserialize2 turns it into use_tableSetMath; -1 for none. </summary>
 		public int GetSavedTableIndex()
 		{

@@ -165,6 +165,8 @@ namespace game
 					h.ChangeState(Human.STATE_REST_SUB_WALK_STOREOUT);
 				h.Update();
 				if (h.state != Human.STATE_REST_END) h.Proc_chForceReturn();
+				// A plan guest who has paid and leaves ends the plan.
+				if (h.managePlan_id_ != -1 && h.state == Human.STATE_REST_RETURN) apdat.mplan_[h.managePlan_id_].ChangeState(ManagePlan.STATE_DONE);
 			}
 			for (int i = humans_s[mapId].Size() - 1; i >= 0; i--)
 			{
@@ -184,17 +186,18 @@ namespace game
 			Vector entrance = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_ENTRANCE_CUSTOMER, false);
 			if (appear.Size() == 0 || entrance.Size() == 0) return;
 			MoveNode from = (MoveNode)appear.ElementAt(GameUtil.Random(appear.Size()));
-			Human leader = NewCustomer(mapId, from);
+			int plan = PlanGuest();
+			Human leader = NewCustomer(mapId, from, plan);
 			if (!SetRouteStart(map, leader, (MoveNode)entrance.ElementAt(0), MoveNode.LINE_PROCESSION)) return;
 			humans_s[mapId].AddElement(leader);
 			leader.ChangeState(Human.STATE_REST_START);
 			SetRouteEnd(map, leader);
 			leader.AddCommandChangeState(Human.STATE_REST_ENTRANCE);
-			if (GameUtil.Random(GROUP_RATE) == 0)
+			if (plan == -1 && GameUtil.Random(GROUP_RATE) == 0)
 			{
 				Group g = new Group();
 				g.leader = leader;
-				g.sub = new Human[] { NewCustomer(mapId, from) };
+				g.sub = new Human[] { NewCustomer(mapId, from, -1) };
 				leader.group = g;
 				g.sub[0].group = g;
 				humans_s[mapId].AddElement(g.sub[0]);
@@ -203,10 +206,37 @@ namespace game
 			}
 		}
 
-		private Human NewCustomer(int mapId, MoveNode node)
+		/// <summary> The management plan in progress that brings its guest now, or -1: one plan guest is in the stores at a time. </summary>
+		private int PlanGuest()
+		{
+			ManagePlan[] plans = AppData.GetInstance().mplan_;
+			for (int m = 0; m < MAP_NUM; m++)
+			{
+				for (int i = 0; i < humans_s[m].Size(); i++)
+				{
+					if (((Human)humans_s[m].ElementAt(i)).managePlan_id_ != -1) return -1;
+				}
+			}
+			for (int i = 0; i < plans.Length; i++)
+			{
+				if (plans[i].state_ == ManagePlan.STATE_PROGRESS && plans[i].taskOpt_obj_ != -1) return i;
+			}
+			return -1;
+		}
+
+		/// <summary> A customer of a guest type the store draws, or plan's guest when plan is not -1. </summary>
+		private Human NewCustomer(int mapId, MoveNode node, int plan)
 		{
 			Human h = new Human();
-			h.Init(humanId_++, mapId, Human.JOB_CUSTOMER, Human.JOB_INFO_CUSTOMER);
+			if (plan == -1)
+			{
+				h.Init(humanId_++, mapId, Human.JOB_CUSTOMER, Human.JOB_INFO_CUSTOMER);
+			}
+			else
+			{
+				h.Init(humanId_++, mapId, Human.JOB_CUSTOMER, Human.JOB_INFO_CUSTOMER, AppData.GetInstance().mplan_[plan].taskOpt_obj_);
+				h.managePlan_id_ = plan;
+			}
 			AppData.GetInstance().guest_[h.data_index].come_num_++;
 			Place(h, node);
 			return h;
