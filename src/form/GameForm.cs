@@ -22,6 +22,9 @@ namespace form
 		public const int LOGIN_X = 170;
 		public const int LOGIN_Y = 0;
 
+		/// <summary> True from a touch down over a window until that tap ends. </summary>
+		private bool windowTap_;
+
 		public GameForm() : base(FORMID_GAME)
 		{
 		}
@@ -145,13 +148,17 @@ namespace form
 			}
 		}
 
-		/// <summary> A touch on the screen: a tap (its click) closes a window on top, or the touch goes to the touch area under it. </summary>
+		/// <summary>
+		/// A touch on the screen: a tap on a window on top closes it with its click, and nothing of that tap reaches
+		/// the store, even when the window has closed by itself meanwhile; any other touch goes to the touch area under it.
+		/// </summary>
 		public void Touch(int type, int x, int y)
 		{
 			FormBase top = FormManager.GetInstance().GetTopForm();
-			if (top is SubForm)
+			if (top is SubForm || windowTap_)
 			{
-				if (type == kairo.unity.surface.TouchEvent.EVENT_CLICK) ((SubForm)top).Close();
+				windowTap_ = type == kairo.unity.surface.TouchEvent.EVENT_DOWN;
+				if (top is SubForm && type == kairo.unity.surface.TouchEvent.EVENT_CLICK) ((SubForm)top).Close();
 				return;
 			}
 			kairo.unity.surface.TouchEvent e = surface.GameView.GetInstance().Touch(type, x, y);
