@@ -174,4 +174,27 @@ public class MapSaveTests
 		Assert.Equal(store.capa_menuNum_[0], store.menu_set.Length);
 		Assert.Equal(3, ((java.lang.JInteger)pd.clerks_stock.ElementAt(0)).IntValue());
 	}
+
+	[Fact]
+	public void SecondStoreInSlotTwoMovesToSlotOneKeepingTheTablesInUse()
+	{
+		AppData apdat = TestGame.NewGame();
+		PlayerData pd = PlayerData.GetInstance();
+		for (int f = 0; f < 3000 && apdat.hm.dishs[0].Size() == 0; f++) apdat.frmGame_.Update();
+		pd.now_store[2] = apdat.store_[1];
+		pd.nowStoreNum = 2;
+		AppData.maps_[2] = new Map(2);
+		string[] saved = Snapshot(apdat);
+		apdat.SaveGame(true);
+
+		apdat = TestGame.Restart();
+		apdat.LoadGame(0, true);
+		Assert.Same(apdat.store_[1], pd.now_store[1]);
+		Assert.Null(pd.now_store[2]);
+		Assert.Equal(saved[5] + saved[7], Snapshot(apdat)[5] + Snapshot(apdat)[7]);
+		// A one-store game afterwards saves and loads as any other.
+		apdat.NewGame(1, "One Store");
+		apdat.SaveGame(false);
+		Assert.Null(pd.now_store[1]);
+	}
 }
