@@ -94,7 +94,8 @@ namespace form
 			{
 				ChipModel model = map.chips_[i].GetModel();
 				if (model == null) continue;
-				if (model.GetGroundModel() != null) DrawChip(g, model.GetGroundModel(), store, map.chips_[i]);
+				ChipModel ground = model.GetGroundModel();
+				if (ground != null) DrawChip(g, ground, store, map.chips_[i]);
 				DrawChip(g, model, store, map.chips_[i]);
 			}
 			DrawPeople(g, apdat.hm.GetClerks_s(apdat.GetNowStoreIndex()));

@@ -51,13 +51,7 @@ namespace form
 		/// <summary> The customer this window is about (human_index in the store nowStore_index), or null. </summary>
 		public game.Human GetHuman()
 		{
-			if (human_index == -1) return null;
-			java.util.Vector humans = AppData.GetInstance().hm.GetHumans_s(nowStore_index);
-			for (int i = 0; i < humans.Size(); i++)
-			{
-				if (((game.Human)humans.ElementAt(i)).id == human_index) return (game.Human)humans.ElementAt(i);
-			}
-			return null;
+			return human_index == -1 ? null : AppData.GetInstance().hm.GetHuman(nowStore_index, human_index);
 		}
 
 		public override void Draw(Graphics g)

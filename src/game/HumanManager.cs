@@ -41,6 +41,16 @@ namespace game
 		public Vector GetClerks_s(int mapId) { return clerks_s[mapId]; }
 		public Vector GetGrooup_s(int mapId) { return groups_s[mapId]; }
 
+		/// <summary> The customer of the map with that id, or null. </summary>
+		public Human GetHuman(int mapId, int id)
+		{
+			for (int i = 0; i < humans_s[mapId].Size(); i++)
+			{
+				if (((Human)humans_s[mapId].ElementAt(i)).id == id) return (Human)humans_s[mapId].ElementAt(i);
+			}
+			return null;
+		}
+
 		/// <summary> A clerk of the map, at home (the clerks' return node, state 33) until the store opens. </summary>
 		public void AddClerk(int map, int jobInfo, int id)
 		{

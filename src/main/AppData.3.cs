@@ -339,11 +339,8 @@ namespace main
 		/// <summary> The change of a guest's rating over the guest, shown after wait frames for Human.DISP_STOREEVA frames. </summary>
 		public void AddEffectStoreEvaFukidashi(int mapId, int wait, int humanId, int before, int after)
 		{
-			for (int i = 0; i < hm.GetHumans_s(mapId).Size(); i++)
-			{
-				Human h = (Human)hm.GetHumans_s(mapId).ElementAt(i);
-				if (h.id == humanId) AddEffect(EFFECT_STOREEVA, mapId, h.screen_pos[0], h.screen_pos[1] + EFF_INCOME_DIS_INIY, after - before, wait + Human.DISP_STOREEVA);
-			}
+			Human h = hm.GetHuman(mapId, humanId);
+			if (h != null) AddEffect(EFFECT_STOREEVA, mapId, h.screen_pos[0], h.screen_pos[1] + EFF_INCOME_DIS_INIY, after - before, wait + Human.DISP_STOREEVA);
 		}
 
 		public static int Clamp(int v, int min, int max)

@@ -1,7 +1,7 @@
 // Stand-in for the maker's renderer (kairo.unity.ui). It draws nothing: it keeps the state that src reads
 // back (origin, matrix and blend stacks, a font's string width, an image's size from its PNG header) and adds
-// each draw call, with the name of the image it draws, to a list that a run can print. Canvas.OpenBrowser is the stand-in for the device browser:
-// it logs the URL and loads it once, as a browser would.
+// each draw call, with the name of the image it draws, to a list that a run can print. Canvas.OpenBrowser is
+// the stand-in for the device browser: it logs the URL and loads it once, as a browser would.
 using System.Collections.Generic;
 
 namespace kairo.unity.ui
