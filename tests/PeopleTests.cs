@@ -219,6 +219,98 @@ public class PeopleTests
 		Assert.Equal(0, apdat.hm.GetHumans_s(0).Size());
 	}
 
+	private static int Count(Human h, int command)
+	{
+		int n = 0;
+		for (int i = 0; i < h.script_.Size(); i++) if (((int[])h.script_.ElementAt(i))[0] == command) n++;
+		return n;
+	}
+
+	private static Human NewHuman(Map map, int job, int node)
+	{
+		Human h = new Human();
+		h.Init(90 + node, 0, job, job == Human.JOB_CLERK ? Human.JOB_INFO_FLOOR : Human.JOB_INFO_CUSTOMER, job == Human.JOB_CLERK ? 0 : -1);
+		h.moveNode_p1 = map.GetObj(node);
+		return h;
+	}
+
+	[Fact]
+	public void SeatingKeepsTheSideItAskedForAndLeavingTakesOneExit()
+	{
+		AppData apdat = TestGame.NewGame();
+		Map map = apdat.GetMaps()[0];
+		// No procession reaches the small table's near side: the customer sits at the other table, on its near side.
+		for (int i = 0; i < map.move_node.Length; i++)
+		{
+			MoveNode n = map.move_node[i];
+			for (int j = 0; j < n.edges_to.Size(); j++) if (n.edges_to.ElementAt(j) == map.GetObj(6)) ((int[])n.edges_toParam.ElementAt(j))[0] = 0;
+		}
+		Human h = NewHuman(map, Human.JOB_CUSTOMER, 2);
+		int direct = Human.HUMAN_USE_TABLEDIRECT;
+		Human.HUMAN_USE_TABLEDIRECT = 0;
+		try { Assert.True(h.Proc_decideSeat()); }
+		finally { Human.HUMAN_USE_TABLEDIRECT = direct; }
+		Assert.Same(map.setmath_node[1], h.use_tableSetMath);
+		Assert.Equal(0, h.use_tableEntranceDirect);
+		// Leaving from a table with two ways out to the street: one way is taken.
+		map.GetObj(1).data[MoveNode.INFO_PROPERTY] = MoveNode.PROPERTY_LINENODE_APPEAR;
+		h.moveNode_p1 = map.GetObj(8);
+		h.moveNode_p2 = map.GetObj(5);
+		h.ClearScript();
+		h.Proc_return();
+		Assert.Equal(1, Count(h, Human.SCR_STOREOUT));
+	}
+
+	[Fact]
+	public void HallClerkOrdersOnlyForItsTableGoesRoundToTheOpenSideAndPlansOneWalk()
+	{
+		AppData apdat = TestGame.NewGame();
+		Map map = apdat.GetMaps()[0];
+		// An idle clerk's decision plans one walk and one next decision, however many tables it could walk to.
+		Human idle = NewHuman(map, Human.JOB_CLERK, 3);
+		idle.Proc_decideClerkAct();
+		Assert.Equal(1, Count(idle, Human.SCR_DECIDE_CLERK_ACT));
+		// Table 0 calls, but the only customer in the store sits at table 1: nobody's order is taken.
+		Human other = NewHuman(map, Human.JOB_CUSTOMER, 8);
+		other.state = Human.STATE_REST_OLDER_YET;
+		other.use_tableSetMath = map.setmath_node[1];
+		apdat.hm.GetHumans_s(0).AddElement(other);
+		map.setmath_node[0].state = 2;
+		Human clerk = NewHuman(map, Human.JOB_CLERK, 3);
+		clerk.clerk_targetSmIndex.AddElement(new java.lang.JInteger(0));
+		clerk.ChangeState(Human.STATE_REST_C_OLDER);
+		Assert.Equal(0, Count(clerk, Human.SCR_SETMATH_REGIST_TABLEOPT));
+		// The guest at table 0 came in on side 0, whose node leads nowhere: the clerk goes round to side 1.
+		Human guest = NewHuman(map, Human.JOB_CUSTOMER, 6);
+		guest.use_tableSetMath = map.setmath_node[0];
+		guest.use_tableEntranceDirect = 0;
+		map.setmath_node[0].SetUsingCustomer(guest);
+		map.setmath_node[0].state = 7;
+		map.GetObj(6).edges_to.RemoveAllElements();
+		map.GetObj(6).edges_toParam.RemoveAllElements();
+		clerk = NewHuman(map, Human.JOB_CLERK, 3);
+		clerk.clerk_targetSmIndex.AddElement(new java.lang.JInteger(0));
+		clerk.ChangeState(Human.STATE_REST_C_MOVE_PERFORMANCE);
+		Assert.Same(map.GetObj(7), clerk.use_tableEntranceNode);
+		Assert.Equal(7, map.setmath_node[0].state);
+	}
+
+	[Fact]
+	public void FullCategorySkillDoublesADishsAppeal()
+	{
+		AppData apdat = TestGame.NewGame();
+		Store store = PlayerData.GetInstance().now_store[0];
+		// Curry (category 0) and Pancakes (category 2) have the same appeal, 5; skill 10 in category 0 makes Curry's 10.
+		for (int i = 0; i < store.menu_set.Length; i++) store.menu_set[i] = Store.MENU_NONE;
+		store.menu_set[0] = 1;
+		store.menu_set[1] = 3;
+		store.menuCateUp_skill_[0] = 10;
+		Human h = NewHuman(apdat.GetMaps()[0], Human.JOB_CUSTOMER, 2);
+		int curry = 0;
+		for (int n = 0; n < 10000; n++) if (h.DecideMenu() == 0) curry++;
+		Assert.InRange(curry, 6300, 7000);
+	}
+
 	[Fact]
 	public void NextStateFollowsTheBusinessForm()
 	{

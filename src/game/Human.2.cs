@@ -167,11 +167,11 @@ namespace game
                 AddCommandWait(GameUtil.Random(4 * 10) + 10);
                 if (use_chairId == 0)
                 {
-                    AddCommandChangeDirect(GameUtil.Random(1) * 2 + 1);
+                    AddCommandChangeDirect(GameUtil.Random(2) * 2 + 1);
                 }
                 else if (use_chairId == 1)
                 {
-                    AddCommandChangeDirect(GameUtil.Random(1) * 2 + 1);
+                    AddCommandChangeDirect(GameUtil.Random(2) * 2 + 1);
                 }
                 AddCommandWait(GameUtil.Random(2 * 10) + 10);
                 if (use_chairId == 0)
@@ -1059,6 +1059,7 @@ namespace game
                         continue;
                     } apdat_.hm.SetRouteEnd(mapo, this);
                     AddCommandStoreOut( );
+                    break;
                 }//for
             }//else
 

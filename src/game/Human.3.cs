@@ -99,10 +99,9 @@ namespace game
         //席への移動経路を決める
         success_seating = apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_PROCESSION );
         if ( success_seating == false ) {
-          // Each failed route flips Direct between 0 and 1, and the loop goes on to the next
-          // table. The value left when a route succeeds is the one stored in
-          // use_tableEntranceDirect.
-          Direct = 1 - Direct;
+          // A failed route goes on to the next table. Direct stays the side the table nodes
+          // were fetched for, and is the one stored in use_tableEntranceDirect.
+          continue;
         } else {
           // A one-seat table always uses chair 1, whatever was chosen above.
           if ( useSetMath.furniture_set.capacity_ == 1 ) {

@@ -356,6 +356,7 @@ namespace game
 						human2.eva_hall_parsent = clerkData.GetEvaParam()[1];
 						break;
 					}
+					human2 = null;
 				}
 				if (use_tableEntranceDirect == 0)
 					AddCommandChangeDirect(1);
@@ -532,7 +533,7 @@ namespace game
 						human4.AddCommandWait(game.Human.SEB_H_REGI_ANIME[1] / 2);
 						human4.AddCommandFlagOn(4);
 						if (GameUtil.Random(2000) < ef_fukiRate[13])
-							AddCommandFukidashi(0, 13, GameUtil.Random(ef_fukiMessage[13].Length));
+							human4.AddCommandFukidashi(0, 13, GameUtil.Random(ef_fukiMessage[13].Length));
 						human4.AddCommandChangeNextState();
 						if (human4.group != null)
 						{
@@ -603,7 +604,10 @@ namespace game
 				{
 					MoveNode moveNode3 = usingCustomer.use_tableSetMath.toTable_node[num7];
 					if (moveNode3.edges_to.Size() == 0)
+					{
+						num7 = 1 - num7;
 						continue;
+					}
 					flag4 = apdat_.hm.SetRouteStart(map, this, moveNode3, MoveNode.LINE_MOVE);
 					if (flag4)
 					{
@@ -811,7 +815,7 @@ namespace game
 		}
 		
 		/// <summary>
-		/// Every reachable table node gets its own route, a random wait of at least 30 and another
+		/// The first reachable table node gets a route, a random wait of at least 30 and another
 		/// decision command. The side is picked at random once for the whole list.
 		/// </summary>
 		public bool Proc_decideClerkAct()
@@ -827,6 +831,7 @@ namespace game
 					apdat_.hm.SetRouteEnd(map, this);
 					AddCommandWait(GameUtil.Random(30) + 30);
 					AddCommandDecideClerkAct();
+					break;
 				}
 			}
 			return true;

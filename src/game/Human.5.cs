@@ -24,7 +24,7 @@ namespace game
                 {
                     Menu menu = Human.apdat_.menu_[(int)store.menu_set[i]];
                     int num2 = menu.menu_charm_ / 1000;
-                    int num3 = GameUtil.RateConvert((int)store.menuCateUp_skill_[(int)menu.category_], 0, 10, 0, Human.SCR_MANUAL_RESET, true);
+                    int num3 = GameUtil.RateConvert((int)store.menuCateUp_skill_[(int)menu.category_], 0, 10, 0, Human.HFMEM_RATE, true);
                     // Skill scales the appeal by (num3 + HFMEM_RATE) / HFMEM_RATE, so a zero skill
                     // rate leaves the appeal unchanged.
                     num2 = num2 * (num3 + Human.HFMEM_RATE) / Human.HFMEM_RATE;
