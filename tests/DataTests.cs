@@ -20,7 +20,8 @@ public class DataTests
 		Assert.Equal("Waiter", aki.job_.name_);
 		// The doc comment's example: speed (200+0) * rate 150 / 100.
 		Assert.Equal(300, aki.disp_v[0]);
-		Assert.InRange(apdat.clerkData_[1].disp_v[3], ClerkData.PARAM_STUDY_MIN, ClerkData.PARAM_STUDY_MAX);
+		// Ben's study, 10 to 25 at the cook's rate 100, shows as it is.
+		Assert.InRange(apdat.clerkData_[1].disp_v[3], 10, 25);
 		Assert.Equal(ClerkData.STATE_UNFINDED, apdat.clerkData_[3].state_);
 		Assert.Equal(3, apdat.hm.GetClerks_s(0).Size());
 		Assert.False(apdat.CheckAlreadyEvent(76));

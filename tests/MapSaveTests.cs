@@ -197,4 +197,62 @@ public class MapSaveTests
 		apdat.SaveGame(false);
 		Assert.Null(pd.now_store[1]);
 	}
+
+	/// <summary> Slot 1 holds the first store again; slot 2 the second store at extension 1, with a map of extension mapExtension. </summary>
+	private static AppData LoadDuplicateSave(int mapExtension)
+	{
+		AppData apdat = TestGame.NewGame();
+		PlayerData pd = PlayerData.GetInstance();
+		pd.now_store[1] = pd.now_store[0];
+		pd.now_store[2] = apdat.store_[1];
+		pd.nowStoreNum = 3;
+		AppData.maps_[1] = new Map(1);
+		apdat.store_[1].extend_num = mapExtension;
+		AppData.maps_[2] = new Map(2);
+		AppData.maps_[2].flag_ = 4;
+		apdat.store_[1].extend_num = 1;
+		apdat.SaveGame(true);
+
+		apdat = TestGame.Restart();
+		apdat.LoadGame(0, true);
+		Assert.Same(apdat.store_[1], pd.now_store[1]);
+		Assert.Null(pd.now_store[2]);
+		return apdat;
+	}
+
+	[Fact]
+	public void DuplicateStoreSlotIsDetachedAndTheStoreAfterItLoadsWithItsMap()
+	{
+		// The duplicate's map is read past: the store after it keeps its extension and its own map.
+		AppData apdat = LoadDuplicateSave(1);
+		Assert.Equal(1, apdat.store_[1].extend_num);
+		Assert.Equal(3, AppData.maps_[1].setmath_node.Length);
+		Assert.Equal(4, AppData.maps_[1].flag_);
+		// Its map saved for extension 0: a second pass reads it, past the slot the first pass detached.
+		apdat = LoadDuplicateSave(0);
+		Assert.Equal(0, apdat.store_[1].extend_num);
+		Assert.Equal(2, AppData.maps_[1].setmath_node.Length);
+	}
+
+	[Fact]
+	public void MapThatNoExtensionReadsIsLeftNewAndTheNextMapStillLoads()
+	{
+		AppData apdat = TestGame.NewGame();
+		PlayerData pd = PlayerData.GetInstance();
+		// The first store's map has extension 1's three tables, though the store has no extension to give back.
+		pd.now_store[0].extend_num = 1;
+		AppData.maps_[0] = new Map(0);
+		pd.now_store[0].extend_num = 0;
+		pd.now_store[1] = apdat.store_[1];
+		pd.nowStoreNum = 2;
+		AppData.maps_[1] = new Map(1);
+		AppData.maps_[1].flag_ = 4;
+		apdat.SaveGame(true);
+
+		apdat = TestGame.Restart();
+		apdat.LoadGame(0, true);
+		Assert.Equal(2, AppData.maps_[0].setmath_node.Length);
+		Assert.Same(apdat.store_[1], pd.now_store[1]);
+		Assert.Equal(4, AppData.maps_[1].flag_);
+	}
 }

@@ -194,12 +194,18 @@ namespace game
 			StreamUtil.WriteInt(os, flag_);
 		}
 
-		/// <summary> A saved table count other than this layout's means the save was made for another extension: it throws. </summary>
+		/// <summary>
+		/// A saved table count other than this layout's means the save was made for another extension: it reads past
+		/// the rest of the record, so the stream stays at the next entry, and throws.
+		/// </summary>
 		public void Deserialize(java.io.InputStream s)
 		{
 			int num = StreamUtil.ReadInt(s);
 			if (num != setmath_node.Length)
 			{
+				for (int i = 0; i < num; i++) StreamUtil.ReadShort(s);
+				int tasks = StreamUtil.ReadInt(s);
+				for (int i = 0; i < tasks * 5 + 1; i++) StreamUtil.ReadInt(s);
 				throw new System.IO.InvalidDataException("map " + nowStoreIndex + ": " + num + " tables saved, " + setmath_node.Length + " in the layout");
 			}
 			for (int i = 0; i < num; i++)

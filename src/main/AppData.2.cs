@@ -171,7 +171,9 @@ namespace main {
 						}
 						else
 						{
-							int store_id = playerData.now_store[i3].id_;
+							// A slot detached as a duplicate by an earlier pass reads as id -1 and
+							// stays detached below.
+							int store_id = playerData.now_store[i3] == null ? -1 : playerData.now_store[i3].id_;
 							storeIds[i3] = store_id;
 							if (kairo.common.cfg.Config.PRINT)
 							{
@@ -179,11 +181,11 @@ namespace main {
 							}
 							// If two slots hold the same store id, the later slot is detached. Its
 							// store and map are cleared, the store count drops but never below 1,
-							// and the view returns to slot 0.
+							// and the view returns to slot 0. Its saved map is read past.
 							if (i3 > 0)
 							{
-								bool unlinked = false;
-								for (int i5 = i3 - 1; i5 >= 0; i5 -= 1)
+								bool unlinked = store_id == -1;
+								for (int i5 = i3 - 1; !unlinked && i5 >= 0; i5 -= 1)
 								{
 									if (storeIds[i3] == storeIds[i5])
 									{
@@ -206,6 +208,7 @@ namespace main {
 								}
 								if (unlinked)
 								{
+									try { new game.Map(0).Deserialize(byteArrayInputStream); } catch (System.Exception) { }
 									loadFinish_index = i3;
 									continue;
 								}
@@ -238,8 +241,9 @@ namespace main {
 										kairo.unity.util.Log.Info("■AppData.java loadGame() エラーの増築数 p_data.now_store[" + nowStoreIndex + "].extend_num = " + playerData.now_store[nowStoreIndex].extend_num, null);
 									}
 									data.Store store = playerData.now_store[nowStoreIndex];
+									int extend_old = store.extend_num;
 									store.extend_num = ClampMin(store.extend_num-1, 0);
-									playerData.extendable_num_++;
+									playerData.extendable_num_ += extend_old - store.extend_num;
 									
 									int[] tmp_menu_set = new int[store.menu_set.Length];
 									int[] tmp_menu_stock = new int[store.menu_stock.Length];
@@ -408,7 +412,7 @@ namespace main {
 				}
 				// This is a last plain read of the map section, used when no retry pass reached
 				// slot 2. Read errors are swallowed here, so a map that cannot be read stays
-				// unloaded.
+				// unloaded: a new map of its store's layout.
 				if (loadFinish_index != 2)
 				{
 					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
@@ -425,7 +429,7 @@ namespace main {
 							bool unlinked = false;
 							for (int i5 = i18 - 1; i5 >= 0; i5 -= 1)
 							{
-								if (storeIds[i18] == storeIds[i5])
+								if (storeIds[i18] != -1 && storeIds[i18] == storeIds[i5])
 								{
 									if (kairo.common.cfg.Config.PRINT)
 									{
@@ -455,7 +459,9 @@ namespace main {
 							if (nowStoreIndex2 != -1)
 							{
 								AppData.maps_[nowStoreIndex2] = new game.Map(nowStoreIndex2);
-								AppData.maps_[nowStoreIndex2].Deserialize(byteArrayInputStream);
+								game.Map map = new game.Map(nowStoreIndex2);
+								map.Deserialize(byteArrayInputStream);
+								AppData.maps_[nowStoreIndex2] = map;
 							}
 							loadFinish_index = i18;
 						}

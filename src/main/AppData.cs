@@ -336,7 +336,7 @@ namespace main
 					int size = save_.ToByteArray().Length;
 					// Size in kb with two fractional digits; for example, 1536 bytes prints
 					// "1.50kb".
-					Log.Info("save:" + size + "byte (" + size / 1024 + "." + (size % 1024 * 100 / 1024) + "kb)");
+					Log.Info("save:" + size + "byte (" + size / 1024 + "." + (size % 1024 * 100 / 1024).ToString("00") + "kb)");
 				}
 			}
 			finally
