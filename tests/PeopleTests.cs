@@ -151,7 +151,7 @@ public class PeopleTests
 			for (int i = 0; i < clerks.Size(); i++)
 			{
 				Human c = (Human)clerks.ElementAt(i);
-				for (int j = 0; j < c.script_.Size(); j++) if (((int[])c.script_.ElementAt(j))[0] == Human.SCR_MAPFLAG_ON) closers.Add(c);
+				if (Count(c, Human.SCR_MAPFLAG_ON) > 0) closers.Add(c);
 				if (c.moveNode_p1.data[MoveNode.INFO_PROPERTY] == MoveNode.PROPERTY_CLERK_OPENAUTODOOR) byDoor.Add(c);
 			}
 		}

@@ -203,9 +203,7 @@ namespace game
 			int num = StreamUtil.ReadInt(s);
 			if (num != setmath_node.Length)
 			{
-				for (int i = 0; i < num; i++) StreamUtil.ReadShort(s);
-				int tasks = StreamUtil.ReadInt(s);
-				for (int i = 0; i < tasks * 5 + 1; i++) StreamUtil.ReadInt(s);
+				ReadPast(s, num);
 				throw new System.IO.InvalidDataException("map " + nowStoreIndex + ": " + num + " tables saved, " + setmath_node.Length + " in the layout");
 			}
 			for (int i = 0; i < num; i++)
@@ -221,6 +219,20 @@ namespace game
 				kitanime_task.AddElement(t);
 			}
 			flag_ = StreamUtil.ReadInt(s);
+		}
+
+		/// <summary> Reads past one saved map, for a slot whose map is not loaded. </summary>
+		public static void Skip(java.io.InputStream s)
+		{
+			ReadPast(s, StreamUtil.ReadInt(s));
+		}
+
+		/// <summary> Reads past the rest of a saved map whose table count num has been read. </summary>
+		private static void ReadPast(java.io.InputStream s, int num)
+		{
+			for (int i = 0; i < num; i++) StreamUtil.ReadShort(s);
+			int tasks = StreamUtil.ReadInt(s);
+			for (int i = 0; i < tasks * 5 + 1; i++) StreamUtil.ReadInt(s);
 		}
 
 		/// <summary> After the people are loaded: each table learns again which seated customer uses it. </summary>

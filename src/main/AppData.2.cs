@@ -208,7 +208,7 @@ namespace main {
 								}
 								if (unlinked)
 								{
-									try { new game.Map(0).Deserialize(byteArrayInputStream); } catch (System.Exception) { }
+									try { game.Map.Skip(byteArrayInputStream); } catch (System.Exception) { }
 									loadFinish_index = i3;
 									continue;
 								}
