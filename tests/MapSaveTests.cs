@@ -136,7 +136,7 @@ public class MapSaveTests
 			for (int i = 0; i < v.Size(); i++)
 			{
 				Human h = (Human)v.ElementAt(i);
-				people += h.id + ":" + h.state + ":" + h.data_index + ":" + h.script_.Size() + ":" + (int)h.pos.x_ + ":" + (h.group == null ? -1 : apdat.hm.GetGrooup_s(0).IndexOf(h.group))
+				people += h.id + ":" + h.state + ":" + h.data_index + ":" + h.script_.Size() + ":" + (int)h.pos.x_ + ":" + (h.group == null ? -1 : apdat.hm.GetGroup_s(0).IndexOf(h.group))
 					+ ":" + (h.use_tableSetMath == null ? -1 : h.use_tableSetMath.index) + ":" + (h.moveNode_p1 == null ? -1 : h.moveNode_p1.data[MoveNode.INFO_ID]) + " ";
 			}
 		}
@@ -148,7 +148,7 @@ public class MapSaveTests
 			pd.money_ + " " + pd.player_restComeNumTotal + " " + pd.clerks_stock.Size(),
 			aki.exp_storage_ + " " + aki.job_exp_[0] + " " + aki.disp_v[0],
 			string.Join(",", store.menu_set) + " " + store.sell_num_ + " " + apdat.menu_[0].sell_num_,
-			tables, people, apdat.hm.dishs[0].Size() + " " + apdat.hm.GetGrooup_s(0).Size(),
+			tables, people, apdat.hm.dishs[0].Size() + " " + apdat.hm.GetGroup_s(0).Size(),
 			apdat.camera.x_ + " " + apdat.delayEvents_.Size() };
 	}
 

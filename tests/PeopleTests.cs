@@ -34,7 +34,7 @@ public class PeopleTests
 				if (!party && customer.group != null)
 				{
 					humans.RemoveElement(customer.group.sub[0]);
-					apdat.hm.GetGrooup_s(0).RemoveAllElements();
+					apdat.hm.GetGroup_s(0).RemoveAllElements();
 					customer.group = null;
 				}
 			}

@@ -27,7 +27,7 @@ namespace data
 		public const int FLAG_ENTRANCE_R				= 1<< 4;
 		public const int FLAG_INFLOOR					= 1<< 5;
 		public const int FLAG_INFLOOR_GROUND			= 1<< 6;
-		public const int FLAG_ANIME_FLYPAN				= 1<< 7;
+		public const int FLAG_ANIME_FRYPAN				= 1<< 7;
 		public const int FLAG_ANIME_PAN					= 1<< 8;
 		public const int FLAG_ANIME_WATER				= 1<< 9;
 		public const int FLAG_ANIME_VEGETABLE			= 1<<10;
@@ -91,7 +91,7 @@ namespace data
 			// The root picks which resource table seb_ indexes into, so the same seb_ means
 			// different images in each table.
 			if(root_==ROOT_COMMON){
-				return apdat_.resCommanMapChip_.seb[seb_];
+				return apdat_.resCommonMapChip_.seb[seb_];
 			}else{
 				return apdat_.resChangeMapChip_.seb[seb_];
 			}

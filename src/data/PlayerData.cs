@@ -147,7 +147,7 @@ namespace data
 		}
 
 		/// <summary> Debug record of one route search (RouteSearch calls it with Config.DEBUG_CMD). </summary>
-		public void RouteSeachAdd(long st, long et, bool ck, MoveNode goal, Map map, MoveNode start, Human human)
+		public void RouteSearchAdd(long st, long et, bool ck, MoveNode goal, Map map, MoveNode start, Human human)
 		{
 			routeSearchNum_++;
 			Log.Info("route " + start.data[MoveNode.INFO_ID] + "->" + goal.data[MoveNode.INFO_ID] + " human " + human.id + (ck ? " found " : " none ") + (et - st) + "ms");

@@ -131,7 +131,7 @@ namespace form
 		private void DrawChip(Graphics g, ChipModel model, Store store, MapChip chip)
 		{
 			AppData apdat = AppData.GetInstance();
-			Image[] imgs = model.root_ == ChipModel.ROOT_COMMON ? apdat.resCommanMapChip_.img : apdat.resChangeMapChip_.img;
+			Image[] imgs = model.root_ == ChipModel.ROOT_COMMON ? apdat.resCommonMapChip_.img : apdat.resChangeMapChip_.img;
 			int[] sp = model.GetSeb().GetSprites(model.frame_)[0];
 			g.DrawImage(imgs[model.GetImgId(store, GetSeason())], chip.drawX_ + sp[6], chip.drawY_ + VIEW_Y + sp[7], sp[2], sp[3], sp[4], sp[5]);
 		}

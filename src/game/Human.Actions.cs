@@ -929,13 +929,13 @@ namespace game
 
                 // The frying-pan flag brackets the whole pan pose and is cleared only after
                 // returning to pose 0. Flag 2 is dropped around the pose change.
-                AddCommandFlagOn(FLG_KITSTUDY_FLAYPAN);
+                AddCommandFlagOn(FLG_KITSTUDY_FRYPAN);
                 AddCommandFlagOff(2);
                 AddCommandChangeSeb(17);
                 AddCommandFlagOn(2);
                 AddCommandWait(GameUtil.Random(2 * 11) + 2 * 11);
                 AddCommandChangeSeb(0);
-                AddCommandFlagOff(FLG_KITSTUDY_FLAYPAN);
+                AddCommandFlagOff(FLG_KITSTUDY_FRYPAN);
             }
             else if (pattern == 5)
             {

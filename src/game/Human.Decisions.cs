@@ -108,14 +108,14 @@ namespace game
             use_chairId = 1;
           }
           AddCommandChangeState( 2 );
-          AddCommandSetMathChageState( useSetMath.index, 1 );
+          AddCommandSetMathChangeState( useSetMath.index, 1 );
           apdat_.hm.SetRouteEnd( map, this );
 
           AddCommandSitChairGroup( useNode.data[ MoveNode.INFO_ID ] );
           //この時点で自分が向かっていく席を予約済みテーブルに登録
           Proc_registSitChair( this, useNode );
 
-          AddCommandSetMathChageState( useSetMath.index, 2 );
+          AddCommandSetMathChangeState( useSetMath.index, 2 );
           AddCommandChangeNextState();
           break;
         }
@@ -178,7 +178,7 @@ namespace game
     public bool Proc_decidePerformance( SetMath sm )
     {
       ClearScript();
-      AddCommandSetMathChageState( sm.index, 8 );
+      AddCommandSetMathChangeState( sm.index, 8 );
 
       int r = 0;
       //ソファ
@@ -211,7 +211,7 @@ namespace game
             }
           }
         }
-        AddCommandSetMathChageState( sm.index, 9 );
+        AddCommandSetMathChangeState( sm.index, 9 );
         AddCommandChangeState( 25 );
       }
       return true;

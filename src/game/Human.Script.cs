@@ -20,7 +20,7 @@ namespace game
 			SEB_C_WALK_ASPEED = 4;
 			SEB_H_REGI_ANIME = new int[] { 0, 20, 30 };
 			SEB_C_BOW_ANIME = new int[] { 0, 10, 20 };
-			SEB_C_CELAN_ANIME = new int[] { 0, 20, 40 };
+			SEB_C_CLEAN_ANIME = new int[] { 0, 20, 40 };
 			EAT_PARAM = new int[][] { new int[] { 30, 50, 70, 90, 100 }, new int[] { 20, 40, 60, 80, 100 } };
 			IDLE_COMMON_WAIT = new int[][] { new int[] { 20, 60 }, new int[] { 10, 30 }, new int[] { 20, 60 } };
 			IDLE_PARAM = new int[][] { new int[] { 20, 40, 60, 80, 100 }, new int[] { 20, 40, 60, 80, 100 }, new int[] { 20, 40, 60, 80, 100 } };
@@ -245,7 +245,7 @@ namespace game
 					direct = c[1];
 					return true;
 				case SCR_CHANGE_DISHSTATE:
-					apdat_.hm.ChageDishState(map_id, c[1], c[2]);
+					apdat_.hm.ChangeDishState(map_id, c[1], c[2]);
 					return true;
 				case SCR_FLAG_ON:
 					flag_ = BitUtil.On(flag_, c[1]);
@@ -511,7 +511,7 @@ namespace game
 		public void AddCommandEffect(int effectId, int mapId, int a, int time, int x = 0, int y = 0) { AddCommand(new int[] { SCR_EFFECT, effectId, mapId, a, time, x, y }); }
 		public void AddCommandMoney(int money, int mapId, int a, int b) { AddCommand(new int[] { SCR_MONEY, money, mapId, a, b }); }
 		public void AddCommandDecideClerkAct() { AddCommand(new int[] { SCR_DECIDE_CLERK_ACT }); }
-		public void AddCommandSetMathChageState(int smIndex, int state) { AddCommand(new int[] { SCR_SETMATH_CHANGESTATE, smIndex, state }); }
+		public void AddCommandSetMathChangeState(int smIndex, int state) { AddCommand(new int[] { SCR_SETMATH_CHANGESTATE, smIndex, state }); }
 		public void AddCommandRegistTableOpt(int a, int menuId, int groupOlder, int chairId, int seatMax, int seatIndex, int wait, int smIndex)
 		{
 			AddCommand(new int[] { SCR_SETMATH_REGIST_TABLEOPT, a, menuId, groupOlder, chairId, seatMax, seatIndex, wait, smIndex });

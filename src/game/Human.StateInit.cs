@@ -216,7 +216,7 @@ namespace game
 				AddCommandMoney(olderIncome, map_id, -1, 0);
 				AddCommandRegi(true);
 				// The table is reset to state 0 only after the register command has been queued.
-				AddCommandSetMathChageState(use_tableSetMath.index, 0);
+				AddCommandSetMathChangeState(use_tableSetMath.index, 0);
 				AddCommandChangeSeb(0);
 				AddCommandWaitStop(4);
 				AddCommandChangeNextState();
@@ -339,7 +339,7 @@ namespace game
 					AddCommandChangeState(17);
 					return true;
 				}
-				AddCommandSetMathChageState(setMath2.index, 3);
+				AddCommandSetMathChangeState(setMath2.index, 3);
 				Vector humans_ = apdat_.hm.GetHumans_s(map_id);
 				Human human2 = null;
 				for (int i = 0; i < humans_.Size(); i++)
@@ -363,7 +363,7 @@ namespace game
 				else if (use_tableEntranceDirect == 1)
 					AddCommandChangeDirect(3);
 				AddCommandFlagOff(512);
-				AddCommandSetMathChageState(setMath2.index, 4);
+				AddCommandSetMathChangeState(setMath2.index, 4);
 				// Each order registered pushes the next one back by DISH_INTERVAL. The WaitStop
 				// below then covers them all: with a party of three it waits 3 * DISH_INTERVAL.
 				int num5 = 0;
@@ -446,7 +446,7 @@ namespace game
 				for (int j = 0; j < clerk_targetSmIndex.Size(); j++)
 				{
 					int index2 = ((JInteger)clerk_targetSmIndex.ElementAt(j)).IntValue();
-					apdat_.hm.ChageDishState(map_id, index2, 6);
+					apdat_.hm.ChangeDishState(map_id, index2, 6);
 				}
 				int num6 = GameUtil.Random(2);
 				if (game.Human.CLERK_ACT_CHAIRID == 0)
@@ -520,7 +520,7 @@ namespace game
 						// Each diner waits half of SEB_H_REGI_ANIME[1] before and after the dish
 						// is placed, framing the clerk's serving animation.
 						human4.AddCommandWait(game.Human.SEB_H_REGI_ANIME[1] / 2);
-						human4.AddCommandSetMathChageState(human4.use_tableSetMath.index, 5);
+						human4.AddCommandSetMathChangeState(human4.use_tableSetMath.index, 5);
 						int seatMax2 = human4.GetSeatMax();
 						if (BitUtil.Check(setMath5.furniture_set.flag_, 256))
 							seatMax2 = 1;
@@ -616,7 +616,7 @@ namespace game
 							AddCommandChangeDirect(1);
 						else if (num7 == 1)
 							AddCommandChangeDirect(3);
-						AddCommandSetMathChageState(index, 8);
+						AddCommandSetMathChangeState(index, 8);
 						AddCommandChangeState(24);
 						use_tableEntranceNode = moveNode3;
 						use_tableEntranceDirect = num7;
@@ -670,7 +670,7 @@ namespace game
 					return true;
 				}
 				AddCommandWait(100);
-				AddCommandSetMathChageState(setMath8.index, 10);
+				AddCommandSetMathChangeState(setMath8.index, 10);
 				Proc_registPartChair(this);
 				AddCommandClerkAddExp(4);
 				AddCommandChangeState(17);

@@ -114,7 +114,7 @@ public partial class Human {
 	public const int FLG_TRAY_NOTHING = 1024;
 	public const int FLG_FIRE = 2048;
 	public const int FLG_MINIGAME_HEART = 4096;
-	public const int FLG_KITSTUDY_FLAYPAN = 8192;
+	public const int FLG_KITSTUDY_FRYPAN = 8192;
 	public const int FLG_FS_DISPBAR = 16384;
 	public const int FLG_FS_TRESURE = 32768;
 	public const int FLG_MANUAL_DISH = 65536;
@@ -149,7 +149,7 @@ public partial class Human {
 	public const int STATE_REST_C_DISH_CARRY = 21;
 	public const int STATE_REST_C_DISH_CARRY_FINISH = 22;
 	public const int STATE_REST_C_MOVE_PERFORMANCE = 23;
-	public const int STATE_REST_C_PRIPARE_PERFORMANCE = 24;
+	public const int STATE_REST_C_PREPARE_PERFORMANCE = 24;
 	public const int STATE_REST_C_PERFORMANCE = 25;
 	public const int STATE_REST_C_MOVE_REGI = 26;
 	public const int STATE_REST_C_WAIT_REGI = 27;
@@ -191,7 +191,7 @@ public partial class Human {
 	public const int SEB_OPT_NOTHING = 0;
 	public const int SEB_OPT_FASTEAT = 1;
 	public const int SEB_OPT_FASTESTEAT = 2;
-	public const int SEB_OPT_KITA_FLYPAN = 3;
+	public const int SEB_OPT_KITA_FRYPAN = 3;
 	public const int SEB_OPT_KITA_PAN = 4;
 	public const int SEB_OPT_KITA_WATER = 5;
 	public const int SEB_OPT_KITA_VEGETABLE = 6;
@@ -205,7 +205,7 @@ public partial class Human {
 	public static int SEB_C_WALK_ASPEED;
 	public static int[] SEB_H_REGI_ANIME;
 	public static int[] SEB_C_BOW_ANIME;
-	public static int[] SEB_C_CELAN_ANIME;
+	public static int[] SEB_C_CLEAN_ANIME;
 
 	public const int EAT_START = 0;
 	public const int EAT_NORMAL = 1;
@@ -392,7 +392,7 @@ public partial class Human {
 	public int[] temp_getStoreEvaParsent = new int[6];
 	internal kairo.unity.m3d4.util3d.Vector3D temp_mkitA_gpos = new kairo.unity.m3d4.util3d.Vector3D();
 	internal int[] temp_mkitA_spos = new int[2];
-	internal kairo.unity.m3d4.util3d.Vector3D TMEP_GOAL_GSUB = new kairo.unity.m3d4.util3d.Vector3D();
+	internal kairo.unity.m3d4.util3d.Vector3D TEMP_GOAL_GSUB = new kairo.unity.m3d4.util3d.Vector3D();
 	internal int[] sit_num = new int[2];
 
 	/// <summary>
@@ -500,7 +500,7 @@ public partial class Human {
 		if( group == null ){
 			kairo.unity.util.StreamUtil.WriteInt( os , -1 );
 		}else{
-			java.util.Vector v = apdat_.hm.GetGrooup_s( map_id );
+			java.util.Vector v = apdat_.hm.GetGroup_s( map_id );
 			kairo.unity.util.StreamUtil.WriteInt( os , v.IndexOf( group ) );
 		}
 		kairo.unity.util.StreamUtil.WriteInt( os , group_older );

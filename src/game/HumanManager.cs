@@ -39,7 +39,7 @@ namespace game
 
 		public Vector GetHumans_s(int mapId) { return humans_s[mapId]; }
 		public Vector GetClerks_s(int mapId) { return clerks_s[mapId]; }
-		public Vector GetGrooup_s(int mapId) { return groups_s[mapId]; }
+		public Vector GetGroup_s(int mapId) { return groups_s[mapId]; }
 
 		/// <summary> The customer of the map with that id, or null. </summary>
 		public Human GetHuman(int mapId, int id)
@@ -77,7 +77,7 @@ namespace game
 			dishs[mapId].AddElement(new int[] { smIndex, menuId, 0 });
 		}
 
-		public void ChageDishState(int mapId, int smIndex, int state)
+		public void ChangeDishState(int mapId, int smIndex, int state)
 		{
 			for (int i = 0; i < dishs[mapId].Size(); i++)
 			{

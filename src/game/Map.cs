@@ -148,7 +148,7 @@ namespace game
 		}
 
 		/// <summary> A route found before that starts at p and ends at goal, for the same job; null if none. </summary>
-		public int[] ChChasheRoute(MoveNode p, MoveNode goal, int job)
+		public int[] ChCacheRoute(MoveNode p, MoveNode goal, int job)
 		{
 			for (int i = 0; i < routeCache_.Size(); i++)
 			{
@@ -167,7 +167,7 @@ namespace game
 		/// Keeps a route that begins at a street node: every start beside it enters the same way. A route from any
 		/// other node could be a detour from a start beside it, and is not kept.
 		/// </summary>
-		public void SetChasheRoute(int property, Vector route, int job)
+		public void SetCacheRoute(int property, Vector route, int job)
 		{
 			if (property != MoveNode.PROPERTY_LINENODE_APPEAR && property != MoveNode.PROPERTY_LINENODE_MOVE && property != MoveNode.PROPERTY_LINENODE_APPEAR2) return;
 			int[] r = new int[route.Size() + 2];

@@ -16,7 +16,7 @@ namespace game
 		public const int OPT_CK_ACT1						= 	(1<<3);
 		public const int OPT_CK_ACT2						= 	(1<<4);
 		public const int OPT_CK_ACT3						= 	(1<<5);
-		public const int OPT_CK_ANIME_FLYPAN				= 	(1<<6);
+		public const int OPT_CK_ANIME_FRYPAN				= 	(1<<6);
 		public const int OPT_CK_ANIME_PAN					= 	(1<<7);
 		public const int OPT_CK_ANIME_WATER					= 	(1<<8);
 		public const int OPT_CK_ANIME_VEGETABLE				= 	(1<<9);

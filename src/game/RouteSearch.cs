@@ -143,7 +143,7 @@ namespace game
 			bool ck = false;
 			for(int i=0;i<start_point.edges_to.Size();i++){
 				MoveNode p = (MoveNode) start_point.edges_to.ElementAt(i);
-				int[] nodes = map.ChChasheRoute(p, goal_point, human.job);
+				int[] nodes = map.ChCacheRoute(p, goal_point, human.job);
 				if(nodes!=null){
 					for(int j=0;j<nodes.Length;j++){
 						out_ret.AddElement(new JInteger(nodes[j]));
@@ -162,7 +162,7 @@ namespace game
 				et = JSystem.CurrentTimeMillis();
 				
 				if(Config.DEBUG_CMD){
-					PlayerData.GetInstance().RouteSeachAdd(st,et,ck,goal_point,map,start_point,human);
+					PlayerData.GetInstance().RouteSearchAdd(st,et,ck,goal_point,map,start_point,human);
 				}
 				if(!ck){
 					return false;
@@ -181,7 +181,7 @@ namespace game
 				// together with the human's job.
 				int id = ((JInteger)out_ret.FirstElement()).IntValue();
 				MoveNode n = map.move_node[id];
-				map.SetChasheRoute(n.data[MoveNode.INFO_PROPERTY], out_ret, human.job);
+				map.SetCacheRoute(n.data[MoveNode.INFO_PROPERTY], out_ret, human.job);
 			}catch(Exception e){
 				Log.Info(e);
 			}

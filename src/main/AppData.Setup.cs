@@ -40,7 +40,7 @@ namespace main
 		public EventData[] eventData_;
 		public Skill[] skill_;
 		public ResourceSet resCom_;
-		public ResourceSet resCommanMapChip_;
+		public ResourceSet resCommonMapChip_;
 		public ResourceSet resChangeMapChip_;
 		public form.GameForm frmGame_;
 		/// <summary> Effects shown over the map: {kind, map, x, y, value, frames left}. </summary>
@@ -103,8 +103,8 @@ namespace main
 			food_ = new Food[rows.Length];
 			for (int i = 0; i < rows.Length; i++) { food_[i] = new Food(); food_[i].Load(i, rows[i]); }
 			rows = ReadTable("food_search");
-			fs_ = new FoodSeach[rows.Length];
-			for (int i = 0; i < rows.Length; i++) { fs_[i] = new FoodSeach(); fs_[i].Load(i, rows[i]); }
+			fs_ = new FoodSearch[rows.Length];
+			for (int i = 0; i < rows.Length; i++) { fs_[i] = new FoodSearch(); fs_[i].Load(i, rows[i]); }
 			rows = ReadTable("manage_plan");
 			mplan_ = new ManagePlan[rows.Length];
 			for (int i = 0; i < rows.Length; i++) { mplan_[i] = new ManagePlan(); mplan_[i].Load(i, rows[i]); }
@@ -113,7 +113,7 @@ namespace main
 			for (int i = 0; i < rows.Length; i++) clerkData_[i] = new ClerkData(i, rows[i]);
 
 			resCom_ = LoadResource("com", 32, 32);
-			resCommanMapChip_ = LoadResource("common", 8, ImgNum(commonChipModels_));
+			resCommonMapChip_ = LoadResource("common", 8, ImgNum(commonChipModels_));
 			resChangeMapChip_ = LoadResource("change", 8, ImgNum(changeChipModels_));
 
 			sysSave_ = new Property(0, SYSSAVE_INT_NUM, 0, SYSSAVE_STR_NUM, 0);

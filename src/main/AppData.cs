@@ -67,7 +67,7 @@ namespace main
 		public Food[] food_ = null;
 
 		/// <summary>食材探索データ</summary>
-		public FoodSeach[] fs_ = null;
+		public FoodSearch[] fs_ = null;
 
 		/// <summary> 店長指示データ</summary>
 		public ManagePlan[] mplan_ = null;

@@ -21,9 +21,9 @@ namespace system.form {
 		
 		private const string FILE_NAME = "news.bin";
 		
-		private static string domein_ = cfg.MyConfig.DEBUG ? "https://dev-app.example/" : "https://app.example/";
+		private static string domain_ = cfg.MyConfig.DEBUG ? "https://dev-app.example/" : "https://app.example/";
 
-		private static string imgPath_ = domein_ + @"com/gm900/news/res/";
+		private static string imgPath_ = domain_ + @"com/gm900/news/res/";
 		// WEBから取得したバナーの画像データ
 		private byte[] byteDataList_;
 		
@@ -106,7 +106,7 @@ namespace system.form {
 			try {
                 // The reply is records split by '|', each with '#'-separated fields in the
                 // IMG_NAME..URL order.
-                byteDataList_ = KairoBase.Connect(domein_ + "com/cgi/getNews.php?lang=" + GetLangCodeByNews(), null);
+                byteDataList_ = KairoBase.Connect(domain_ + "com/cgi/getNews.php?lang=" + GetLangCodeByNews(), null);
 				// An empty body is treated like a failure, so the caller falls back to the device
 				// copy.
 				if (byteDataList_.Length == 0){

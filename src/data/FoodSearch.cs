@@ -3,7 +3,7 @@ using kairo.unity.util;
 namespace data
 {
 	/// <summary> A place where foods are searched for. </summary>
-	public class FoodSeach : BaseData
+	public class FoodSearch : BaseData
 	{
 		public string name_;
 		public int cost_;
@@ -12,7 +12,7 @@ namespace data
 		/// <summary> 0 while the place is closed. </summary>
 		public int state_;
 
-		public FoodSeach()
+		public FoodSearch()
 		{
 		}
 
