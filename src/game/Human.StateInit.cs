@@ -14,39 +14,39 @@ namespace game
 		public bool ProcNextStateInit()
 		{
 			Map map = apdat_.GetMaps()[map_id];
-			if (state == 0)
-				AddCommandChangeSeb(0);
-			else if (state == 1 || state == 2)
+			if (state == STATE_REST_START)
+				AddCommandChangeSeb(SEB_H_WALK);
+			else if (state == STATE_REST_ENTRANCE || state == STATE_REST_MOVE_SEAT)
 			{
 			}
-			else if (state == 3)
+			else if (state == STATE_REST_OLDER_YET)
 			{
 				if (use_tableSetMath == null)
 					return false;
 				data.PlayerData.CustomerGetStoreEva(0, this);
-				AddCommandIdle(0);
+				AddCommandIdle(IDLE_YETOLDER);
 				if (group != null)
 				{
 					for (int i = 0; i < group.sub.Length; i++)
-						group.sub[i].AddCommandIdle(0);
+						group.sub[i].AddCommandIdle(IDLE_YETOLDER);
 				}
 			}
-			else if (state == 4)
+			else if (state == STATE_REST_OLDER)
 			{
-				flag_ = BitUtil.Off(flag_, 8);
-				AddCommandIdle(1);
+				flag_ = BitUtil.Off(flag_, FLG_MENUOPEN);
+				AddCommandIdle(IDLE_OLDER);
 				if (group != null)
 				{
 					for (int i = 0; i < group.sub.Length; i++)
 					{
 						Human human = group.sub[i];
 						int j = 0;
-						// Only the first queued command of type 25 with argument 0 is removed from
+						// Only the first queued SCR_IDLE command with IDLE_YETOLDER is removed from
 						// each member; later ones stay.
 						while (j < human.script_.Size())
 						{
 							int[] array = (int[])human.script_.ElementAt(j);
-							if (array[0] == 25 && array[1] == 0)
+							if (array[0] == SCR_IDLE && array[1] == IDLE_YETOLDER)
 							{
 								human.script_.RemoveElementAt(j);
 								j--;
@@ -55,28 +55,28 @@ namespace game
 							else
 								j++;
 						}
-						group.sub[i].flag_ = BitUtil.Off(group.sub[i].flag_, 8);
-						group.sub[i].AddCommandIdle(1);
+						group.sub[i].flag_ = BitUtil.Off(group.sub[i].flag_, FLG_MENUOPEN);
+						group.sub[i].AddCommandIdle(IDLE_OLDER);
 					}
 				}
 			}
-			else if (state == 5)
+			else if (state == STATE_REST_WAITCOOK)
 			{
 				// managePlan_id_ of -1 means an ordinary customer. Any other value is a plan
 				// guest, for whom event forms run instead of menu selection.
 				if (managePlan_id_ == -1)
 				{
-					int num = DecideMenu();
+					int menuSet_index = DecideMenu();
 					// If no menu can be chosen, the party leaves without ordering. The leader goes
 					// to state 10 and the members go to state 12. The early return skips the
 					// seating steps below.
-					if (num == -1)
+					if (menuSet_index == -1)
 					{
 						ClearScript();
 						AddCommandFlagOff(28);
 						Proc_registPartChair(this);
-						AddCommandChangeSeb(0);
-						AddCommandChangeState(10);
+						AddCommandChangeSeb(SEB_H_WALK);
+						AddCommandChangeState(STATE_REST_FORCERETURN);
 						if (group != null)
 						{
 							for (int i = 0; i < group.sub.Length; i++)
@@ -85,20 +85,20 @@ namespace game
 								human.ClearScript();
 								human.AddCommandFlagOff(28);
 								human.Proc_registPartChair(human);
-								human.AddCommandChangeSeb(0);
-								human.AddCommandChangeState(12);
+								human.AddCommandChangeSeb(SEB_H_WALK);
+								human.AddCommandChangeState(STATE_REST_SUB_WALK_STOREIN);
 							}
 						}
 						return true;
 					}
-					int num2 = DecideMenuOlderNum(num, this);
-					data.Menu menu = apdat_.menu_[p_data.now_store[map_id].menu_set[num]];
+					int olderNum = DecideMenuOlderNum(menuSet_index, this);
+					data.Menu menu = apdat_.menu_[p_data.now_store[map_id].menu_set[menuSet_index]];
 					// Leader and members all record the same {menu id, count} pair, so each member
 					// serves and pays for the party's single choice.
 					older_menu.AddElement(new int[]
 					    {
 							menu.id_, 
-							num2
+							olderNum
 						});
 					if (group != null)
 					{
@@ -106,7 +106,7 @@ namespace game
 							group.sub[i].older_menu.AddElement(new int[]
 							    {
 									menu.id_, 
-									num2
+									olderNum
 								});
 					}
 					apdat_.hm.OlderDish(map_id, use_tableSetMath.index, menu.id_);
@@ -119,56 +119,56 @@ namespace game
 					form.SubForm subForm = apdat_.ExecEvent(59, null, null);
 					subForm.humanCharaIndex_ = guest.id_;
 					apdat_.ExecEvent(60, guest.name_, null);
-					form.SubForm subForm2 = new form.SubForm(79);
-					subForm2.nowStore_index = map_id;
-					subForm2.human_index = id;
-					apdat_.Push(subForm2);
+					form.SubForm guestForm = new form.SubForm(79);
+					guestForm.nowStore_index = map_id;
+					guestForm.human_index = id;
+					apdat_.Push(guestForm);
 				}
 				// The script is cleared before sitting so nothing queued earlier runs ahead of the
 				// seat and idle commands.
 				ClearScript();
-				AddCommandFlagOn(16);
+				AddCommandFlagOn(FLG_WATER);
 				AddCommandBaseSit(GetChairId());
-				AddCommandIdle(2);
+				AddCommandIdle(IDLE_YETDISH);
 				if (group != null)
 				{
 					for (int i = 0; i < group.sub.Length; i++)
 					{
 						Human human = group.sub[i];
 						human.ClearScript();
-						human.AddCommandFlagOn(16);
+						human.AddCommandFlagOn(FLG_WATER);
 						human.AddCommandBaseSit(human.GetChairId());
-						human.AddCommandIdle(2);
+						human.AddCommandIdle(IDLE_YETDISH);
 					}
 				}
 			}
-			else if (state == 6)
+			else if (state == STATE_REST_EATING)
 			{
 				AddCommandFlagOff(24);
-				AddCommandEat(0);
+				AddCommandEat(EAT_START);
 				if (group != null)
 				{
 					for (int i = 0; i < group.sub.Length; i++)
 					{
 						Human human = group.sub[i];
 						human.AddCommandFlagOff(24);
-						human.AddCommandEat(0);
+						human.AddCommandEat(EAT_START);
 					}
 				}
 			}
-			else if (state == 7)
+			else if (state == STATE_REST_MOVE_REGI)
 			{
 				ClearScript();
 				AddCommandFlagOff(28);
 				int chairId = GetChairId();
 				// The animation for leaving the chair depends on whether the chair id is 0.
 				if (chairId == 0)
-					AddCommandChangeSeb(3);
+					AddCommandChangeSeb(SEB_H_SIT_WAIT1_FRONT);
 				else
-					AddCommandChangeSeb(6);
+					AddCommandChangeSeb(SEB_H_SIT_WAIT1_BACK);
 				AddCommandWait(10);
 				Proc_registPartChair(this);
-				AddCommandChangeSeb(0);
+				AddCommandChangeSeb(SEB_H_WALK);
 				if (group != null)
 				{
 					for (int i = 0; i < group.sub.Length; i++)
@@ -178,12 +178,12 @@ namespace game
 						human.AddCommandFlagOff(28);
 						chairId = human.GetChairId();
 						if (chairId == 0)
-							human.AddCommandChangeSeb(3);
+							human.AddCommandChangeSeb(SEB_H_SIT_WAIT1_FRONT);
 						else
-							human.AddCommandChangeSeb(6);
+							human.AddCommandChangeSeb(SEB_H_SIT_WAIT1_BACK);
 						human.AddCommandWait(10);
 						human.Proc_registPartChair(human);
-						human.AddCommandChangeSeb(0);
+						human.AddCommandChangeSeb(SEB_H_WALK);
 					}
 				}
 				// Only a customer with dishes goes to the customer register to pay. The others go
@@ -191,19 +191,19 @@ namespace game
 				// here.
 				if (dish_num > 0)
 				{
-					Vector moveNodeFromProperty = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_REGI_CUSTOMER, false);
-					if (moveNodeFromProperty.Size() > 0)
+					Vector regiNodes = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_REGI_CUSTOMER, false);
+					if (regiNodes.Size() > 0)
 					{
-						MoveNode to = (MoveNode)moveNodeFromProperty.ElementAt(0);
+						MoveNode to = (MoveNode)regiNodes.ElementAt(0);
 						apdat_.hm.SetRouteStart(map, this, to, MoveNode.LINE_MOVE);
 						apdat_.hm.SetRouteEnd(map, this);
 						AddCommandChangeNextState();
 					}
 				}
 				else
-					AddCommandChangeState(10);
+					AddCommandChangeState(STATE_REST_FORCERETURN);
 			}
-			else if (state == 8)
+			else if (state == STATE_REST_REGI)
 			{
 				data.PlayerData.CustomerGetStoreEva(3, this);
 				// The income is computed once, so the floating effect and the money command show
@@ -212,16 +212,16 @@ namespace game
 				apdat_.AddEffectIncome(map_id, screen_pos[0], screen_pos[1] + main.AppData.EFF_INCOME_DIS_INIY, olderIncome, 4);
 				AddCommandChangeDirect(3);
 				AddCommandWaitStop(4);
-				AddCommandChangeSeb(9);
+				AddCommandChangeSeb(SEB_H_REGI);
 				AddCommandMoney(olderIncome, map_id, -1, 0);
 				AddCommandRegi(true);
 				// The table is reset to state 0 only after the register command has been queued.
 				AddCommandSetMathChangeState(use_tableSetMath.index, 0);
-				AddCommandChangeSeb(0);
+				AddCommandChangeSeb(SEB_H_WALK);
 				AddCommandWaitStop(4);
 				AddCommandChangeNextState();
 			}
-			else if (state == 9)
+			else if (state == STATE_REST_RETURN)
 			{
 				// 2076 is 2048 + 16 + 8 + 4, so this clears bit 8 (cleared in state 4), bit 16
 				// (set in state 5), bit 4 (set while serving) and bit 2048 in one step. It is
@@ -234,7 +234,7 @@ namespace game
 				}
 				Proc_return();
 			}
-			else if (state == 10)
+			else if (state == STATE_REST_FORCERETURN)
 			{
 				AddCommandFlagOff(2076);
 				if (use_tableSetMath != null)
@@ -243,77 +243,77 @@ namespace game
 				// first time, and the plan moves to its failure state.
 				if (managePlan_id_ != -1)
 				{
-					form.SubForm subForm3 = apdat_.ExecEvent(67, null, null);
-					data.ManagePlan managePlan2 = apdat_.mplan_[managePlan_id_];
-					subForm3.humanCharaIndex_ = managePlan2.taskOpt_obj_;
-					data.Guest guest2 = apdat_.guest_[managePlan2.taskOpt_obj_];
+					form.SubForm subForm = apdat_.ExecEvent(67, null, null);
+					data.ManagePlan managePlan = apdat_.mplan_[managePlan_id_];
+					subForm.humanCharaIndex_ = managePlan.taskOpt_obj_;
+					data.Guest guest = apdat_.guest_[managePlan.taskOpt_obj_];
 					if (!apdat_.CheckAlreadyEvent(184))
-						apdat_.ExecEvent(184, guest2.name_, null);
+						apdat_.ExecEvent(184, guest.name_, null);
 					data.PlayerData.GetInstance().ChangeGuestState(0);
-					managePlan2.ChangeState(managePlan2.nextState_fail_);
+					managePlan.ChangeState(managePlan.nextState_fail_);
 					apdat_.PlayBgm(1);
 				}
 				Proc_forceReturn();
 			}
-			else if (state == 11)
+			else if (state == STATE_REST_SUB_WALK_STOREOUT)
 				AddCommandMoveSubStoreOut();
-			else if (state == 12)
+			else if (state == STATE_REST_SUB_WALK_STOREIN)
 				AddCommandMoveSubStoreIn();
-			else if (state == 17)
+			else if (state == STATE_REST_C_IDLE)
 			{
 				if (clerk_targetSmIndex.Size() > 0)
 					clerk_targetSmIndex.RemoveAllElements();
-				AddCommandIdleClerk(0);
+				AddCommandIdleClerk(IDLE_CLERK_CUSTOMER);
 			}
-			else if (state == 18)
+			else if (state == STATE_REST_C_GET_OLDER)
 			{
 				// CLERK_ACT_CHAIRID of 0 or 1 pins the table side. Any other value keeps the
 				// random pick.
-				int num = GameUtil.Random(2);
-				if (game.Human.CLERK_ACT_CHAIRID == 0)
-					num = 0;
-				else if (game.Human.CLERK_ACT_CHAIRID == 1)
-					num = 1;
+				int side = GameUtil.Random(2);
+				if (CLERK_ACT_CHAIRID == 0)
+					side = 0;
+				else if (CLERK_ACT_CHAIRID == 1)
+					side = 1;
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
 				SetMath setMath = map.setmath_node[index];
 				use_tableSetMath = setMath;
-				MoveNode[] moveNodeOnTable = map.GetMoveNodeOnTable(setMath, num, job);
-				bool flag = false;
+				MoveNode[] moveNodeOnTable = map.GetMoveNodeOnTable(setMath, side, job);
+				bool routed = false;
 				// A node with no outgoing edges, or one with no route to it, makes the clerk try
 				// the other side on the next pass.
 				for (int i = 0; i < moveNodeOnTable.Length; i++)
 				{
 					MoveNode moveNode = moveNodeOnTable[i];
 					if (moveNode.edges_to.Size() == 0)
-						flag = false;
+						routed = false;
 					else
-						flag = apdat_.hm.SetRouteStart(map, this, moveNode, MoveNode.LINE_MOVE);
-					if (!flag)
-						num = 1 - num;
+						routed = apdat_.hm.SetRouteStart(map, this, moveNode, MoveNode.LINE_MOVE);
+					if (!routed)
+						side = 1 - side;
 					else
 					{
-						AddCommandFlagOn(512);
+						AddCommandFlagOn(FLG_TRAY_WATER);
 						apdat_.hm.SetRouteEnd(map, this);
-						if (num == 0)
+						if (side == 0)
 							AddCommandChangeDirect(1);
-						else if (num == 1)
+						else if (side == 1)
 							AddCommandChangeDirect(3);
-						AddCommandChangeState(19);
+						AddCommandChangeState(STATE_REST_C_OLDER);
 						// The node and side are stored so later states can face the table the same
 						// way and reuse that side.
 						use_tableEntranceNode = moveNode;
-						use_tableEntranceDirect = num;
+						use_tableEntranceDirect = side;
 						break;
 					}
 				}
-				if (flag)
+				if (routed)
 				{
 					// ef_fukiRate is a chance out of 2000: a rate of 200 shows the bubble about
 					// one time in ten.
-					if (GameUtil.Random(2000) < ef_fukiRate[29])
-						Proc_registFukidashi(0, 29, GameUtil.Random(ef_fukiMessage[29].Length));
+					if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_HALL_GOOLDER])
+						Proc_registFukidashi(0, HFMEM_HALL_GOOLDER, GameUtil.Random(ef_fukiMessage[HFMEM_HALL_GOOLDER].Length));
 				}
 				else
 				{
@@ -321,241 +321,241 @@ namespace game
 					AddCommandProcNextStateInit();
 				}
 			}
-			else if (state == 19)
+			else if (state == STATE_REST_C_OLDER)
 			{
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
-				SetMath setMath2 = map.setmath_node[index];
-				if (setMath2.furniture_set == null)
+				SetMath setMath = map.setmath_node[index];
+				if (setMath.furniture_set == null)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
 				// The table may have changed while the clerk walked over. If it has no furniture,
 				// or is no longer in state 2, the clerk drops the task and idles.
-				if (setMath2.state != 2)
+				if (setMath.state != 2)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				AddCommandSetMathChangeState(setMath2.index, 3);
-				Vector humans_ = apdat_.hm.GetHumans_s(map_id);
-				Human human2 = null;
-				for (int i = 0; i < humans_.Size(); i++)
+				AddCommandSetMathChangeState(setMath.index, 3);
+				Vector humans = apdat_.hm.GetHumans_s(map_id);
+				Human customer = null;
+				for (int i = 0; i < humans.Size(); i++)
 				{
-					human2 = (Human)humans_.ElementAt(i);
+					customer = (Human)humans.ElementAt(i);
 					// Only the first customer in state 3 at this table is advanced. That
 					// customer's hall rating is taken from the clerk's evaluation parameter [1].
-					if (human2.state == 3 && human2.use_tableSetMath.index == setMath2.index)
+					if (customer.state == STATE_REST_OLDER_YET && customer.use_tableSetMath.index == setMath.index)
 					{
-						human2.ClearScript();
-						human2.AddCommandChangeNextState();
+						customer.ClearScript();
+						customer.AddCommandChangeNextState();
 						data.ClerkData clerkData = apdat_.clerkData_[data_index];
-						human2.eva_hall = GameUtil.RateConvert(clerkData.GetEvaParam()[1], 0, 100, 0, 1000, true);
-						human2.eva_hall_parsent = clerkData.GetEvaParam()[1];
+						customer.eva_hall = GameUtil.RateConvert(clerkData.GetEvaParam()[1], 0, 100, 0, 1000, true);
+						customer.eva_hall_parsent = clerkData.GetEvaParam()[1];
 						break;
 					}
-					human2 = null;
+					customer = null;
 				}
 				if (use_tableEntranceDirect == 0)
 					AddCommandChangeDirect(1);
 				else if (use_tableEntranceDirect == 1)
 					AddCommandChangeDirect(3);
-				AddCommandFlagOff(512);
-				AddCommandSetMathChangeState(setMath2.index, 4);
+				AddCommandFlagOff(FLG_TRAY_WATER);
+				AddCommandSetMathChangeState(setMath.index, 4);
 				// Each order registered pushes the next one back by DISH_INTERVAL. The WaitStop
 				// below then covers them all: with a party of three it waits 3 * DISH_INTERVAL.
-				int num5 = 0;
-				if (human2 != null)
+				int dishWait = 0;
+				if (customer != null)
 				{
-					int seatMax = human2.GetSeatMax();
+					int seatMax = customer.GetSeatMax();
 					// Furniture flag 256 forces one seat, whatever the customer's own seat count.
-					if (BitUtil.Check(setMath2.furniture_set.flag_, 256))
+					if (BitUtil.Check(setMath.furniture_set.flag_, 256))
 						seatMax = 1;
-					AddCommandRegistTableOpt(2, -1, human2.group_older, human2.GetChairId(), seatMax, human2.GetSeatIndex(), num5, index);
-					num5 += game.Human.DISH_INTERVAL;
-					if (human2.group != null)
+					AddCommandRegistTableOpt(2, -1, customer.group_older, customer.GetChairId(), seatMax, customer.GetSeatIndex(), dishWait, index);
+					dishWait += DISH_INTERVAL;
+					if (customer.group != null)
 					{
-						for (int i = 0; i < human2.group.sub.Length; i++)
+						for (int i = 0; i < customer.group.sub.Length; i++)
 						{
-							Human human3 = human2.group.sub[i];
-							seatMax = human3.GetSeatMax();
-							if (BitUtil.Check(setMath2.furniture_set.flag_, 256))
+							Human member = customer.group.sub[i];
+							seatMax = member.GetSeatMax();
+							if (BitUtil.Check(setMath.furniture_set.flag_, 256))
 								seatMax = 1;
-							AddCommandRegistTableOpt(2, -1, human3.group_older, human3.GetChairId(), seatMax, human3.GetSeatIndex(), num5, index);
-							num5 += game.Human.DISH_INTERVAL;
+							AddCommandRegistTableOpt(2, -1, member.group_older, member.GetChairId(), seatMax, member.GetSeatIndex(), dishWait, index);
+							dishWait += DISH_INTERVAL;
 						}
 					}
 				}
-				AddCommandWaitStop(num5);
-				AddCommandChangeSeb(14);
-				AddCommandWait(game.Human.CLERK_OLDER_WAIT);
-				AddCommandWaitStop(game.Human.WAIT_OLDER_PRI2);
-				AddCommandChangeSeb(10);
+				AddCommandWaitStop(dishWait);
+				AddCommandChangeSeb(SEB_C_MEMO);
+				AddCommandWait(CLERK_OLDER_WAIT);
+				AddCommandWaitStop(WAIT_OLDER_PRI2);
+				AddCommandChangeSeb(SEB_C_BOW);
 				AddCommandBow();
-				AddCommandChangeSeb(0);
-				AddCommandWaitStop(game.Human.WAIT_OLDER_AFTER2);
+				AddCommandChangeSeb(SEB_H_WALK);
+				AddCommandWaitStop(WAIT_OLDER_AFTER2);
 				AddCommandClerkAddExp(1);
 				AddCommandKitAnimeSetParam(1, 1);
 				AddCommandKitAnimeSetParam(4, 1);
-				AddCommandChangeState(17);
+				AddCommandChangeState(STATE_REST_C_IDLE);
 			}
-			else if (state == 20)
+			else if (state == STATE_REST_C_DISH_CARRY_PRI)
 			{
-				Vector moveNodeFromProperty2 = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_DISH_GET, false);
-				if (moveNodeFromProperty2.Size() > 0)
+				Vector dishGetNodes = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_DISH_GET, false);
+				if (dishGetNodes.Size() > 0)
 				{
-					MoveNode to2 = (MoveNode)moveNodeFromProperty2.ElementAt(0);
-					bool flag2 = apdat_.hm.SetRouteStart(map, this, to2, MoveNode.LINE_MOVE);
-					if (!flag2)
+					MoveNode to = (MoveNode)dishGetNodes.ElementAt(0);
+					bool routed = apdat_.hm.SetRouteStart(map, this, to, MoveNode.LINE_MOVE);
+					if (!routed)
 					{
 						AddCommandWait(60);
 						AddCommandProcNextStateInit();
 						return true;
 					}
-					AddCommandFlagOn(1024);
+					AddCommandFlagOn(FLG_TRAY_NOTHING);
 					apdat_.hm.SetRouteEnd(map, this);
 					AddCommandChangeDirect(3);
 					AddCommandWaitStop(4);
-					AddCommandFlagOff(1024);
-					AddCommandChangeSeb(9);
+					AddCommandFlagOff(FLG_TRAY_NOTHING);
+					AddCommandChangeSeb(SEB_H_REGI);
 					AddCommandRegi(false);
-					AddCommandChangeSeb(0);
-					AddCommandChangeState(21);
+					AddCommandChangeSeb(SEB_H_WALK);
+					AddCommandChangeState(STATE_REST_C_DISH_CARRY);
 				}
 			}
-			else if (state == 21)
+			else if (state == STATE_REST_C_DISH_CARRY)
 			{
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
-				SetMath setMath3 = map.setmath_node[index];
-				if (setMath3.furniture_set == null)
+				SetMath setMath = map.setmath_node[index];
+				if (setMath.furniture_set == null)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				if (setMath3.state != 4)
+				if (setMath.state != 4)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
 				// Every targeted table's dish goes to state 6 before the clerk leaves. Only the
 				// first table's route is planned here.
 				for (int j = 0; j < clerk_targetSmIndex.Size(); j++)
 				{
-					int index2 = ((JInteger)clerk_targetSmIndex.ElementAt(j)).IntValue();
-					apdat_.hm.ChangeDishState(map_id, index2, 6);
+					int smIndex = ((JInteger)clerk_targetSmIndex.ElementAt(j)).IntValue();
+					apdat_.hm.ChangeDishState(map_id, smIndex, 6);
 				}
-				int num6 = GameUtil.Random(2);
-				if (game.Human.CLERK_ACT_CHAIRID == 0)
-					num6 = 0;
-				else if (game.Human.CLERK_ACT_CHAIRID == 1)
-					num6 = 1;
-				MoveNode[] moveNodeOnTable2 = map.GetMoveNodeOnTable(setMath3, num6, job);
-				bool flag3 = false;
-				for (int k = 0; k < moveNodeOnTable2.Length; k++)
+				int side = GameUtil.Random(2);
+				if (CLERK_ACT_CHAIRID == 0)
+					side = 0;
+				else if (CLERK_ACT_CHAIRID == 1)
+					side = 1;
+				MoveNode[] moveNodeOnTable = map.GetMoveNodeOnTable(setMath, side, job);
+				bool routed = false;
+				for (int k = 0; k < moveNodeOnTable.Length; k++)
 				{
-					MoveNode moveNode2 = moveNodeOnTable2[k];
-					if (moveNode2.edges_to.Size() == 0)
-						flag3 = false;
+					MoveNode moveNode = moveNodeOnTable[k];
+					if (moveNode.edges_to.Size() == 0)
+						routed = false;
 					else
-						flag3 = apdat_.hm.SetRouteStart(map, this, moveNode2, MoveNode.LINE_MOVE);
-					if (!flag3)
-						num6 = 1 - num6;
+						routed = apdat_.hm.SetRouteStart(map, this, moveNode, MoveNode.LINE_MOVE);
+					if (!routed)
+						side = 1 - side;
 					else
 					{
-						AddCommandFlagOn(256);
+						AddCommandFlagOn(FLG_TRAY_DISH);
 						apdat_.hm.SetRouteEnd(map, this);
-						if (num6 == 0)
+						if (side == 0)
 							AddCommandChangeDirect(1);
-						else if (num6 == 1)
+						else if (side == 1)
 							AddCommandChangeDirect(3);
 						AddCommandWaitStop(10);
-						AddCommandFlagOff(256);
-						AddCommandChangeState(22);
-						use_tableEntranceNode = moveNode2;
-						use_tableEntranceDirect = num6;
+						AddCommandFlagOff(FLG_TRAY_DISH);
+						AddCommandChangeState(STATE_REST_C_DISH_CARRY_FINISH);
+						use_tableEntranceNode = moveNode;
+						use_tableEntranceDirect = side;
 						break;
 					}
 				}
-				if (!flag3)
+				if (!routed)
 				{
 					AddCommandWait(60);
 					AddCommandProcNextStateInit();
 				}
 			}
-			else if (state == 22)
+			else if (state == STATE_REST_C_DISH_CARRY_FINISH)
 			{
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
-				SetMath setMath5 = map.setmath_node[index];
-				if (setMath5.furniture_set == null)
+				SetMath setMath = map.setmath_node[index];
+				if (setMath.furniture_set == null)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				if (setMath5.state != 4)
+				if (setMath.state != 4)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				if (GameUtil.Random(2000) < ef_fukiRate[30])
-					Proc_registFukidashi(0, 30, GameUtil.Random(ef_fukiMessage[30].Length));
+				if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_HALL_CARRYDISH])
+					Proc_registFukidashi(0, HFMEM_HALL_CARRYDISH, GameUtil.Random(ef_fukiMessage[HFMEM_HALL_CARRYDISH].Length));
 				// The finished table is removed from the front of the list, so the check at the
 				// end sees only the tables still waiting.
-				apdat_.hm.FinishDish(map_id, setMath5.index);
+				apdat_.hm.FinishDish(map_id, setMath.index);
 				if (clerk_targetSmIndex.Size() > 0)
 					clerk_targetSmIndex.RemoveElementAt(0);
-				Vector humans_ = apdat_.hm.GetHumans_s(map_id);
-				int num = 0;
-				for (int i = 0; i < humans_.Size(); i++)
+				Vector humans = apdat_.hm.GetHumans_s(map_id);
+				int dishWait = 0;
+				for (int i = 0; i < humans.Size(); i++)
 				{
-					Human human4 = (Human)humans_.ElementAt(i);
-					if (human4.state == 5 && human4.use_tableSetMath.index == setMath5.index)
+					Human customer = (Human)humans.ElementAt(i);
+					if (customer.state == STATE_REST_WAITCOOK && customer.use_tableSetMath.index == setMath.index)
 					{
-						human4.ClearScript();
+						customer.ClearScript();
 						// Each diner waits half of SEB_H_REGI_ANIME[1] before and after the dish
 						// is placed, framing the clerk's serving animation.
-						human4.AddCommandWait(game.Human.SEB_H_REGI_ANIME[1] / 2);
-						human4.AddCommandSetMathChangeState(human4.use_tableSetMath.index, 5);
-						int seatMax2 = human4.GetSeatMax();
-						if (BitUtil.Check(setMath5.furniture_set.flag_, 256))
-							seatMax2 = 1;
+						customer.AddCommandWait(SEB_H_REGI_ANIME[1] / 2);
+						customer.AddCommandSetMathChangeState(customer.use_tableSetMath.index, 5);
+						int seatMax = customer.GetSeatMax();
+						if (BitUtil.Check(setMath.furniture_set.flag_, 256))
+							seatMax = 1;
 						// The dish shown is the last entry ordered in state 5. older_menu entries
 						// are {menu id, count}.
-						int[] array = (int[])human4.older_menu.LastElement();
-						data.Menu menu2 = apdat_.menu_[array[0]];
-						human4.AddCommandRegistTableOpt(0, menu2.id_, human4.group_older, human4.GetChairId(), seatMax2, human4.GetSeatIndex(), num, index);
-						num += game.Human.DISH_INTERVAL;
-						human4.AddCommandWait(game.Human.SEB_H_REGI_ANIME[1] / 2);
-						human4.AddCommandFlagOn(4);
-						if (GameUtil.Random(2000) < ef_fukiRate[13])
-							human4.AddCommandFukidashi(0, 13, GameUtil.Random(ef_fukiMessage[13].Length));
-						human4.AddCommandChangeNextState();
-						if (human4.group != null)
+						int[] array = (int[])customer.older_menu.LastElement();
+						data.Menu menu = apdat_.menu_[array[0]];
+						customer.AddCommandRegistTableOpt(0, menu.id_, customer.group_older, customer.GetChairId(), seatMax, customer.GetSeatIndex(), dishWait, index);
+						dishWait += DISH_INTERVAL;
+						customer.AddCommandWait(SEB_H_REGI_ANIME[1] / 2);
+						customer.AddCommandFlagOn(FLG_EATING);
+						if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_DISHCARRY])
+							customer.AddCommandFukidashi(0, HFMEM_DISHCARRY, GameUtil.Random(ef_fukiMessage[HFMEM_DISHCARRY].Length));
+						customer.AddCommandChangeNextState();
+						if (customer.group != null)
 						{
-							for (int j = 0; j < human4.group.sub.Length; j++)
+							for (int j = 0; j < customer.group.sub.Length; j++)
 							{
-								Human human5 = human4.group.sub[j];
-								human5.ClearScript();
-								human5.AddCommandWait(game.Human.SEB_H_REGI_ANIME[1] / 2);
-								seatMax2 = human5.GetSeatMax();
-								if (BitUtil.Check(setMath5.furniture_set.flag_, 256))
-									seatMax2 = 1;
-								human5.AddCommandRegistTableOpt(0, menu2.id_, human5.group_older, human5.GetChairId(), seatMax2, human5.GetSeatIndex(), num, index);
-								num += game.Human.DISH_INTERVAL;
-								human5.AddCommandWait(game.Human.SEB_H_REGI_ANIME[1] / 2);
-								human5.AddCommandFlagOn(4);
-								if (GameUtil.Random(2000) < ef_fukiRate[13])
-									human5.AddCommandFukidashi(0, 13, GameUtil.Random(ef_fukiMessage[13].Length));
+								Human member = customer.group.sub[j];
+								member.ClearScript();
+								member.AddCommandWait(SEB_H_REGI_ANIME[1] / 2);
+								seatMax = member.GetSeatMax();
+								if (BitUtil.Check(setMath.furniture_set.flag_, 256))
+									seatMax = 1;
+								member.AddCommandRegistTableOpt(0, menu.id_, member.group_older, member.GetChairId(), seatMax, member.GetSeatIndex(), dishWait, index);
+								dishWait += DISH_INTERVAL;
+								member.AddCommandWait(SEB_H_REGI_ANIME[1] / 2);
+								member.AddCommandFlagOn(FLG_EATING);
+								if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_DISHCARRY])
+									member.AddCommandFukidashi(0, HFMEM_DISHCARRY, GameUtil.Random(ef_fukiMessage[HFMEM_DISHCARRY].Length));
 							}
 						}
 					}
 				}
-				AddCommandChangeSeb(9);
+				AddCommandChangeSeb(SEB_H_REGI);
 				AddCommandRegi(false);
 				if (use_tableEntranceDirect == 0)
 					AddCommandChangeDirect(1);
@@ -563,225 +563,225 @@ namespace game
 					AddCommandChangeDirect(3);
 				// The clerk waits until the last diner's dish offset has passed, plus
 				// WAIT_CAFINI_PRI, before bowing.
-				AddCommandWaitStop(num + game.Human.WAIT_CAFINI_PRI);
-				AddCommandChangeSeb(10);
+				AddCommandWaitStop(dishWait + WAIT_CAFINI_PRI);
+				AddCommandChangeSeb(SEB_C_BOW);
 				AddCommandBow();
-				AddCommandChangeSeb(0);
-				AddCommandWaitStop(game.Human.WAIT_CAFINI_AFTER);
+				AddCommandChangeSeb(SEB_H_WALK);
+				AddCommandWaitStop(WAIT_CAFINI_AFTER);
 				AddCommandClerkAddExp(2);
 				// Any tables still waiting send the clerk back to state 21 for the next one.
 				// Otherwise the clerk idles.
 				if (clerk_targetSmIndex.Size() > 0)
 				{
-					AddCommandChangeSeb(0);
-					AddCommandChangeState(21);
+					AddCommandChangeSeb(SEB_H_WALK);
+					AddCommandChangeState(STATE_REST_C_DISH_CARRY);
 				}
 				else
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 			}
-			else if (state == 23)
+			else if (state == STATE_REST_C_MOVE_PERFORMANCE)
 			{
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
-				SetMath setMath6 = map.setmath_node[index];
-				if (setMath6.furniture_set == null)
+				SetMath setMath = map.setmath_node[index];
+				if (setMath.furniture_set == null)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				if (setMath6.state != 7)
+				if (setMath.state != 7)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				Human usingCustomer = setMath6.GetUsingCustomer();
-				int num7 = usingCustomer.use_tableEntranceDirect;
-				bool flag4 = false;
+				Human usingCustomer = setMath.GetUsingCustomer();
+				int side = usingCustomer.use_tableEntranceDirect;
+				bool routed = false;
 				// This tries at most two entrance nodes. It starts on the side the customer
 				// entered from and flips to the other side after a failed route.
 				for (int l = 0; l < 2; l++)
 				{
-					MoveNode moveNode3 = usingCustomer.use_tableSetMath.toTable_node[num7];
-					if (moveNode3.edges_to.Size() == 0)
+					MoveNode node = usingCustomer.use_tableSetMath.toTable_node[side];
+					if (node.edges_to.Size() == 0)
 					{
-						num7 = 1 - num7;
+						side = 1 - side;
 						continue;
 					}
-					flag4 = apdat_.hm.SetRouteStart(map, this, moveNode3, MoveNode.LINE_MOVE);
-					if (flag4)
+					routed = apdat_.hm.SetRouteStart(map, this, node, MoveNode.LINE_MOVE);
+					if (routed)
 					{
 						apdat_.hm.SetRouteEnd(map, this);
-						if (num7 == 0)
+						if (side == 0)
 							AddCommandChangeDirect(1);
-						else if (num7 == 1)
+						else if (side == 1)
 							AddCommandChangeDirect(3);
 						AddCommandSetMathChangeState(index, 8);
-						AddCommandChangeState(24);
-						use_tableEntranceNode = moveNode3;
-						use_tableEntranceDirect = num7;
+						AddCommandChangeState(STATE_REST_C_PREPARE_PERFORMANCE);
+						use_tableEntranceNode = node;
+						use_tableEntranceDirect = side;
 						break;
 					}
 					else
-						num7 = 1 - num7;
+						side = 1 - side;
 				}
 				// If neither side can be reached, the clerk goes back to idling and the table
 				// hands its customer back through Proc_customerReturn.
-				if (!flag4)
+				if (!routed)
 				{
 					ClearScript();
-					AddCommandChangeState(17);
-					setMath6.Proc_customerReturn();
+					AddCommandChangeState(STATE_REST_C_IDLE);
+					setMath.Proc_customerReturn();
 					return true;
 				}
 			}
-			else if (state == 24)
+			else if (state == STATE_REST_C_PREPARE_PERFORMANCE)
 			{
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
-				SetMath setMath7 = map.setmath_node[index];
-				if (setMath7.furniture_set == null)
+				SetMath setMath = map.setmath_node[index];
+				if (setMath.furniture_set == null)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				if (setMath7.state != 8)
+				if (setMath.state != 8)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				Proc_decidePerformance(setMath7);
+				Proc_decidePerformance(setMath);
 			}
-			else if (state == 25)
+			else if (state == STATE_REST_C_PERFORMANCE)
 			{
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
-				SetMath setMath8 = map.setmath_node[index];
-				if (setMath8.furniture_set == null)
+				SetMath setMath = map.setmath_node[index];
+				if (setMath.furniture_set == null)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
-				if (setMath8.state != 9)
+				if (setMath.state != 9)
 				{
-					AddCommandChangeState(17);
+					AddCommandChangeState(STATE_REST_C_IDLE);
 					return true;
 				}
 				AddCommandWait(100);
-				AddCommandSetMathChangeState(setMath8.index, 10);
+				AddCommandSetMathChangeState(setMath.index, 10);
 				Proc_registPartChair(this);
 				AddCommandClerkAddExp(4);
-				AddCommandChangeState(17);
+				AddCommandChangeState(STATE_REST_C_IDLE);
 			}
-			else if (state == 26)
+			else if (state == STATE_REST_C_MOVE_REGI)
 			{
 				// This state requires at least one PROPERTY_REGI_CLERK node on the map, or
 				// ElementAt(0) fails.
-				Vector moveNodeFromProperty3 = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_REGI_CLERK, false);
-				MoveNode to3 = (MoveNode)moveNodeFromProperty3.ElementAt(0);
+				Vector regiNodes = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_REGI_CLERK, false);
+				MoveNode to = (MoveNode)regiNodes.ElementAt(0);
 				ClearScript();
-				AddCommandChangeSeb(0);
-				apdat_.hm.SetRouteStart(map, this, to3, MoveNode.LINE_MOVE);
+				AddCommandChangeSeb(SEB_H_WALK);
+				apdat_.hm.SetRouteStart(map, this, to, MoveNode.LINE_MOVE);
 				apdat_.hm.SetRouteEnd(map, this);
 				AddCommandChangeDirect(1);
-				AddCommandChangeState(27);
+				AddCommandChangeState(STATE_REST_C_WAIT_REGI);
 			}
-			else if (state == 27)
+			else if (state == STATE_REST_C_WAIT_REGI)
 			{
 				AddCommandWaitStop(30);
-				AddCommandChangeState(17);
+				AddCommandChangeState(STATE_REST_C_IDLE);
 			}
-			else if (state == 28)
+			else if (state == STATE_REST_C_REGI)
 			{
 				if (map_id == apdat_.GetNowStoreIndex())
 					apdat_.PlaySe(8);
 				AddCommandEffect(15, map_id, 12, data.PlayerData.EFF_MONEY_TIME, screen_pos[0] + 28, screen_pos[1] - 13);
 				AddCommandWait(7);
-				AddCommandChangeSeb(9);
+				AddCommandChangeSeb(SEB_H_REGI);
 				AddCommandRegi(false);
-				AddCommandChangeSeb(10);
+				AddCommandChangeSeb(SEB_C_BOW);
 				AddCommandBow();
-				AddCommandChangeSeb(0);
+				AddCommandChangeSeb(SEB_H_WALK);
 				AddCommandClerkAddExp(3);
-				AddCommandChangeState(27);
+				AddCommandChangeState(STATE_REST_C_WAIT_REGI);
 			}
-			else if (state == 30)
+			else if (state == STATE_REST_CK_IDLE)
 			{
 				if (clerk_targetSmIndex.Size() > 0)
 					clerk_targetSmIndex.RemoveAllElements();
-				if (job_info == 2)
-					AddCommandIdleKitchen(0);
-				else if (job_info == 3)
-					AddCommandIdleKitchen(1);
+				if (job_info == JOB_INFO_KITCHEN)
+					AddCommandIdleKitchen(IDLE_KITCHEN);
+				else if (job_info == JOB_INFO_KITCHEN_TRIAL)
+					AddCommandIdleKitchen(IDLE_KITCHEN_TRIAL);
 				return true;
 			}
-			else if (state == 31)
+			else if (state == STATE_REST_CK_CARRYDISH)
 			{
-				// The kitchen must contain a node with option bit 16 and one with bit 32.
+				// The kitchen must contain a node with OPT_CK_ACT2 and one with OPT_CK_ACT3.
 				// Otherwise routing starts from a null node.
-				Vector moveNodeFromProperty4 = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_KITCHEN, false);
-				MoveNode moveNode4 = null;
-				MoveNode moveNode5 = null;
-				for (int i = 0; i < moveNodeFromProperty4.Size(); i++)
+				Vector kitchenNodes = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_KITCHEN, false);
+				MoveNode act2Node = null;
+				MoveNode act3Node = null;
+				for (int i = 0; i < kitchenNodes.Size(); i++)
 				{
-					MoveNode moveNode6 = (MoveNode)moveNodeFromProperty4.ElementAt(i);
-					if (BitUtil.Check(moveNode6.option, 16))
-						moveNode4 = moveNode6;
-					else if (BitUtil.Check(moveNode6.option, 32))
-						moveNode5 = moveNode6;
+					MoveNode node = (MoveNode)kitchenNodes.ElementAt(i);
+					if (BitUtil.Check(node.option, MoveNode.OPT_CK_ACT2))
+						act2Node = node;
+					else if (BitUtil.Check(node.option, MoveNode.OPT_CK_ACT3))
+						act3Node = node;
 				}
 				// This state reads the first target without calling ChClerkTargetSmIndexSize, so
 				// the list must be non-empty on entry.
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
 				ClearScript();
 				AddCommandWait(3);
-				AddCommandChangeSeb(0);
-				apdat_.hm.SetRouteStart(map, this, moveNode4, MoveNode.LINE_MOVE);
+				AddCommandChangeSeb(SEB_H_WALK);
+				apdat_.hm.SetRouteStart(map, this, act2Node, MoveNode.LINE_MOVE);
 				apdat_.hm.SetRouteEnd(map, this);
 				AddCommandChangeDirect(0);
-				AddCommandChangeSeb(9);
+				AddCommandChangeSeb(SEB_H_REGI);
 				AddCommandRegi(false);
-				AddCommandChangeSeb(0);
+				AddCommandChangeSeb(SEB_H_WALK);
 				AddCommandChangeDishState(index, 4);
-				AddCommandMoveSearch(moveNode5.data[MoveNode.INFO_ID], MoveNode.LINE_MOVE);
+				AddCommandMoveSearch(act3Node.data[MoveNode.INFO_ID], MoveNode.LINE_MOVE);
 				AddCommandChangeDirect(1);
-				AddCommandChangeSeb(9);
+				AddCommandChangeSeb(SEB_H_REGI);
 				AddCommandRegi(false);
-				AddCommandChangeSeb(0);
-				if (GameUtil.Random(2000) < ef_fukiRate[33])
-					AddCommandFukidashi(0, 33, GameUtil.Random(ef_fukiMessage[33].Length));
+				AddCommandChangeSeb(SEB_H_WALK);
+				if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_KIT_CARRYDISH])
+					AddCommandFukidashi(0, HFMEM_KIT_CARRYDISH, GameUtil.Random(ef_fukiMessage[HFMEM_KIT_CARRYDISH].Length));
 				AddCommandClerkAddExp(0);
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				AddCommandChangeDishState(index, 5);
-				AddCommandChangeState(30);
+				AddCommandChangeState(STATE_REST_CK_IDLE);
 			}
-			else if (state == 32)
+			else if (state == STATE_REST_CK_SEASONING)
 			{
-				// The cook needs a kitchen node with option bit 2048. If several have it, the last
+				// The cook needs a kitchen node with OPT_CK_ANIME_LAST. If several have it, the last
 				// one found is used.
-				Vector moveNodeFromProperty5 = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_KITCHEN, false);
-				MoveNode moveNode7 = null;
-				for (int i = 0; i < moveNodeFromProperty5.Size(); i++)
+				Vector kitchenNodes = map.GetMoveNodeFromProperty(MoveNode.PROPERTY_KITCHEN, false);
+				MoveNode lastNode = null;
+				for (int i = 0; i < kitchenNodes.Size(); i++)
 				{
-					MoveNode moveNode8 = (MoveNode)moveNodeFromProperty5.ElementAt(i);
-					if (BitUtil.Check(moveNode8.option, 2048))
-						moveNode7 = moveNode8;
+					MoveNode node = (MoveNode)kitchenNodes.ElementAt(i);
+					if (BitUtil.Check(node.option, MoveNode.OPT_CK_ANIME_LAST))
+						lastNode = node;
 				}
 				int index = ((JInteger)clerk_targetSmIndex.ElementAt(0)).IntValue();
 				ClearScript();
 				AddCommandWait(3);
-				AddCommandChangeSeb(0);
-				apdat_.hm.SetRouteStart(map, this, moveNode7, MoveNode.LINE_MOVE);
+				AddCommandChangeSeb(SEB_H_WALK);
+				apdat_.hm.SetRouteStart(map, this, lastNode, MoveNode.LINE_MOVE);
 				apdat_.hm.SetRouteEnd(map, this);
 				AddCommandMoveKitAnimePos(5);
-				if (GameUtil.Random(2000) < ef_fukiRate[32])
-					AddCommandFukidashi(0, 32, GameUtil.Random(ef_fukiMessage[32].Length));
+				if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_KIT_OLDER])
+					AddCommandFukidashi(0, HFMEM_KIT_OLDER, GameUtil.Random(ef_fukiMessage[HFMEM_KIT_OLDER].Length));
 				AddCommandKitAnimeSetParam(4, -1);
 				AddCommandChangeDirect(2);
-				AddCommandChangeSeb(9);
+				AddCommandChangeSeb(SEB_H_REGI);
 				AddCommandWait(10);
 				// The dish moves to state 2 partway through the animation, and to state 3 only
 				// after the target list has been checked again.
@@ -789,11 +789,11 @@ namespace game
 				AddCommandEffect(14, map_id, 5, data.PlayerData.EFF_KIRAKIRA_TIME);
 				AddCommandWait(50);
 				AddCommandRegi(false);
-				AddCommandChangeSeb(0);
+				AddCommandChangeSeb(SEB_H_WALK);
 				if (ChClerkTargetSmIndexSize())
 					return true;
 				AddCommandChangeDishState(index, 3);
-				AddCommandChangeState(30);
+				AddCommandChangeState(STATE_REST_CK_IDLE);
 			}
 			return true;
 		}
@@ -808,7 +808,7 @@ namespace game
 			ch_cnt++;
 			if (clerk_targetSmIndex.Size() == 0)
 			{
-				AddCommandChangeState(17);
+				AddCommandChangeState(STATE_REST_C_IDLE);
 				return true;
 			}
 			return false;
@@ -843,33 +843,33 @@ namespace game
 		/// </summary>
 		private void SetDirect(Human human, int[] to, int[] from)
 		{
-			int num = to[0] - from[0];
-			int num2 = to[1] - from[1];
-			if (num != 0 && num2 != 0)
+			int dx = to[0] - from[0];
+			int dy = to[1] - from[1];
+			if (dx != 0 && dy != 0)
 			{
-				if (num > 0 && num2 > 0)
+				if (dx > 0 && dy > 0)
 					human.direct = 0;
-				else if (num > 0 && num2 < 0)
+				else if (dx > 0 && dy < 0)
 					human.direct = 1;
-				else if (num < 0 && num2 < 0)
+				else if (dx < 0 && dy < 0)
 					human.direct = 2;
-				else if (num < 0 && num2 > 0)
+				else if (dx < 0 && dy > 0)
 					human.direct = 3;
 			}
 			else
 			{
 				// A move along one axis keeps the facing on the other axis. With dx 0 and dy > 0,
 				// direct 1 becomes 0 and 2 becomes 3. A zero move leaves direct as it was.
-				if (num == 0)
+				if (dx == 0)
 				{
-					if (num2 > 0)
+					if (dy > 0)
 					{
 						if (human.direct == 1)
 							human.direct = 0;
 						if (human.direct == 2)
 							human.direct = 3;
 					}
-					else if (num2 < 0)
+					else if (dy < 0)
 					{
 						if (human.direct == 0)
 							human.direct = 1;
@@ -877,16 +877,16 @@ namespace game
 							human.direct = 2;
 					}
 				}
-				else if (num2 == 0)
+				else if (dy == 0)
 				{
-					if (num > 0)
+					if (dx > 0)
 					{
 						if (human.direct == 3)
 							human.direct = 0;
 						if (human.direct == 2)
 							human.direct = 1;
 					}
-					else if (num < 0)
+					else if (dx < 0)
 					{
 						if (human.direct == 0)
 							human.direct = 3;
@@ -911,14 +911,14 @@ namespace game
 		{
 			// The old rating is saved before it is recomputed, so the effect can show the change
 			// from before to after.
-			int num = storeEva_guest;
+			int before = storeEva_guest;
 			// Each root has one slot, so a second call for the same root replaces the earlier
 			// point and percent.
 			temp_getStoreEva[root] = point;
 			temp_getStoreEvaParsent[root] = parsent;
 			SetStoreEvaGuest();
 			if (managePlan_id_ != -1)
-				apdat_.AddEffectStoreEvaFukidashi(map_id, data.PlayerData.EFF_STOREEVA_WAIT, id, num, storeEva_guest);
+				apdat_.AddEffectStoreEvaFukidashi(map_id, data.PlayerData.EFF_STOREEVA_WAIT, id, before, storeEva_guest);
 		}
 	}
 }
