@@ -10,7 +10,7 @@ namespace game
 
   public partial class Human
   {
-    public Boolean Proc_decideSeat( )
+    public bool Proc_decideSeat( )
     {
       int n_seat;
 
@@ -34,11 +34,11 @@ namespace game
         use_chairId = GameUtil.Random( 2 );
       }
       //先行処理３．案内する席の向きを設定する
-      int Direct = GameUtil.Random( 2 );
+      int tableDirect = GameUtil.Random( 2 );
       if ( HUMAN_USE_TABLEDIRECT == 0 ){
-        Direct = 0;
+        tableDirect = 0;
       } else if ( HUMAN_USE_TABLEDIRECT == 1 ){
-        Direct = 1;
+        tableDirect = 1;
       }
       //店の営業時間をチェックする
       if ( apdat_.frmGame_.ChBusinessHour() == false ) {
@@ -46,11 +46,11 @@ namespace game
       }
 
       //テーブルの列情報を取得する
-      Vector sits = apdat_.hm.GetToTableNodes( map, Direct, job );
+      Vector sits = apdat_.hm.GetToTableNodes( map, tableDirect, job );
       // With no table nodes the customer is sent to state 10 at once.
       if( sits.Size() == 0 ){
         //席を案内できない
-        AddCommandChangeState( 10 );
+        AddCommandChangeState( STATE_REST_FORCERETURN );
         return true;
       }
 
@@ -99,7 +99,7 @@ namespace game
         //席への移動経路を決める
         success_seating = apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_PROCESSION );
         if ( success_seating == false ) {
-          // A failed route goes on to the next table. Direct stays the side the table nodes
+          // A failed route goes on to the next table. tableDirect stays the side the table nodes
           // were fetched for, and is the one stored in use_tableEntranceDirect.
           continue;
         } else {
@@ -107,7 +107,7 @@ namespace game
           if ( useSetMath.furniture_set.capacity_ == 1 ) {
             use_chairId = 1;
           }
-          AddCommandChangeState( 2 );
+          AddCommandChangeState( STATE_REST_MOVE_SEAT );
           AddCommandSetMathChangeState( useSetMath.index, 1 );
           apdat_.hm.SetRouteEnd( map, this );
 
@@ -127,8 +127,8 @@ namespace game
         use_tableSetMath = useSetMath;
         use_tableSetMath.SetUsingCustomer( this );
 
-        use_tableEntranceDirect = Direct;
-        flag_ = BitUtil.On( flag_, 32 );
+        use_tableEntranceDirect = tableDirect;
+        flag_ = BitUtil.On( flag_, FLG_INSTORE );
         if ( group != null ) {
           for ( int gi = 0; gi < group.sub.Length; gi++ ) {
             group.sub[gi].use_tableEntranceNode = useNode;
@@ -138,13 +138,13 @@ namespace game
 
         //入口待ち行列から消える
         map.ps_entrance.RemoveElement( this );
-        flag_ = BitUtil.On( flag_, 2 );
+        flag_ = BitUtil.On( flag_, FLG_ANIME );
         if ( group != null ) {
           for ( int gi = 0; gi < group.sub.Length; gi++ ) {
             map.ps_entrance.RemoveElement( group.sub[ gi ] );
-            group.sub[gi].flag_ = BitUtil.On( group.sub[gi].flag_, 2 );
+            group.sub[gi].flag_ = BitUtil.On( group.sub[gi].flag_, FLG_ANIME );
             group.sub[gi].ClearScript();
-            group.sub[gi].AddCommandChangeState( 12 );
+            group.sub[gi].AddCommandChangeState( STATE_REST_SUB_WALK_STOREIN );
           }
         }
 
@@ -166,7 +166,7 @@ namespace game
               apdat_.ExecEvent( 207, null, null );
             }
           }
-            AddCommandChangeState( 10 );
+            AddCommandChangeState( STATE_REST_FORCERETURN );
         return true;
       }
     }
@@ -205,14 +205,14 @@ namespace game
         }
         if ( target.group != null ) {
           for ( int i1 = 0; i1 < target.group.sub.Length; i1++ ) {
-            Human hm = target.group.sub[ i1 ];
-            if ( hm.GetChairId() == this.use_chairId ) {
-              Proc_registSitChair2( hm );
+            Human member = target.group.sub[ i1 ];
+            if ( member.GetChairId() == this.use_chairId ) {
+              Proc_registSitChair2( member );
             }
           }
         }
         AddCommandSetMathChangeState( sm.index, 9 );
-        AddCommandChangeState( 25 );
+        AddCommandChangeState( STATE_REST_C_PERFORMANCE );
       }
       return true;
     }
@@ -221,50 +221,50 @@ namespace game
     /**
     *　主人が帰り歩く
     */
-    public Boolean Proc_returnWork( int floor_older )
+    public bool Proc_returnWork( int floor_older )
     {
       Map map = apdat_.GetMaps()[map_id];
       ClearScript();
-      if ( GameUtil.Random( EF_FUKIRATE_MAX ) < ef_fukiRate[ 28 ] ) {
-        Proc_registFukidashi( 0, 28, GameUtil.Random( ef_fukiMessage[ 28 ].Length ) );
+      if ( GameUtil.Random( EF_FUKIRATE_MAX ) < ef_fukiRate[ HFMEM_HALL_CLOSE ] ) {
+        Proc_registFukidashi( 0, HFMEM_HALL_CLOSE, GameUtil.Random( ef_fukiMessage[ HFMEM_HALL_CLOSE ].Length ) );
       }
-      AddCommandChangeSeb( 0 );
+      AddCommandChangeSeb( SEB_H_WALK );
 
-      bool txt = false;
+      bool routed = false;
       // Only job_info 1 on floor_older 1 leaves through the auto door and register. State 33 is
       // entered only when the first route was set.
-      if ( job_info == 1 && floor_older == 1 ) {
+      if ( job_info == JOB_INFO_FLOOR && floor_older == 1 ) {
         Vector node = map.GetMoveNodeFromProperty( MoveNode.PROPERTY_CLERK_OPENAUTODOOR, false );
         MoveNode useNode = (MoveNode)node.ElementAt( 0 );
-        txt = apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_RETURN);
+        routed = apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_RETURN);
         apdat_.hm.SetRouteEnd( map, this);
         AddCommandChangeDirect( 2 );
         AddCommandWait( 4 );
-        AddCommandChangeSeb( 9 );
+        AddCommandChangeSeb( SEB_H_REGI );
         AddCommandRegi( false );
         AddCommandMapFlagOn( 4 );
-        AddCommandChangeSeb( 0 );
+        AddCommandChangeSeb( SEB_H_WALK );
 
-        Vector n2 = map.GetMoveNodeFromProperty( MoveNode.PROPERTY_RETURN_CLERK, false );
-        if ( n2.Size() > 0 ) {
-          MoveNode useNode_2 = (MoveNode)n2.ElementAt( 0 );
-          AddCommandMoveSearch( useNode_2.data[ MoveNode.INFO_ID ], MoveNode.LINE_RETURN );
+        Vector returnNodes = map.GetMoveNodeFromProperty( MoveNode.PROPERTY_RETURN_CLERK, false );
+        if ( returnNodes.Size() > 0 ) {
+          MoveNode returnNode = (MoveNode)returnNodes.ElementAt( 0 );
+          AddCommandMoveSearch( returnNode.data[ MoveNode.INFO_ID ], MoveNode.LINE_RETURN );
           AddCommandStoreOutClerk();
         }
 
-        if ( txt ) {
-          ChangeState( 33 );
+        if ( routed ) {
+          ChangeState( STATE_REST_C_RETURN );
         }
       } else {
         Vector node = map.GetMoveNodeFromProperty( MoveNode.PROPERTY_RETURN_CLERK, false );
         if ( node.Size() > 0 ) {
           MoveNode useNode = (MoveNode)node.ElementAt( 0 );
-          txt = apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_RETURN);
+          routed = apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_RETURN);
           apdat_.hm.SetRouteEnd( map, this);
           AddCommandStoreOutClerk();
         }
-        if ( txt ) {
-          ChangeState( 33 );
+        if ( routed ) {
+          ChangeState( STATE_REST_C_RETURN );
         }
       }
       return true;
@@ -274,7 +274,7 @@ namespace game
     /**
     *　主人が行きたい場所まで移動
     */
-    public Boolean Proc_goingWork( int floor_older )
+    public bool Proc_goingWork( int floor_older )
     {
       ClerkData cData = apdat_.clerkData_[ data_index ];
       // Salary is added only the first time bit 1 << save_.ints[2] is set. For example, ints[2] =
@@ -290,37 +290,37 @@ namespace game
       ClearScript();
 
       //一定間隔を置くため
-      if ( BitUtil.Check( flag_, 1 ) ) {
+      if ( BitUtil.Check( flag_, FLG_NOTDISP ) ) {
         Vector l = apdat_.hm.GetClerks_s( map_id );
         int struggleNumber = l.IndexOf( this ); //自身が何番目か
         //数字*10 ---  スタートを10フレーム遅くすることで隙間を作る
-        int _wt2 = 0;
+        int wait = 0;
         if( struggleNumber != -1 ){
-          _wt2 = 10 * struggleNumber;
+          wait = 10 * struggleNumber;
         }
-        AddCommandWait( _wt2 );
+        AddCommandWait( wait );
       }
-      if ( GameUtil.Random( EF_FUKIRATE_MAX ) < ef_fukiRate[ 25 ] ) {
-        Proc_registFukidashi( 0, 25, GameUtil.Random( ef_fukiMessage[ 25 ].Length ) );
+      if ( GameUtil.Random( EF_FUKIRATE_MAX ) < ef_fukiRate[ HFMEM_HALL_GOWORK ] ) {
+        Proc_registFukidashi( 0, HFMEM_HALL_GOWORK, GameUtil.Random( ef_fukiMessage[ HFMEM_HALL_GOWORK ].Length ) );
       }
 
-      AddCommandChangeSeb( 0 );
-      AddCommandFlagOff( 1 );
+      AddCommandChangeSeb( SEB_H_WALK );
+      AddCommandFlagOff( FLG_NOTDISP );
 
       //--------------------------------------
       //移動指示時点の状態により　移動するNPC店員の動作が異なる
       //--------------------------------------
-      bool txt = false;
+      bool routed = false;
       Map map = apdat_.GetMaps()[map_id];
-      if ( job_info == 1 ) {
+      if ( job_info == JOB_INFO_FLOOR ) {
         Vector node = map.GetMoveNodeFromProperty( MoveNode.PROPERTY_DISH_GET, false );
         // Assumes the map has at least one dish-get node, and the kitchen node below has the same
-        // need. txt is always true here, so state 34 is always entered.
+        // need. routed is always true here, so state 34 is always entered.
         MoveNode useNode = (MoveNode)node.ElementAt( 0 );
         apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_RETURN );
         apdat_.hm.SetRouteEnd( map, this );
-        AddCommandChangeState( 17 );
-        txt = true;
+        AddCommandChangeState( STATE_REST_C_IDLE );
+        routed = true;
       }
       else
       {
@@ -328,14 +328,14 @@ namespace game
         MoveNode useNode = (MoveNode)node.ElementAt( 0 );
         apdat_.hm.SetRouteStart( map, this, useNode, MoveNode.LINE_MOVE );
         apdat_.hm.SetRouteEnd( map, this );
-        AddCommandChangeState( 30 );
-        txt = true;
+        AddCommandChangeState( STATE_REST_CK_IDLE );
+        routed = true;
       }
-      if (txt) {
-        ChangeState( 34 );
+      if (routed) {
+        ChangeState( STATE_REST_C_GOINGWORK );
       }
 
-      return txt;
+      return routed;
     }
 
     public void Proc_KitAnimeSetParam( int kitAnime_id, int mode )
