@@ -43,7 +43,7 @@ namespace main {
 				byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[18]);
 				{
 					int size = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
-					for (int i1 = 0; i1 < size; i1 += 1)
+					for (int k = 0; k < size; k += 1)
 					{
 						game.DelayEvent de = new game.DelayEvent();
 						de.Deserialize(byteArrayInputStream);
@@ -149,9 +149,9 @@ namespace main {
 				byteArrayInputStream.Close();
 
 				int[] storeIds = new int[3];
-				for (int i2 = 0; i2 < storeIds.Length; i2 += 1)
+				for (int k = 0; k < storeIds.Length; k += 1)
 				{
-					storeIds[i2] = -1;
+					storeIds[k] = -1;
 				}
 
 				int loadFinish_index = -1;
@@ -162,41 +162,41 @@ namespace main {
 				for (int tryCnt = 0; tryCnt < 4; tryCnt += 1)
 				{
 					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
-					for (int i3 = 0; i3 < AppData.maps_.Length; i3 += 1)
+					for (int storeSlot = 0; storeSlot < AppData.maps_.Length; storeSlot += 1)
 					{
 						int nowStoreIndex = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
 						if (nowStoreIndex == -1)
 						{
-							loadFinish_index = i3;
+							loadFinish_index = storeSlot;
 						}
 						else
 						{
 							// A slot detached as a duplicate by an earlier pass reads as id -1 and
 							// stays detached below.
-							int store_id = playerData.now_store[i3] == null ? -1 : playerData.now_store[i3].id_;
-							storeIds[i3] = store_id;
+							int store_id = playerData.now_store[storeSlot] == null ? -1 : playerData.now_store[storeSlot].id_;
+							storeIds[storeSlot] = store_id;
 							if (kairo.common.cfg.Config.PRINT)
 							{
-								kairo.unity.util.Log.Info("■AppData.java loadGame() i=" + i3 + ", nowStoreIndex=" + nowStoreIndex + ", store_id=" + store_id, null);
+								kairo.unity.util.Log.Info("■AppData.java loadGame() i=" + storeSlot + ", nowStoreIndex=" + nowStoreIndex + ", store_id=" + store_id, null);
 							}
 							// If two slots hold the same store id, the later slot is detached. Its
 							// store and map are cleared, the store count drops but never below 1,
 							// and the view returns to slot 0. Its saved map is read past.
-							if (i3 > 0)
+							if (storeSlot > 0)
 							{
 								bool unlinked = store_id == -1;
-								for (int i5 = i3 - 1; !unlinked && i5 >= 0; i5 -= 1)
+								for (int earlier = storeSlot - 1; !unlinked && earlier >= 0; earlier -= 1)
 								{
-									if (storeIds[i3] == storeIds[i5])
+									if (storeIds[storeSlot] == storeIds[earlier])
 									{
 										if (kairo.common.cfg.Config.PRINT)
 										{
-											kairo.unity.util.Log.Info("■AppData.java loadGame() i=" + i3 + ", j=" + i5 + ", nowStoreIndex=" + nowStoreIndex + ", のnow_store, mapの接続を解除します(マップ接続解除)", null);
+											kairo.unity.util.Log.Info("■AppData.java loadGame() i=" + storeSlot + ", j=" + earlier + ", nowStoreIndex=" + nowStoreIndex + ", のnow_store, mapの接続を解除します(マップ接続解除)", null);
 										}
-										storeIds[i3] = -1;
-										playerData.now_store[i3] = null;
+										storeIds[storeSlot] = -1;
+										playerData.now_store[storeSlot] = null;
 										playerData.nowStoreNum = ClampMin(playerData.nowStoreNum-1, 1);
-										AppData.maps_[i3] = null;
+										AppData.maps_[storeSlot] = null;
 										this.SetNowStoreIndex(0);
 										if (this.mplan_[2].state_ == 2)
 										{
@@ -209,7 +209,7 @@ namespace main {
 								if (unlinked)
 								{
 									try { game.Map.Skip(byteArrayInputStream); } catch (System.Exception) { }
-									loadFinish_index = i3;
+									loadFinish_index = storeSlot;
 									continue;
 								}
 							}
@@ -217,7 +217,7 @@ namespace main {
 							{
 								if (kairo.common.cfg.Config.PRINT)
 								{
-									kairo.unity.util.Log.Info("■AppData.java loadGame() chhh i="+i3+", nowStoreIndex="+nowStoreIndex+", store_id="+store_id, null);
+									kairo.unity.util.Log.Info("■AppData.java loadGame() chhh i="+storeSlot+", nowStoreIndex="+nowStoreIndex+", store_id="+store_id, null);
 								}
 								if (nowStoreIndex != -1)
 								{
@@ -227,7 +227,7 @@ namespace main {
 									AppData.maps_[nowStoreIndex] = new game.Map(nowStoreIndex);
 									AppData.maps_[nowStoreIndex].Deserialize(byteArrayInputStream);
 								}
-								loadFinish_index = i3;
+								loadFinish_index = storeSlot;
 							}
 							catch (System.Exception)
 							{
@@ -249,21 +249,21 @@ namespace main {
 									int[] tmp_menu_stock = new int[store.menu_stock.Length];
 									int[] tmp_kitchen = new int[store.clerk_kitchen.Length];
 									int[] tmp_hall = new int[store.clerk_hall.Length];
-									for (int i6 = 0; i6 < tmp_menu_set.Length; i6 += 1)
+									for (int k = 0; k < tmp_menu_set.Length; k += 1)
 									{
-										tmp_menu_set[i6] = store.menu_set[i6];
+										tmp_menu_set[k] = store.menu_set[k];
 									}
-									for (int i7 = 0; i7 < tmp_menu_stock.Length; i7 += 1)
+									for (int k = 0; k < tmp_menu_stock.Length; k += 1)
 									{
-										tmp_menu_stock[i7] = store.menu_stock[i7];
+										tmp_menu_stock[k] = store.menu_stock[k];
 									}
-									for (int i8 = 0; i8 < tmp_kitchen.Length; i8 += 1)
+									for (int k = 0; k < tmp_kitchen.Length; k += 1)
 									{
-										tmp_kitchen[i8] = store.clerk_kitchen[i8];
+										tmp_kitchen[k] = store.clerk_kitchen[k];
 									}
-									for (int i9 = 0; i9 < tmp_hall.Length; i9 += 1)
+									for (int k = 0; k < tmp_hall.Length; k += 1)
 									{
-										tmp_hall[i9] = store.clerk_hall[i9];
+										tmp_hall[k] = store.clerk_hall[k];
 									}
 									
 									// The capacity arrays are indexed by the new extension level,
@@ -273,48 +273,48 @@ namespace main {
 									store.clerk_kitchen = new int[store.capa_kitNum_[store.extend_num]];
 									store.clerk_hall = new int[store.capa_hallNum_[store.extend_num]];
 									
-									for (int i10 = 0; i10 < tmp_menu_set.Length; i10 += 1)
+									for (int k = 0; k < tmp_menu_set.Length; k += 1)
 									{
-										if (i10 < store.menu_set.Length)
+										if (k < store.menu_set.Length)
 										{
-											store.menu_set[i10] = tmp_menu_set[i10];
+											store.menu_set[k] = tmp_menu_set[k];
 										}
 									}
-									for (int i11 = 0; i11 < tmp_menu_stock.Length; i11 += 1)
+									for (int k = 0; k < tmp_menu_stock.Length; k += 1)
 									{
-										if (i11 < store.menu_stock.Length)
+										if (k < store.menu_stock.Length)
 										{
-											store.menu_stock[i11] = tmp_menu_stock[i11];
+											store.menu_stock[k] = tmp_menu_stock[k];
 										}
 									}
 									// Kitchen and hall clerks that no longer fit the shrunk arrays
 									// go back to the clerk stock, so no assigned clerk is lost.
 									// Empty seats (-1) are dropped.
-									for (int i12 = 0; i12 < tmp_kitchen.Length; i12 += 1)
+									for (int k = 0; k < tmp_kitchen.Length; k += 1)
 									{
-										if (i12 < store.clerk_kitchen.Length)
+										if (k < store.clerk_kitchen.Length)
 										{
-											store.clerk_kitchen[i12] = tmp_kitchen[i12];
+											store.clerk_kitchen[k] = tmp_kitchen[k];
 										}
 										else
 										{
-											if (tmp_kitchen[i12] != -1)
+											if (tmp_kitchen[k] != -1)
 											{
-												playerData.clerks_stock.AddElement(new java.lang.JInteger(tmp_kitchen[i12]));
+												playerData.clerks_stock.AddElement(new java.lang.JInteger(tmp_kitchen[k]));
 											}
 										}
 									}
-									for (int i13 = 0; i13 < tmp_hall.Length; i13 += 1)
+									for (int k = 0; k < tmp_hall.Length; k += 1)
 									{
-										if (i13 < store.clerk_hall.Length)
+										if (k < store.clerk_hall.Length)
 										{
-											store.clerk_hall[i13] = tmp_hall[i13];
+											store.clerk_hall[k] = tmp_hall[k];
 										}
 										else
 										{
-											if (tmp_hall[i13] != -1)
+											if (tmp_hall[k] != -1)
 											{
-												playerData.clerks_stock.AddElement(new java.lang.JInteger(tmp_hall[i13]));
+												playerData.clerks_stock.AddElement(new java.lang.JInteger(tmp_hall[k]));
 											}
 										}
 									}
@@ -340,17 +340,17 @@ namespace main {
 				// into slots 0 and 1.
 				if (playerData.nowStoreNum == 2 && playerData.now_store[1] == null && playerData.now_store[2] != null)
 				{
-					data.Store store2 = playerData.now_store[2];
-					playerData.now_store[1] = store2;
+					data.Store store = playerData.now_store[2];
+					playerData.now_store[1] = store;
 					playerData.now_store[2] = null;
 					int j = 0;
 					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
-					for (int i14 = 0; i14 < 3; i14 += 1)
+					for (int storeSlot = 0; storeSlot < 3; storeSlot += 1)
 					{
-						int i15 = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
+						int storeIndex = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
 						try
 						{
-							if (i15 != -1)
+							if (storeIndex != -1)
 							{
 								AppData.maps_[j] = new game.Map(j);
 								AppData.maps_[j].Deserialize(byteArrayInputStream);
@@ -406,9 +406,9 @@ namespace main {
 					AppData.flg_bugIndex2on1 = true;
 				}
 
-				for (int i17 = 0; i17 < storeIds.Length; i17 += 1)
+				for (int k = 0; k < storeIds.Length; k += 1)
 				{
-					storeIds[i17] = -1;
+					storeIds[k] = -1;
 				}
 				// This is a last plain read of the map section, used when no retry pass reached
 				// slot 2. Read errors are swallowed here, so a map that cannot be read stays
@@ -416,29 +416,29 @@ namespace main {
 				if (loadFinish_index != 2)
 				{
 					byteArrayInputStream = new ByteArrayInputStream(this.save_.bins[15]);
-					for (int i18 = 0; i18 < AppData.maps_.Length; i18 += 1)
+					for (int storeSlot = 0; storeSlot < AppData.maps_.Length; storeSlot += 1)
 					{
-						int nowStoreIndex2 = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
-						storeIds[i18] = nowStoreIndex2;
+						int nowStoreIndex = kairo.unity.util.StreamUtil.ReadInt(byteArrayInputStream);
+						storeIds[storeSlot] = nowStoreIndex;
 						if (kairo.common.cfg.Config.PRINT)
 						{
-							kairo.unity.util.Log.Info("■AppData.java loadGame() i="+i18+", nowStoreIndex="+nowStoreIndex2, null);
+							kairo.unity.util.Log.Info("■AppData.java loadGame() i="+storeSlot+", nowStoreIndex="+nowStoreIndex, null);
 						}
-						if (i18 > 0)
+						if (storeSlot > 0)
 						{
 							bool unlinked = false;
-							for (int i5 = i18 - 1; i5 >= 0; i5 -= 1)
+							for (int earlier = storeSlot - 1; earlier >= 0; earlier -= 1)
 							{
-								if (storeIds[i18] != -1 && storeIds[i18] == storeIds[i5])
+								if (storeIds[storeSlot] != -1 && storeIds[storeSlot] == storeIds[earlier])
 								{
 									if (kairo.common.cfg.Config.PRINT)
 									{
-										kairo.unity.util.Log.Info("■AppData.java loadGame() i="+i18+", j="+i5+", nowStoreIndex="+nowStoreIndex2+", のnow_store, mapの接続を解除します(マップ接続解除)", null);
+										kairo.unity.util.Log.Info("■AppData.java loadGame() i="+storeSlot+", j="+earlier+", nowStoreIndex="+nowStoreIndex+", のnow_store, mapの接続を解除します(マップ接続解除)", null);
 									}
-									storeIds[i18] = -1;
-									playerData.now_store[i18] = null;
+									storeIds[storeSlot] = -1;
+									playerData.now_store[storeSlot] = null;
 									playerData.nowStoreNum = ClampMin(playerData.nowStoreNum-1, 1);
-									AppData.maps_[i18] = null;
+									AppData.maps_[storeSlot] = null;
 									this.SetNowStoreIndex(0);
 									if (this.mplan_[2].state_ == 2)
 									{
@@ -450,20 +450,20 @@ namespace main {
 							}
 							if (unlinked)
 							{
-								loadFinish_index = i18;
+								loadFinish_index = storeSlot;
 								continue;
 							}
 						}
 						try
 						{
-							if (nowStoreIndex2 != -1)
+							if (nowStoreIndex != -1)
 							{
-								AppData.maps_[nowStoreIndex2] = new game.Map(nowStoreIndex2);
-								game.Map map = new game.Map(nowStoreIndex2);
+								AppData.maps_[nowStoreIndex] = new game.Map(nowStoreIndex);
+								game.Map map = new game.Map(nowStoreIndex);
 								map.Deserialize(byteArrayInputStream);
-								AppData.maps_[nowStoreIndex2] = map;
+								AppData.maps_[nowStoreIndex] = map;
 							}
-							loadFinish_index = i18;
+							loadFinish_index = storeSlot;
 						}
 						catch (System.Exception)
 						{
@@ -473,103 +473,103 @@ namespace main {
 					this.ChSetTable();
 				}
 				//Clerkクリア
-				for (int i19 = playerData.clerks_stock.Size()-1; i19 >= 0; i19 -= 1)
+				for (int k = playerData.clerks_stock.Size()-1; k >= 0; k -= 1)
 				{
-					int clerk_id = ((java.lang.JInteger)playerData.clerks_stock.ElementAt(i19)).IntValue();
+					int clerk_id = ((java.lang.JInteger)playerData.clerks_stock.ElementAt(k)).IntValue();
 					if (clerk_id == -1)
 					{
-						playerData.clerks_stock.RemoveElementAt(i19);
+						playerData.clerks_stock.RemoveElementAt(k);
 					}
 				}
 				bool[] regist = new bool[this.clerkData_.Length];
-				for (int i20 = 0; i20 < regist.Length; i20 += 1)
+				for (int k = 0; k < regist.Length; k += 1)
 				{
-					regist[i20] = false;
+					regist[k] = false;
 				}
-				for (int i21 = 0; i21 < this.clerkData_.Length; i21 += 1)
+				for (int k = 0; k < this.clerkData_.Length; k += 1)
 				{
-					if (this.clerkData_[i21].state_ == 0)
+					if (this.clerkData_[k].state_ == 0)
 					{
-						regist[i21] = true;
+						regist[k] = true;
 					}
 				}
-				for (int i22 = 0; i22 < playerData.now_store.Length; i22 += 1)
+				for (int storeSlot = 0; storeSlot < playerData.now_store.Length; storeSlot += 1)
 				{
-					if (playerData.now_store[i22] == null)
+					if (playerData.now_store[storeSlot] == null)
 					{
 						continue;
 					}
-					data.Store store = playerData.now_store[i22];
-					for (int i23 = 0; i23 < store.clerk_kitchen.Length; i23 += 1)
+					data.Store store = playerData.now_store[storeSlot];
+					for (int k = 0; k < store.clerk_kitchen.Length; k += 1)
 					{
-						if (store.clerk_kitchen[i23] == -1)
+						if (store.clerk_kitchen[k] == -1)
 						{
 							continue;
 						}
 						// The seat value is used directly as a clerkData_ index. A value other
 						// than -1 must lie within clerkData_.
-						regist[store.clerk_kitchen[i23]] = true;
+						regist[store.clerk_kitchen[k]] = true;
 					}
-					for (int i24 = 0; i24 < store.clerk_hall.Length; i24 += 1)
+					for (int k = 0; k < store.clerk_hall.Length; k += 1)
 					{
-						if (store.clerk_hall[i24] == -1)
+						if (store.clerk_hall[k] == -1)
 						{
 							continue;
 						}
-						regist[store.clerk_hall[i24]] = true;
+						regist[store.clerk_hall[k]] = true;
 					}
 				}
-				for (int i25 = 0; i25 < playerData.clerks_stock.Size(); i25 += 1)
+				for (int k = 0; k < playerData.clerks_stock.Size(); k += 1)
 				{
-					int clerk_id = ((java.lang.JInteger)playerData.clerks_stock.ElementAt(i25)).IntValue();
+					int clerk_id = ((java.lang.JInteger)playerData.clerks_stock.ElementAt(k)).IntValue();
 					if (clerk_id == -1)
 					{
 						continue;
 					}
 					regist[clerk_id] = true;
 				}
-				for (int i26 = 0; i26 < regist.Length; i26 += 1)
+				for (int k = 0; k < regist.Length; k += 1)
 				{
-					if (regist[i26])
+					if (regist[k])
 					{
 						continue;
 					}
-					playerData.clerks_stock.AddElement(new java.lang.JInteger(i26));
+					playerData.clerks_stock.AddElement(new java.lang.JInteger(k));
 				}
-				for (int i27 = 0; i27 < storeIds.Length; i27 += 1)
+				for (int k = 0; k < storeIds.Length; k += 1)
 				{
-					storeIds[i27] = -1;
+					storeIds[k] = -1;
 				}
 				// This is a final duplicate-store check on the repaired now_store array. It
 				// applies the same detach rule as the map passes, in case the repairs above left
 				// two slots holding one store.
-				for (int i28 = 0; i28 < playerData.now_store.Length; i28 += 1)
+				for (int storeSlot = 0; storeSlot < playerData.now_store.Length; storeSlot += 1)
 				{
-					if (playerData.now_store[i28] == null)
+					if (playerData.now_store[storeSlot] == null)
 					{
 						continue;
 					}
-					storeIds[i28] = playerData.now_store[i28].id_;
+					storeIds[storeSlot] = playerData.now_store[storeSlot].id_;
 					if (kairo.common.cfg.Config.PRINT)
 					{
-						kairo.unity.util.Log.Info("■AppData.java loadGame() 重複チェック(store_id) i="+i28+", store_id="+playerData.now_store[i28].id_, null);
+						kairo.unity.util.Log.Info("■AppData.java loadGame() 重複チェック(store_id) i="+storeSlot+", store_id="+playerData.now_store[storeSlot].id_, null);
 					}
-					if (i28 == 0)
+					if (storeSlot == 0)
 					{
 						continue;
 					}
-					for (int i29 = i28 - 1; i29 >= 0; i29 -= 1)
+					for (int earlier = storeSlot - 1; earlier >= 0; earlier -= 1)
 					{
-						if (storeIds[i28] == storeIds[i29])
+						if (storeIds[storeSlot] == storeIds[earlier])
 						{
 							if (kairo.common.cfg.Config.PRINT)
 							{
-								kairo.unity.util.Log.Info("■AppData.java loadGame() 重複チェック(store_id) i="+i28+", のnow_store, mapの接続を解除します", null);
+								kairo.unity.util.Log.Info("■AppData.java loadGame() 重複チェック(store_id) i="+storeSlot+", のnow_store, mapの接続を解除します", null);
 							}
-							storeIds[i28] = -1;
-							playerData.now_store[i28] = null;
+							storeIds[storeSlot] = -1;
+							playerData.now_store[storeSlot] = null;
 							playerData.nowStoreNum = ClampMin(playerData.nowStoreNum-1, 1);
-							AppData.maps_[i28] = null;
+							AppData.maps_[storeSlot] = null;
 							this.SetNowStoreIndex(0);
 							if (this.mplan_[2].state_ == 2)
 							{
@@ -588,13 +588,13 @@ namespace main {
 				// The second-phase restores run only after all store and map slots are settled,
 				// because they follow the final slot layout.
 				this.hm.Deserialize2();
-				for (int i30 = 0; i30 < AppData.maps_.Length; i30 += 1)
+				for (int storeSlot = 0; storeSlot < AppData.maps_.Length; storeSlot += 1)
 				{
-					if (AppData.maps_[i30] == null)
+					if (AppData.maps_[storeSlot] == null)
 					{
 						continue;
 					}
-					AppData.maps_[i30].Deserialize2(i30);
+					AppData.maps_[storeSlot].Deserialize2(storeSlot);
 				}
 				if (AppData.flg_bugIndex2on1)
 				{
@@ -617,22 +617,22 @@ namespace main {
 					// This assumes now_store[1] is set, which the slot-2-to-1 move above
 					// guarantees whenever the flag was set there.
 					data.Store store = playerData.now_store[1];
-					for (int i31 = 0; i31 < store.clerk_kitchen.Length; i31 += 1)
+					for (int k = 0; k < store.clerk_kitchen.Length; k += 1)
 					{
-						if (store.clerk_kitchen[i31] == -1)
+						if (store.clerk_kitchen[k] == -1)
 						{
 							continue;
 						}
-						data.ClerkData cd = this.clerkData_[store.clerk_kitchen[i31]];
+						data.ClerkData cd = this.clerkData_[store.clerk_kitchen[k]];
 						this.hm.AddClerk(1, cd.jobInfo_, cd.id_);
 					}
-					for (int i32 = 0; i32 < store.clerk_hall.Length; i32 += 1)
+					for (int k = 0; k < store.clerk_hall.Length; k += 1)
 					{
-						if (store.clerk_hall[i32] == -1)
+						if (store.clerk_hall[k] == -1)
 						{
 							continue;
 						}
-						data.ClerkData cd = this.clerkData_[store.clerk_hall[i32]];
+						data.ClerkData cd = this.clerkData_[store.clerk_hall[k]];
 						this.hm.AddClerk(1, cd.jobInfo_, cd.id_);
 					}
 				}
