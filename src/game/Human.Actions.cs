@@ -139,11 +139,11 @@ namespace game
                 {
                     AddCommandChangeSeb(7);
                 }
-                // Flag 8 is raised only while pose 4 or 7 is held, and is cleared before returning
+                // FLG_MENUOPEN is raised only while pose 4 or 7 is held, and is cleared before returning
                 // to the seated pose.
-                AddCommandFlagOn(8);
+                AddCommandFlagOn(FLG_MENUOPEN);
                 AddCommandWait(GameUtil.Random(100) + 160);
-                AddCommandFlagOff(8);
+                AddCommandFlagOff(FLG_MENUOPEN);
                 if (use_chairId == 0)
                 {
                     AddCommandChangeSeb(3);
@@ -378,9 +378,9 @@ namespace game
                 {
                     AddCommandChangeSeb(7);
                 }
-                AddCommandFlagOn(8);
+                AddCommandFlagOn(FLG_MENUOPEN);
                 AddCommandWait(GameUtil.Random(35) + 50);
-                AddCommandFlagOff(8);
+                AddCommandFlagOff(FLG_MENUOPEN);
                 if (ch_id == 0)
                 {
                     AddCommandChangeSeb(3);
@@ -424,7 +424,7 @@ namespace game
 
         /// <summary>
         /// Mode 0 grants experience, clears flags 1792 and waits 5 before the pick. Other modes
-        /// wait SCR_MANUAL_RESET plus a random extra instead. The closing command always passes
+        /// wait 50 plus a random extra instead. The closing command always passes
         /// mode 1, so these mode 0 steps run only when a caller passes 0 directly.
         /// </summary>
         public bool Proc_idleClerk(int idle_mode)
@@ -442,7 +442,7 @@ namespace game
             }
             else
             {
-                AddCommandWaitStop(GameUtil.Random(4 * 10) + SCR_MANUAL_RESET);
+                AddCommandWaitStop(GameUtil.Random(4 * 10) + 50);
             }
             int rnd;
             int pattern = 0;
@@ -578,7 +578,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, 0x1))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_MOVE1))
                     {
                         continue;
                     }
@@ -606,7 +606,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, 0x2))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_MOVE2))
                     {
                         continue;
                     }
@@ -634,7 +634,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, 0x40))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_ANIME_FRYPAN))
                     {
                         continue;
                     }
@@ -671,7 +671,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, 0x80))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_ANIME_PAN))
                     {
                         continue;
                     }
@@ -706,7 +706,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, FLG_TRAY_DISH))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_ANIME_WATER))
                     {
                         continue;
                     }
@@ -740,7 +740,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, FLG_TRAY_WATER))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_ANIME_VEGETABLE))
                     {
                         continue;
                     }
@@ -774,7 +774,7 @@ namespace game
                 {
                     MoveNode mn2 = (MoveNode)mv.ElementAt(i);
 
-                    if (!BitUtil.Check(mn2.option, FLG_TRAY_NOTHING))
+                    if (!BitUtil.Check(mn2.option, MoveNode.OPT_CK_ANIME_PACK))
                     {
                         continue;
                     }
@@ -857,25 +857,25 @@ namespace game
             if (pattern == 0 || pattern == 1 || pattern == 3)
             {
 
-                if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[17])
+                if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_STUDY_MOVE])
                 {
-                    PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, 17, GameUtil.Random(ef_fukiMessage[17].Length));
+                    PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, HFMEM_STUDY_MOVE, GameUtil.Random(ef_fukiMessage[HFMEM_STUDY_MOVE].Length));
                 }
             }
 
             if (pattern == 0)
             {
-                AddCommandFlagOff(2);
+                AddCommandFlagOff(FLG_ANIME);
                 AddCommandChangeDirect(2);
                 AddCommandWait(GameUtil.Random(2 * 4) + 4);
-                AddCommandFlagOn(2);
+                AddCommandFlagOn(FLG_ANIME);
             }
             else if (pattern == 1)
             {
-                AddCommandFlagOff(2);
+                AddCommandFlagOff(FLG_ANIME);
                 AddCommandChangeDirect(1);
                 AddCommandWait(GameUtil.Random(2 * 4) + 4);
-                AddCommandFlagOn(2);
+                AddCommandFlagOn(FLG_ANIME);
 
             }
             else if (pattern == 2 || pattern == 3 || pattern == 4)
@@ -904,35 +904,35 @@ namespace game
 
                 if (pattern == 2)
                 {
-                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[17])
+                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_STUDY_MOVE])
                     {
-                        PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, 17, GameUtil.Random(ef_fukiMessage[17].Length));
+                        PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, HFMEM_STUDY_MOVE, GameUtil.Random(ef_fukiMessage[HFMEM_STUDY_MOVE].Length));
                     }
 
                 }
                 else if (pattern == 3)
                 {
-                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[18])
+                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_STUDY_ST1])
                     {
-                        PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, 18, GameUtil.Random(ef_fukiMessage[18].Length));
+                        PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, HFMEM_STUDY_ST1, GameUtil.Random(ef_fukiMessage[HFMEM_STUDY_ST1].Length));
                     }
                 }
                 else if (pattern == 4)
                 {
-                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[19])
+                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_STUDY_ST2])
                     {
-                        PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, 19, GameUtil.Random(ef_fukiMessage[19].Length));
+                        PlayerData.kitchen_clerk.Proc_registStudyFukidashi(0, HFMEM_STUDY_ST2, GameUtil.Random(ef_fukiMessage[HFMEM_STUDY_ST2].Length));
                     }
                 }
 
                 pd.study_studyRank = pattern - 2;
 
                 // The frying-pan flag brackets the whole pan pose and is cleared only after
-                // returning to pose 0. Flag 2 is dropped around the pose change.
+                // returning to pose 0. FLG_ANIME is dropped around the pose change.
                 AddCommandFlagOn(FLG_KITSTUDY_FRYPAN);
-                AddCommandFlagOff(2);
+                AddCommandFlagOff(FLG_ANIME);
                 AddCommandChangeSeb(17);
-                AddCommandFlagOn(2);
+                AddCommandFlagOn(FLG_ANIME);
                 AddCommandWait(GameUtil.Random(2 * 11) + 2 * 11);
                 AddCommandChangeSeb(0);
                 AddCommandFlagOff(FLG_KITSTUDY_FRYPAN);
@@ -982,7 +982,7 @@ namespace game
                 {
                     AddCommandChangeDirect(2);
                 }
-                AddCommandFlagOff(2);
+                AddCommandFlagOff(FLG_ANIME);
             }
             AddCommandIdleKitStudy(idle_mode);
 
@@ -1002,14 +1002,14 @@ namespace game
 
 
             Map mapo = apdat_.GetMaps()[map_id];
-            flag_ = BitUtil.On(flag_, 2);
+            flag_ = BitUtil.On(flag_, FLG_ANIME);
             mapo.ps_entrance.RemoveElement(this);
             mapo.ps_regi.RemoveElement(this);
             if (group != null)
             {
                 for (int i = 0; i < group.sub.Length; i++)
                 {
-                    group.sub[i].flag_ = BitUtil.On(group.sub[i].flag_, 2);
+                    group.sub[i].flag_ = BitUtil.On(group.sub[i].flag_, FLG_ANIME);
                     mapo.ps_entrance.RemoveElement(group.sub[i]);
                     mapo.ps_regi.RemoveElement(group.sub[i]);
                 }//for
@@ -1074,14 +1074,14 @@ namespace game
 
 
             Map mapo = apdat_.GetMaps()[map_id];
-            flag_ = BitUtil.On(flag_, 2);
+            flag_ = BitUtil.On(flag_, FLG_ANIME);
             mapo.ps_entrance.RemoveElement(this);
             mapo.ps_regi.RemoveElement(this);
             if (group != null)
             {
                 for (int i = 0; i < group.sub.Length; i++)
                 {
-                    group.sub[i].flag_ = BitUtil.On(group.sub[i].flag_, 2);
+                    group.sub[i].flag_ = BitUtil.On(group.sub[i].flag_, FLG_ANIME);
                     mapo.ps_entrance.RemoveElement(group.sub[i]);
                     mapo.ps_regi.RemoveElement(group.sub[i]);
                 }//for
@@ -1169,9 +1169,9 @@ namespace game
             {
                 return;
             }
-            if (state == 10
-               || state == 8
-               || state == 9)
+            if (state == STATE_REST_FORCERETURN
+               || state == STATE_REST_REGI
+               || state == STATE_REST_RETURN)
             {
                 return;
             }
@@ -1232,23 +1232,23 @@ namespace game
                         // seb is zeroed at once, and a change to pose 0 is also queued.
                         seb = 0;
                         ClearScript();
-                        if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[15])
+                        if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_FORCERETURN])
                         {
-                            AddCommandFukidashi(0, 15, GameUtil.Random(ef_fukiMessage[15].Length));
+                            AddCommandFukidashi(0, HFMEM_FORCERETURN, GameUtil.Random(ef_fukiMessage[HFMEM_FORCERETURN].Length));
                         }
 
                         AddCommandChangeSeb(0);
-                        AddCommandChangeState(10);
+                        AddCommandChangeState(STATE_REST_FORCERETURN);
                         for (int i = 0; i < group.sub.Length; i++)
                         {
                             group.sub[i].seb = 0;
                             group.sub[i].ClearScript();
-                            if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[15])
+                            if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_FORCERETURN])
                             {
-                                group.sub[i].AddCommandFukidashi(0, 15, GameUtil.Random(ef_fukiMessage[15].Length));
+                                group.sub[i].AddCommandFukidashi(0, HFMEM_FORCERETURN, GameUtil.Random(ef_fukiMessage[HFMEM_FORCERETURN].Length));
                             }
                             group.sub[i].AddCommandChangeSeb(0);
-                            group.sub[i].AddCommandChangeState(12);
+                            group.sub[i].AddCommandChangeState(STATE_REST_SUB_WALK_STOREIN);
                         }//for
                     }
 
@@ -1257,13 +1257,13 @@ namespace game
                 {
                     seb = 0;
                     ClearScript();
-                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[15])
+                    if (GameUtil.Random(EF_FUKIRATE_MAX) < ef_fukiRate[HFMEM_FORCERETURN])
                     {
-                        AddCommandFukidashi(0, 15, GameUtil.Random(ef_fukiMessage[15].Length));
+                        AddCommandFukidashi(0, HFMEM_FORCERETURN, GameUtil.Random(ef_fukiMessage[HFMEM_FORCERETURN].Length));
                     }
 
                     AddCommandChangeSeb(0);
-                    AddCommandChangeState(10);
+                    AddCommandChangeState(STATE_REST_FORCERETURN);
                 }
             }
             else
@@ -1271,7 +1271,7 @@ namespace game
                 // Staff (job other than 0) get no speech line and go to state 17.
                 ClearScript();
                 AddCommandChangeSeb(0);
-                AddCommandChangeState(17);
+                AddCommandChangeState(STATE_REST_C_IDLE);
             }
         }//SetForceReturn
     }
