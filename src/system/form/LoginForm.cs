@@ -264,11 +264,11 @@ namespace system.form {
 			string key = GetKey();
 			
 			// PID
-			string[] prm2 = { cfg.MyConfig.PID.ToString(), ENC_KEY_0 };
+			string[] pidPrm = { cfg.MyConfig.PID.ToString(), ENC_KEY_0 };
 			
 			// Each server call is awaited before its result is read, because GetRetOfSrvProc
 			// returns the result of the most recent call.
-			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", prm2));
+			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", pidPrm));
 			
 			string encPid = IApplication.GetRetOfSrvProc();
 			
@@ -282,9 +282,9 @@ namespace system.form {
 			
 			// FRI_ID
 			string friId = KairoService.GetInstance().GetFriendId();
-			string[] prm3 = { friId, ENC_KEY_4 };
+			string[] friIdPrm = { friId, ENC_KEY_4 };
 			
-			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", prm3));
+			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", friIdPrm));
 				
 			string encFriId = IApplication.GetRetOfSrvProc();
 			if (string.Empty == encFriId) {
@@ -307,11 +307,11 @@ namespace system.form {
 			string key = GetKey();
 			
 			// usr_obj_id
-			string[] prm2 = { GetUsrObjId(), ENC_KEY_3 };
+			string[] usrObjIdPrm = { GetUsrObjId(), ENC_KEY_3 };
 			
 			// Here three IDs are encrypted in order (usr_obj_id, PID, friend ID). Any single
 			// failure stops the sequence before the browser opens.
-			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", prm2));
+			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", usrObjIdPrm));
 				
 			string encUsrObjId = IApplication.GetRetOfSrvProc();
 			
@@ -322,9 +322,9 @@ namespace system.form {
 			}
 			
 			// PID
-			string[] prm4 = { cfg.MyConfig.PID.ToString(), ENC_KEY_0 };
+			string[] pidPrm = { cfg.MyConfig.PID.ToString(), ENC_KEY_0 };
 			
-			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", prm4));
+			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", pidPrm));
 				
 			string encPid = IApplication.GetRetOfSrvProc();
 			
@@ -336,9 +336,9 @@ namespace system.form {
 			
 			// FRI_ID
 			string friId = KairoService.GetInstance().GetFriendId();
-			string[] prm3 = { friId, ENC_KEY_4 };
+			string[] friIdPrm = { friId, ENC_KEY_4 };
 			
-			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", prm3));
+			yield return main_.StartCoroutine(app_.DoProcOnSrv(Config.NUMB_SERVER + "getEncKeyOpenSSL.php", friIdPrm));
 				
 			string encFriId = IApplication.GetRetOfSrvProc();
 				
