@@ -228,7 +228,7 @@ namespace game
 					return true;
 				case SCR_IDLE_CLERK:
 					// No step found: the clerk idles on after the waits.
-					if (!Proc_idleClerk(c[1])) AddCommandIdleClerk(1);
+					if (!Proc_idleClerk(c[1])) AddCommandIdleClerk(IDLE_CLERK_NORMAL);
 					return true;
 				case SCR_IDLE_KITCHEN:
 					Proc_idleKitchen(c[1]);
@@ -369,14 +369,14 @@ namespace game
 		/// </summary>
 		public void OrderPlanGuest()
 		{
-			int num = DecideMenu();
-			if (num == -1)
+			int menuSet_index = DecideMenu();
+			if (menuSet_index == -1)
 			{
 				SetForceReturn();
 				return;
 			}
-			Menu menu = apdat_.menu_[p_data.now_store[map_id].menu_set[num]];
-			older_menu.AddElement(new int[] { menu.id_, DecideMenuOlderNum(num, this) });
+			Menu menu = apdat_.menu_[p_data.now_store[map_id].menu_set[menuSet_index]];
+			older_menu.AddElement(new int[] { menu.id_, DecideMenuOlderNum(menuSet_index, this) });
 			apdat_.hm.OlderDish(map_id, use_tableSetMath.index, menu.id_);
 			PlayerData.CustomerGetStoreEva(1, this);
 		}
@@ -397,15 +397,15 @@ namespace game
 		public int GetSeatMax()
 		{
 			Human leader = group == null ? this : group.leader;
-			int num = leader.use_chairId == use_chairId ? 1 : 0;
+			int count = leader.use_chairId == use_chairId ? 1 : 0;
 			if (group != null)
 			{
 				for (int i = 0; i < group.sub.Length; i++)
 				{
-					if (group.sub[i].use_chairId == use_chairId) num++;
+					if (group.sub[i].use_chairId == use_chairId) count++;
 				}
 			}
-			return num;
+			return count;
 		}
 
 		/// <summary> This person's place among those on the same chair side, from 0. </summary>

@@ -283,13 +283,13 @@ namespace game
 		/// <summary> Hall clerks not (yet) on their way home. </summary>
 		private int HallAtWork(int mapId)
 		{
-			int num = 0;
+			int count = 0;
 			for (int i = 0; i < clerks_s[mapId].Size(); i++)
 			{
 				Human c = (Human)clerks_s[mapId].ElementAt(i);
-				if (c.job_info == Human.JOB_INFO_FLOOR && c.state != Human.STATE_REST_C_RETURN) num++;
+				if (c.job_info == Human.JOB_INFO_FLOOR && c.state != Human.STATE_REST_C_RETURN) count++;
 			}
-			return num;
+			return count;
 		}
 
 		/// <summary>
