@@ -994,7 +994,7 @@ namespace game
 
 
         /// <summary>
-        /// Sends a guest and its whole group out. Bit 2 is set on each flag and each is removed
+        /// Sends a guest and its whole group out. FLG_ANIME is set on each flag and each is removed
         /// from the entrance and register queues before any move is queued.
         /// </summary>
         public void Proc_return()
@@ -1155,7 +1155,7 @@ namespace game
         /// <summary>
         /// Applies only to guests (job 0) holding a table, and states 10, 8 and 9 are left alone.
         /// The guest is sent away when the table's furniture set is gone, the store has flag bit 8
-        /// or 4 set, or every menu slot is 99. An empty menu_set also counts as no menu.
+        /// or 4 set, or every menu slot is MENU_NONE. An empty menu_set also counts as no menu.
         /// </summary>
         public void Proc_chForceReturn()
         {
@@ -1165,7 +1165,7 @@ namespace game
                 return;
             }
 
-            if (job != 0)
+            if (job != JOB_CUSTOMER)
             {
                 return;
             }
@@ -1200,7 +1200,7 @@ namespace game
                 for (int i = 0; i < pd.now_store[map_id].menu_set.Length; i++)
                 {
 
-                    if (pd.now_store[map_id].menu_set[i] != 99)
+                    if (pd.now_store[map_id].menu_set[i] != Store.MENU_NONE)
                     {
                         exist = true;
                         break;
@@ -1223,7 +1223,7 @@ namespace game
         /// </summary>
         public void SetForceReturn()
         {
-            if (job == 0)
+            if (job == JOB_CUSTOMER)
             {
                 if ( this.group != null)
                 {

@@ -642,7 +642,7 @@ public partial class Human {
 		use_chairId = kairo.unity.util.StreamUtil.ReadShort( stream );
 		c2 = kairo.unity.util.StreamUtil.ReadShort( stream );
 		for( int i = 0 ; i < c2 ; i ++ ){
-			clerk_targetSmIndex.AddElement( new java.lang.JInteger( (int)kairo.unity.util.StreamUtil.ReadShort( stream ) ) );
+			clerk_targetSmIndex.AddElement( new java.lang.JInteger( kairo.unity.util.StreamUtil.ReadShort( stream ) ) );
 		}
 		clerk_idleMode = kairo.unity.util.StreamUtil.ReadShort( stream );
 		eva_hall = kairo.unity.util.StreamUtil.ReadInt( stream );
